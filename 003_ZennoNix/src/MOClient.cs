@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour.
+/// </summary>
+public class MOClient : MonoBehaviour 
+{
+	void Start ()
+	{
+	}
+	
+	void Update () 
+    {
+	}
+}
