@@ -63,7 +63,7 @@ public class AndroidStoreKitBinding
         LOG.Debug(String.Format("ConsumePurchase, token - {0}, sku - {1}", purchase.token, purchase.sku));
 
         // The whole purchase record is sent as JSON, not just the token.
-        Hashtable purchaseInfo = Common.HashtableHelper.ConvertObject(purchase);
+        Dictionary<string, object> purchaseInfo = Common.HashtableHelper.ConvertObject(purchase);
         string purchaseInfoString = MiniJSON.JsonEncode(purchaseInfo);
 
         m_javaProxy.CallStatic("ConsumePurchase", purchaseInfoString);

@@ -12,4 +12,18 @@ abstract public class GameObjectGameSingleton<T> : MonoBehaviour where T : GameO
 	}
 
 	abstract protected void InitSingletonInstance();
+
+	/// <summary>
+	/// Finds the object holding T, or creates one named after T, and keeps it across scene loads.
+	/// </summary>
+	public static T GetInstance() {
+		if (_instance == null) {
+			_instance = (T)FindObjectOfType(typeof(T));
+			if (_instance == null) {
+				_instance = new GameObject(typeof(T).Name).AddComponent<T>();
+			}
+			DontDestroyOnLoad(_instance.gameObject);
+		}
+		return _instance;
+	}
 }

@@ -1,0 +1,86 @@
+// Stand-in for the iGUI library, not the library: the loading indicator, the two empty
+// namespaces the game imports, and the host's view of the GUI (what is shown, and a click).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace iGUI
+{
+    public enum iGUILoading { indicator }
+
+    public static class iGUILoadingHelper
+    {
+        static iGUIElement s_indicator;
+
+        /// <summary>A label under the current root (made when first asked for), hidden until showLoading.</summary>
+        public static iGUIElement indicator
+        {
+            get
+            {
+                if (s_indicator) return s_indicator;
+                var root = iGUIRoot.instance;
+                if (root) s_indicator = root.addElement<iGUILabel>("loadingIndicator");
+                else s_indicator = (iGUIElement)new GameObject("loadingIndicator").AddComponent(typeof(iGUILabel));
+                s_indicator.label.text = "Loading...";
+                s_indicator.order = int.MaxValue;
+                s_indicator.enabled = false;
+                return s_indicator;
+            }
+        }
+
+        public static void showLoading(iGUILoading kind, float time) { indicator.enabled = true; }
+
+        public static void hideLoading() { if (s_indicator) s_indicator.enabled = false; }
+    }
+
+    /// <summary>For the player stand-in (the host); the game never calls it.</summary>
+    public static class iGUIHost
+    {
+        /// <summary>
+        /// The shown elements (each enabled with all its containers), root downward, depth-first,
+        /// children in draw order (by order, then creation). Roots in the order they were created.
+        /// </summary>
+        public static iGUIElement[] ShownElements()
+        {
+            var list = new List<iGUIElement>();
+            foreach (var r in iGUIRoot.s_roots.ToArray()) if (r.IsShown) Walk(r, list);
+            return list.ToArray();
+        }
+
+        static void Walk(iGUIElement e, List<iGUIElement> list)
+        {
+            list.Add(e);
+            var c = e as iGUIContainer;
+            if (c == null) return;
+            foreach (var child in c.items.OrderBy(i => i.order))
+                if (child.enabled && child.gameObject.activeSelf) Walk(child, list);
+        }
+
+        /// <summary>
+        /// Clicks the shown element of that name that has a clickCallback and is not passive, as a
+        /// player could: the topmost one (last drawn), and while a modal window is shown only inside
+        /// the topmost modal window. Returns whether a callback was called. An exception from the
+        /// callback is logged, as Unity does.
+        /// </summary>
+        public static bool Click(string name)
+        {
+            var shown = ShownElements();
+            var modal = shown.LastOrDefault(e => e is iGUIWindow && ((iGUIWindow)e).isModal);
+            foreach (var e in shown.Reverse())
+            {
+                var callback = e is iGUIButton ? ((iGUIButton)e).clickCallback
+                    : e is iGUIImage ? ((iGUIImage)e).clickCallback : null;
+                if (e.name != name || e.passive || callback == null || (modal != null && !e.IsInside(modal))) continue;
+                try { callback(e); }
+                catch (Exception ex) { UnityEngine.Debug.LogException(ex); }
+                return true;
+            }
+            return false;
+        }
+    }
+}
+
+// Namespaces the game imports without using anything from them.
+namespace iGUI.Localizer { class _Ns { } }
+namespace iGUI.NativeLayoutFormat { class _Ns { } }
