@@ -52,15 +52,21 @@ namespace UnityEngine
         {
             try
             {
-                var uri = new Uri(m_url);
-                if (uri.IsFile) m_bytes = File.ReadAllBytes(uri.LocalPath);
-                else Request(uri, postData, headers);
+                if (m_url.StartsWith("file://")) m_bytes = File.ReadAllBytes(LocalPath(m_url.Substring(7)));
+                else Request(new Uri(m_url), postData, headers);
             }
             catch (Exception e)
             {
                 if (m_error == null) m_error = e.Message;
             }
             m_done = true;
+        }
+
+        /// <summary>A relative file URL is read from beside the program.</summary>
+        static string LocalPath(string path)
+        {
+            path = Uri.UnescapeDataString(path);
+            return Path.IsPathRooted(path) ? path : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path);
         }
 
         void Request(Uri uri, byte[] postData, Hashtable headers)
@@ -157,7 +163,7 @@ namespace UnityEngine
         public Object asset { get { return m_asset; } }
     }
 
-    /// <summary>Pings with the system's ICMP echo; time is -1 until a reply comes.</summary>
+    /// <summary>Pings with the system's ICMP echo; time (whole milliseconds, rounded up) is -1 until a reply comes.</summary>
     public class Ping
     {
         volatile bool m_done;
@@ -170,8 +176,9 @@ namespace UnityEngine
             {
                 try
                 {
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
                     var reply = new System.Net.NetworkInformation.Ping().Send(address, 2000);
-                    if (reply.Status == System.Net.NetworkInformation.IPStatus.Success) m_time = (int)reply.RoundtripTime;
+                    if (reply.Status == System.Net.NetworkInformation.IPStatus.Success) m_time = (int)Math.Ceiling(watch.Elapsed.TotalMilliseconds);
                 }
                 catch (Exception) { }
                 m_done = true;

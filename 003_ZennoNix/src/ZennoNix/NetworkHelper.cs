@@ -21,7 +21,7 @@ namespace ZennoNix
 				return false;
 			}
 			
-			Ping p = new Ping("4.2.2.2");
+			Ping p = new Ping(new IxleNor.ConfigReader("_Configs/server").GetValue("ping_address"));
 			
 			bool done = false;
 			

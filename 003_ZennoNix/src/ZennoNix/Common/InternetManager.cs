@@ -71,14 +71,14 @@ namespace ZennoNix.Common
 			if(m_ping == null)
 			{
 				LOG.Debug("Starting ping");
-				m_ping = new Ping("4.2.2.2");
+				m_ping = new Ping(new IxleNor.ConfigReader("_Configs/server").GetValue("ping_address"));
 				pingStartTime = System.DateTime.Now;
 			}
 			else if(System.DateTime.Now.Ticks - pingStartTime.Ticks > new System.TimeSpan(0, 0, 2).Ticks
 				|| m_ping.isDone && m_ping.time < 0)
 			{
 				LOG.Debug("Restarting ping");
-				m_ping = new Ping("4.2.2.2");
+				m_ping = new Ping(new IxleNor.ConfigReader("_Configs/server").GetValue("ping_address"));
 				pingStartTime = System.DateTime.Now;	
 			}	
 			
