@@ -4,6 +4,7 @@ using System.Linq;
 using ZennoNix.Catalog;
 using ZennoNix.UserProfile;
 using UnityEngine;
+using ManagementLogicDirector = ZennoNix.ManagementLogicDirector;
 
 /// <summary>
 /// Drives which slot and building clicks do what; every edit mode ends by returning to gathering

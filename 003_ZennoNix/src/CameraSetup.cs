@@ -1,6 +1,7 @@
 using System.Collections;
 
 using UnityEngine;
+using ManagementLogicDirector = ZennoNix.ManagementLogicDirector;
 
 public class CameraSetup : MonoBehaviour
 {

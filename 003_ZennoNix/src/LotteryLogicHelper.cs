@@ -1,16 +1,11 @@
 using UnityEngine;
 using System;
 using ZennoNix;
-using ZennoNix.ServerEvents.API;
 using IxleNor;
 using ZennoNix.UserProfile;
 using ZennoNix.Catalog;
 using ZennoNix.FBDialogs;
-using ZennoNix.Catalog.Cache;
-using Fabrica.NetworkTime;
-using ZennoNix.Utils;
 using ZennoNix.UserSession;
-using FentaVex.Analytics;
 
 public class LotteryLogicHelper
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ZennoNix;
 using ZennoNix.Catalog;
-using ZennoNix.Data.Arrays;
 using ZennoNix.Management;
 using ZennoNix.Resources;
 using ZennoNix.UserProfile;

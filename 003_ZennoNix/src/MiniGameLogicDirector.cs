@@ -8,14 +8,10 @@ using TimeSpan = System.TimeSpan;
 using ZennoNix;
 using ZennoNix.UserProfile;
 using ZennoNix.Catalog;
-using ZennoNix.UserProfile.Inventory;
 using ZennoNix.Catalog.XMLModel;
 using Minigame;
-using Minigame.Catalog.SupplyManagers;
-using Minigame.Nodes;
 using iGUI;
 using IxleNor;
-using MinigameUI;
 
 public class MiniGameLogicDirector : MonoBehaviour {
 	private static readonly log4net.ILog LOG = log4net.LogManager.GetLogger(typeof(MiniGameLogicDirector));

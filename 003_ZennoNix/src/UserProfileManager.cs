@@ -7,7 +7,6 @@ using Minigame;
 
 using ZennoNix;
 using ZennoNix.Catalog;
-using ZennoNix.Catalog.Items;
 using ZennoNix.UserProfile;
 using ZennoNix.UserSession;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using iGUI;
-using PathologicalGames;
 
 public class iGUICode_01_LohNess : MonoBehaviour
 {

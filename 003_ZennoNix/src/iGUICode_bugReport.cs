@@ -3,7 +3,6 @@ using iGUI;
 using ZennoNix;
 using ZennoNix.Common;
 using ZennoNix.FBDialogs;
-using ZennoNix.gameApplication;
 using UnityEngine;
 
 /// <summary>

@@ -1,10 +1,8 @@
 using ZennoNix;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
-using ZennoNix.Catalog.XMLModel.Conditions;
 using iGUI;
 using log4net;
-using ZennoNix.Catalog.XMLModel.Progress;
 using System.IO;
 using Minigame;
 using UnityEngine;

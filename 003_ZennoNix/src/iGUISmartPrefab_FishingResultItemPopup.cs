@@ -1,7 +1,5 @@
 using ZennoNix;
 using ZennoNix.Catalog;
-using ZennoNix.Catalog.XMLModel.Conditions;
-using ZennoNix.Catalog.XMLModel.Progress;
 
 using iGUI;
 using log4net;

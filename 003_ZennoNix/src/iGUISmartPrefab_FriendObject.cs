@@ -7,7 +7,6 @@ using System;
 using UnityEngine;
 
 
-using ZennoNix.Catalog.XMLModel.Progress;
 using ZennoNix.Catalog.XMLModel;
 
 public class iGUISmartPrefab_FriendObject : SmartObjectBase

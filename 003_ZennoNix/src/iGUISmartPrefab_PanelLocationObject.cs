@@ -10,7 +10,6 @@ using ZennoNix.ShopAndInventory;
 using ZennoNix.Common;
 using ZennoNix.Catalog;
 using ZennoNix.UserProfile;
-using ZennoNix.ServerCommunication;
 
 /// <summary>
 /// Location detail panel: lists the spot's features and one cup per tournament, opens a

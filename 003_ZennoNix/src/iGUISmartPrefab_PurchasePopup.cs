@@ -6,7 +6,6 @@ using IxleNor;
 using ZennoNix;
 using ZennoNix.ShopAndInventory;
 using ZennoNix.Authorization;
-using ZennoNix.Store;
 
 /// <summary>
 /// Purchase confirmation dialog: the cross raises Dismissed, continue raises ButtonClicked, and

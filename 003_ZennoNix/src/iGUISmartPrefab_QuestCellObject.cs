@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZennoNix.Common;
 using iGUI;
-using ZennoNix.Inventory;
 using ZennoNix.Catalog.XMLModel;
 using System;
 

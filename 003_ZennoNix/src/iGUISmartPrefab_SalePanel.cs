@@ -1,6 +1,5 @@
 using iGUI;
 using ZennoNix;
-using P31RestKit;
 using Newtonsoft.Json;
 
 /// <summary>

@@ -93,7 +93,18 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         bool m_enabled = true;
-        public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
+
+        /// <summary>Changing it sends OnEnable or OnDisable, as Unity does.</summary>
+        public bool enabled
+        {
+            get { return m_enabled; }
+            set
+            {
+                if (m_enabled == value) return;
+                m_enabled = value;
+                if (gameObject != null && gameObject.activeInHierarchy) Host.Send(this, value ? "OnEnable" : "OnDisable");
+            }
+        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -193,7 +204,11 @@ namespace UnityEngine
             c.m_gameObject = this;
             Components.Add(c);
             Host.InitFields(c);
-            if (activeInHierarchy) Host.Send(c, "Awake");
+            if (activeInHierarchy)
+            {
+                Host.Send(c, "Awake");
+                if (c is Behaviour && ((Behaviour)c).enabled) Host.Send(c, "OnEnable");
+            }
             return c;
         }
 
@@ -368,12 +383,12 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Time.frameCount++;
             foreach (var c in LiveBehaviours())
-                if (!c.m_started) { c.m_started = true; Send(c, "Start"); }
-            foreach (var c in LiveBehaviours()) Send(c, "Update");
-            foreach (var c in LiveBehaviours()) c.RunCoroutinesAndInvokes();
-            foreach (var c in LiveBehaviours()) Send(c, "LateUpdate");
+                if (c && !c.m_started) { c.m_started = true; Send(c, "Start"); }
+            foreach (var c in LiveBehaviours()) if (c) Send(c, "Update");
+            foreach (var c in LiveBehaviours()) if (c) c.RunCoroutinesAndInvokes();
+            foreach (var c in LiveBehaviours()) if (c) Send(c, "LateUpdate");
             Event.current = new Event();
-            foreach (var c in LiveBehaviours()) Send(c, "OnGUI");
+            foreach (var c in LiveBehaviours()) if (c) Send(c, "OnGUI");
             Input.EndFrame();
             GUI.EndFrame();
             if (s_pendingLevel != null) LoadPendingLevel();

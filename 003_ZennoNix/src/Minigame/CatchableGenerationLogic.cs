@@ -1,7 +1,6 @@
 using ZennoNix.Catalog;
 using Troschuetz.Random;
 using UnityEngine;
-using ZennoNix.Utils;
 
 namespace Minigame
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TinyJSON;
 using ZennoNix.Catalog.XMLModel;
 
 

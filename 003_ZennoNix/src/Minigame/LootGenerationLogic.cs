@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ZennoNix.Catalog;
 using Troschuetz.Random;
 using UnityEngine;
-using ZennoNix.Utils;
 
 namespace Minigame
 {

@@ -4,14 +4,9 @@ using ZennoNix;
 using ZennoNix.FBDialogs;
 using ZennoNix.UserProfile;
 using ZennoNix.Common;
-using ZennoNix.Utils;
-using ZennoNix.Catalog.Cache;
 using ZennoNix.UserSession;
 using ZennoNix.Quests;
 using ZennoNix.UserProfile.JSONModel;
-using ZennoNix.ServerEvents.API;
-using Fabrica.NetworkTime;
-using FentaVex.Analytics;
 
 namespace ZennoNix
 {

@@ -1,9 +1,7 @@
 using System;
 
-using Holoville.HOTween;
 using UnityEngine;
 
-using ZennoNix.Refs;
 using ZennoNix.Catalog;
 using ZennoNix.Common;
 using IxleNor.Common;
@@ -19,7 +17,7 @@ namespace ZennoNix
 	{
 		private static readonly new log4net.ILog LOG = log4net.LogManager.GetLogger( typeof(ManagementLogicDirector) );
 		
-		private ZennoNix.Refs.MOField m_field;
+		private MOField m_field;
 		private SponsorsLogicHelper m_sponsorsLogicHelper;
 		private LotteryLogicHelper m_lotteryLogicHelper;
 		private QuestLogicHelper m_questLogicHelper;
@@ -51,7 +49,7 @@ namespace ZennoNix
             InitCameraPosition();
 		}
         
-		public void OnManagementScreenCreated( ZennoNix.iGUISmartPrefab_ManagementScreen managementScreen )
+		public void OnManagementScreenCreated( iGUISmartPrefab_ManagementScreen managementScreen )
 		{
 			// Order matters here. GUIDirector must exist before every later step, since each one
 			// reads GUIDirector.ManagementScreen or GUIDirector.Messages. InitBuildings must also
@@ -129,7 +127,7 @@ namespace ZennoNix
 
 		}
 		
-		private void InitGUIDirector( ZennoNix.iGUISmartPrefab_ManagementScreen managementScreen )
+		private void InitGUIDirector( iGUISmartPrefab_ManagementScreen managementScreen )
 		{
 			GUIDirector = new ManagementGUIDirector( managementScreen );
             GUIDirector.SetGeneralMode();
@@ -388,7 +386,7 @@ namespace ZennoNix
 
 		void InitMapObjects()
 		{
-			var fields = UnityHelper.FindObjects<ZennoNix.Refs.MOField>();
+			var fields = UnityHelper.FindObjects<MOField>();
 			// The scene is expected to contain exactly one MOField. If none is found, fields[0]
 			// throws.
 			IxleNor.Debug.Assert( fields.Length == 1, "Only 1 field is allowed and expected", "{0} found", fields.Length );

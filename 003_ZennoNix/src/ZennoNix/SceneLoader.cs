@@ -1,4 +1,3 @@
-using ZennoNix.Server.WebObjects;
 using UnityEngine;
 using Minigame;
 

@@ -1,6 +1,5 @@
 using System;
 using ZennoNix.Catalog.XMLModel;
-using ZennoNix.GameCore;
 
 namespace ZennoNix.Catalog
 {

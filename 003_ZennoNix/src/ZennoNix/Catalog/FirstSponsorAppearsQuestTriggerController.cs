@@ -1,8 +1,6 @@
 using System;
 using ZennoNix.Quests;
 using ZennoNix.UserProfile;
-using ZennoNix.UserEquipment;
-using ZennoNix.Service.Client;
 
 namespace ZennoNix.Catalog
 {

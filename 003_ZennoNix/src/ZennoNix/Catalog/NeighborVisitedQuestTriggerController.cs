@@ -1,7 +1,6 @@
 using System;
 using ZennoNix.Quests;
 using ZennoNix.UserProfile;
-using ZennoNix.Service.Client;
 
 namespace ZennoNix.Catalog
 {

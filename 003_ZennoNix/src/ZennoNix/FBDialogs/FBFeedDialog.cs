@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
-using ZennoNix.Model;
 using UnityEngine;
 using IxleNor;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ZennoNix.Catalog;
-using ZennoNix.Model;
 using UnityEngine;
 using System.Linq;
 

@@ -1,7 +1,6 @@
 using System;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
-using ZennoNix.Model;
 using UnityEngine;
 
 namespace ZennoNix.FBDialogs

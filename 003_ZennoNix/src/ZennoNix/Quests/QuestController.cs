@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 
 using ZennoNix.Catalog;
-using UIGestures;
 using IxleNor;
 using log4net;
 

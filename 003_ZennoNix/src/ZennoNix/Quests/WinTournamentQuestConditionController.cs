@@ -1,7 +1,6 @@
 using System;
 
 using ZennoNix.Catalog;
-using ZennoNix.Utils;
 using IxleNor;
 using log4net;
 using ZennoNix.UserProfile.JSONModel;

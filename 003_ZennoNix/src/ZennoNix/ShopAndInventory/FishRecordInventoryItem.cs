@@ -4,11 +4,11 @@ using System.Collections.Generic;
 
 using System;
 using iGUI;
-using iGUI.Localizer;
 
 
 using ZennoNix.UserProfile;
 using ZennoNix.Catalog;
+using XMLModel = ZennoNix.Catalog.XMLModel;
 
 namespace ZennoNix.ShopAndInventory
 {

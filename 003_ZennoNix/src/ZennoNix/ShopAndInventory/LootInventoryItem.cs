@@ -3,11 +3,11 @@ using UnityEngine;
 
 using System;
 using iGUI;
-using iGUI.Localizer;
 
 
 using ZennoNix.UserProfile;
 using ZennoNix.Catalog;
+using XMLModel = ZennoNix.Catalog.XMLModel;
 
 namespace ZennoNix.ShopAndInventory
 {

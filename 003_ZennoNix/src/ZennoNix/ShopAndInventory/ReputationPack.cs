@@ -4,7 +4,6 @@ using UnityEngine;
 
 using iGUI;
 
-using iGUI.Localizer;
 
 
 using ZennoNix.UserProfile;

@@ -4,10 +4,10 @@ using System.Collections.Generic;
 
 using System;
 using iGUI;
-using iGUI.Localizer;
 
 
 using ZennoNix.Catalog;
+using XMLModel = ZennoNix.Catalog.XMLModel;
 
 namespace ZennoNix.ShopAndInventory
 {

@@ -380,7 +380,7 @@ namespace ZennoNix.ShopAndInventory
         public static AdditionalLockReason[] GetAdditionalLocksForPropertyItem(BaseInventoryItem item)
         {
             IxleNor.Debug.Assert(((item is Transport) || (item is Support)) || (item is Cloth), "Unhandled item type", "item:{0}", new object[] { item });
-            UserProfileInventoryHelper inventory = GameObjectGameSingleton<UserProfileManager>.GetInstance().Inventory;
+            UserProfileInventoryManager inventory = GameObjectGameSingleton<UserProfileManager>.GetInstance().Inventory;
             if (inventory.HaveItemOfType(item))
             {
                 return new AdditionalLockReason[] { new AdditionalLockReason(Localization.Translate("IDS_UNLOCK_CONDITION_ALREADY_OWNED_SHORT"), Localization.Translate("IDS_UNLOCK_CONDITION_ALREADY_OWNED_LONG")) };

@@ -5,10 +5,10 @@ using System.Collections.Generic;
 
 using iGUI;
 
-using iGUI.Localizer;
 
 
 using ZennoNix.Catalog;
+using XMLModel = ZennoNix.Catalog.XMLModel;
 
 namespace ZennoNix.ShopAndInventory
 {

@@ -4,10 +4,10 @@ using UnityEngine;
 
 using iGUI;
 
-using iGUI.Localizer;
 
 using ZennoNix.Catalog;
 using ZennoNix.UserProfile;
+using XMLModel = ZennoNix.Catalog.XMLModel;
 
 namespace ZennoNix.ShopAndInventory
 {

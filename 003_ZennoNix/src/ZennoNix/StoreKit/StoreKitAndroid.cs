@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ZennoNix.Catalog;
-using ZennoNix.Model;
 using IxleNor;
 using log4net;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZennoNix.Catalog.XMLModel;
 using ZennoNix.Catalog;
-using ZennoNix.Model;
 using IxleNor;
 using UnityEngine;
 using log4net;

@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using IxleNor.Common;
-using IxleNor.Common.Time;
-using ZennoNix.Logic;
 using ZennoNix.UserProfile.JSONModel;
 using JsonCSharpClassGenerator;
 using Newtonsoft.Json.Linq;

@@ -5,7 +5,6 @@ using UnityEngine;
 using iGUI;
 using Object = UnityEngine.Object;
 using Debug = IxleNor.Debug;
-using ZennoNix.XMLModel;
 using ZennoNix.ShopAndInventory;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;

@@ -4,7 +4,6 @@ using ZennoNix.Catalog;
 using ZennoNix.ShopAndInventory;
 using iGUI;
 using UnityEngine;
-using ZennoNix.XMLModel;
 using Debug = IxleNor.Debug;
 
 namespace ZennoNix.UserProfile

@@ -1,5 +1,4 @@
 using System;
-using ZennoNix.XMLModel;
 using ZennoNix.Catalog.XMLModel;
 using iGUI;
 using ZennoNix.ShopAndInventory;

@@ -1,7 +1,6 @@
 using Prime31;
 using JsonCSharpClassGenerator;
 using Newtonsoft.Json.Linq;
-using ToastLib;
 using UnityEngine;
 using IxleNor;
 
