@@ -1,4 +1,5 @@
 using ZennoNix.Catalog.XMLModel;
+using FishSpecies = ZennoNix.Catalog.FishSpecies;
 using ZennoNix.UserProfile.JSONModel;
 using System;
 using ZennoNix.Catalog;

@@ -5,6 +5,9 @@ using iGUI;
 using log4net;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
+using Building = ZennoNix.Catalog.Building;
+using BuildingSlot = ZennoNix.Catalog.BuildingSlot;
+using Lake = ZennoNix.Catalog.Lake;
 using IxleNor;
 
 namespace ZennoNix.UserProfile

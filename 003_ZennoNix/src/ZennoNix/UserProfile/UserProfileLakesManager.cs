@@ -8,6 +8,8 @@ using Debug = IxleNor.Debug;
 using ZennoNix.ShopAndInventory;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
+using FishSpecies = ZennoNix.Catalog.FishSpecies;
+using Lake = ZennoNix.Catalog.Lake;
 
 namespace ZennoNix.UserProfile
 {

@@ -2,6 +2,7 @@ using ZennoNix.Catalog;
 using IxleNor;
 using Debug = IxleNor.Debug;
 using ZennoNix.Catalog.XMLModel;
+using Sponsor = ZennoNix.Catalog.Sponsor;
 
 namespace ZennoNix.UserProfile
 {
