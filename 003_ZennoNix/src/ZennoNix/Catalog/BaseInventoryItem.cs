@@ -9,9 +9,9 @@ namespace ZennoNix.Catalog
     /// </summary>
     public class BaseInventoryItem
     {
-        private readonly UnlockCondition[] m_unlockConditions;
+        private readonly XMLModel.UnlockCondition[] m_unlockConditions;
 
-        public BaseInventoryItem(string id, Cost cost, UnlockCondition[] unlockConditions, string title,
+        public BaseInventoryItem(string id, Cost cost, XMLModel.UnlockCondition[] unlockConditions, string title,
             bool availableInShop, Asset image)
         {
             Cost = new InventoryItemCost(cost);

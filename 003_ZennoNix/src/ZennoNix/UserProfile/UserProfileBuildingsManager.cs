@@ -5,6 +5,7 @@ using iGUI;
 using log4net;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
+using FieldMap = ZennoNix.Catalog.FieldMap;
 using Building = ZennoNix.Catalog.Building;
 using BuildingSlot = ZennoNix.Catalog.BuildingSlot;
 using Lake = ZennoNix.Catalog.Lake;

@@ -105,7 +105,7 @@ namespace ZennoNix.UserProfile
 
         bool HaveBuilding(string buildingId)
         {
-            UPBuilding building = CatalogManager.Shared.BuildingManager.GetBuilding(buildingId);
+            var building = CatalogManager.Shared.BuildingManager.GetBuilding(buildingId);
             return m_manager.Buildings.HaveBuildingOfType(building);
         }
 
