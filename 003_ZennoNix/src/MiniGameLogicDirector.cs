@@ -9,6 +9,7 @@ using ZennoNix;
 using ZennoNix.UserProfile;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
+using FishSpecies = ZennoNix.Catalog.FishSpecies;
 using Minigame;
 using iGUI;
 using IxleNor;

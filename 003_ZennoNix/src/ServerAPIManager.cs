@@ -1,4 +1,5 @@
 using System;
+using Object = System.Object;
 using System.Collections;
 using System.Linq;
 using UnityEngine;

@@ -1,6 +1,7 @@
 using System;
 using iGUI;
 using UnityEngine;
+using IxleNor;
 
 /// <summary>
 /// Timer shown over a world point for DISPLAY_TIME seconds, counting forward from currentTime using

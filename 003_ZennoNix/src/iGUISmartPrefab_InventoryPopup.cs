@@ -308,11 +308,11 @@ public class iGUISmartPrefab_InventoryPopup : SmartObjectBase, IDialog, IDismiss
         foreach (var items in allCollections)
         {
             var collection = items.Key;
-            // Colours alternate per collection: the first is BLACK, the second GOLD, and so on.
+            // Colours alternate per collection: the first is Blue, the second Yellow, and so on.
             // This lets adjacent collections be told apart.
             var color = (iGUISmartPrefab_ItemObject.BackColor) (collectionCount % 2 == 0
-                ? iGUISmartPrefab_ItemObject.BackColor.BLACK
-                : iGUISmartPrefab_ItemObject.BackColor.GOLD);
+                ? iGUISmartPrefab_ItemObject.BackColor.Blue
+                : iGUISmartPrefab_ItemObject.BackColor.Yellow);
             // Iterates the collection's full loot list rather than the owned loots, so every
             // collection item gets a cell.
             foreach (var itemType in collection.Loots)

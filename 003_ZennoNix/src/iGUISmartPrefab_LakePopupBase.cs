@@ -1,6 +1,9 @@
 using ZennoNix;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
+using FishSpecies = ZennoNix.Catalog.FishSpecies;
+using FishSpeciesCollection = ZennoNix.Catalog.FishSpeciesCollection;
+using Lake = ZennoNix.Catalog.Lake;
 using ZennoNix.ShopAndInventory;
 using ZennoNix.UserProfile;
 using System;

@@ -6,6 +6,7 @@ using iGUI;
 using ZennoNix;
 using ZennoNix.UserProfile;
 using ZennoNix.Catalog.XMLModel;
+using Lake = ZennoNix.Catalog.Lake;
 using ZennoNix.Catalog;
 
 /// <summary>

@@ -9,7 +9,7 @@ using iGUI;
 /// Smart prefab for %WarningPopup% iGUI prefab.
 /// </summary>
 public class iGUISmartPrefab_WarningPopup:
-    iGUI.SmartObjectBase, iGUI.IDismissableDialog
+    SmartObjectBase, iGUI.IDismissableDialog
 {
 #region Constants
 	/// <summary>

@@ -8,7 +8,7 @@ using ZennoNix.ShopAndInventory;
 
 
 public class iGUISmartPrefab_WorldmapPopup:
-    iGUI.SmartObjectBase, iGUI.IDismissableDialog
+    SmartObjectBase, iGUI.IDismissableDialog
 {
 #region Fields
     [HideInInspector]

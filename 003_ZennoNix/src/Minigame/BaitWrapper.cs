@@ -1,5 +1,6 @@
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
+using FishSpecies = ZennoNix.Catalog.FishSpecies;
 using ZennoNix.UserProfile;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
+using FishSpecies = ZennoNix.Catalog.FishSpecies;
 using ZennoNix.Common;
 using ZennoNix.UserProfile;
 

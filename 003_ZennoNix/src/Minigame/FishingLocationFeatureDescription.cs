@@ -1,6 +1,7 @@
 using Minigame;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
+using FishingLocationFeature = ZennoNix.Catalog.FishingLocationFeature;
 
 namespace Minigame
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
+using Loot = ZennoNix.Catalog.Loot;
 using ZennoNix.UserProfile;
 
 namespace Minigame

@@ -774,7 +774,7 @@ namespace ZennoNix
 			var profile = GameObjectGameSingleton<UserProfileManager>.GetInstance().GetProfile().Profile;
 			popup.Dialog.SetNewLevelValue(profile.Level);
 			popup.Dialog.SetUnlockedItems(profile);
-			popup.Dialog.ShareButtonClicked += delegate(iGUI.SmartObjectBase caller) {
+			popup.Dialog.ShareButtonClicked += delegate(SmartObjectBase caller) {
 				HandleShareLevelup(popup);
 			};
 		}

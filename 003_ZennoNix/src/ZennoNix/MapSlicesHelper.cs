@@ -2,7 +2,6 @@ using UnityEngine;
 
 using Newtonsoft.Json.Linq;
 
-using ZennoNix.Refs;
 
 using IxleNor.Common;
 

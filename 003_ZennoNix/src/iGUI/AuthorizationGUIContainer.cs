@@ -1,5 +1,6 @@
 using System;
 
+using Assets.GUI.Prefab_Instances;
 using ZennoNix.Common;
 using log4net;
 

@@ -1,6 +1,13 @@
 using System;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
+using FishSpecies = ZennoNix.Catalog.FishSpecies;
+using FishSpeciesCollection = ZennoNix.Catalog.FishSpeciesCollection;
+using Lake = ZennoNix.Catalog.Lake;
+using LootsCollection = ZennoNix.Catalog.LootsCollection;
+using Quest = ZennoNix.Catalog.Quest;
+using Sponsor = ZennoNix.Catalog.Sponsor;
+using Tournament = ZennoNix.Catalog.Tournament;
 using UnityEngine;
 
 namespace ZennoNix.FBDialogs

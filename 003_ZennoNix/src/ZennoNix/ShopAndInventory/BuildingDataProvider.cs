@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using iGUI;
 using ZennoNix.Catalog.XMLModel;
+using Building = ZennoNix.Catalog.Building;
 using ZennoNix.Catalog;
 
 namespace ZennoNix.ShopAndInventory

@@ -1,6 +1,7 @@
 using UnityEngine;
 using iGUI;
 using ZennoNix.Catalog.XMLModel;
+using FishSpecies = ZennoNix.Catalog.FishSpecies;
 using ZennoNix.Catalog;
 
 namespace ZennoNix.ShopAndInventory

@@ -1,5 +1,5 @@
 using System;
-using ZennoNix.Catalog.XMLModel;
+using ZennoNix.Catalog;
 
 namespace ZennoNix.StoreKit
 {

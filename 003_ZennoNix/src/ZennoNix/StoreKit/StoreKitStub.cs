@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using ZennoNix.Catalog.XMLModel;
+using PurchaseProduct = ZennoNix.Catalog.PurchaseProduct;
+using Reward = ZennoNix.Catalog.Reward;
 using ZennoNix.Catalog;
 using IxleNor;
 using UnityEngine;
