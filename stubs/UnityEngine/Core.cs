@@ -444,14 +444,26 @@ namespace UnityEngine
         public static void FillDesignerFields(Component c)
         {
             if (c.transform.Depth > 8) return;
+            Transform layoutTop = null;
+            bool first = true;
             foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 if (!typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract || f.GetValue(c) != null
                     || !f.IsDefined(typeof(HideInInspector), true)) continue;
                 var child = new GameObject(f.Name);
-                child.transform.parent = c.transform;
+                child.transform.parent = layoutTop != null && !IsKind(f.FieldType, "iGUIRoot") ? layoutTop : c.transform;
                 f.SetValue(c, f.FieldType == typeof(Transform) ? (object)child.transform : child.AddComponent(f.FieldType));
+                // The GUI designer lists a layout's top element first: when that is a container
+                // (other than a root), the later elements go inside it.
+                if (first && IsKind(f.FieldType, "iGUIContainer") && !IsKind(f.FieldType, "iGUIRoot")) layoutTop = child.transform;
+                first = false;
             }
+        }
+
+        static bool IsKind(Type type, string baseName)
+        {
+            for (; type != null; type = type.BaseType) if (type.Name == baseName) return true;
+            return false;
         }
 
         internal static Type FindType(string name)

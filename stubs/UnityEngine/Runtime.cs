@@ -97,16 +97,30 @@ namespace UnityEngine
         /// <summary>The Resources folder beside the program.</summary>
         public static string Root { get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources"); } }
 
-        /// <summary>A text file under Resources gives a TextAsset; missing art a blank placeholder.</summary>
+        /// <summary>
+        /// A text file under Resources gives a TextAsset; a .prefab file (one component type a line)
+        /// an inactive GameObject holding those components; missing art a blank placeholder, a
+        /// texture when no type is asked.
+        /// </summary>
         public static Object Load(string path) { return Load(path, null); }
 
         public static Object Load(string path, Type type)
         {
             var file = FindFile(path);
+            if (file != null && file.EndsWith(".prefab")) return LoadPrefab(file);
             if (file != null && (type == null || type == typeof(TextAsset) || type == typeof(Object)))
                 return new TextAsset { name = Path.GetFileName(path), m_text = File.ReadAllText(file) };
+            if (file == null && type == null) return Placeholder(typeof(Texture2D), Path.GetFileName(path));
             if (type != null && s_artTypes.Any(t => t.IsAssignableFrom(type))) return Placeholder(type, Path.GetFileName(path));
             return null;
+        }
+
+        static GameObject LoadPrefab(string file)
+        {
+            var go = new GameObject(Path.GetFileNameWithoutExtension(file)) { active = false };
+            foreach (var line in File.ReadAllLines(file))
+                if (line.Trim().Length > 0 && !line.StartsWith("#")) go.AddComponent(line.Trim());
+            return go;
         }
 
         public static T[] LoadAll<T>(string path) where T : Object

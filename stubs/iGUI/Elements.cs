@@ -273,7 +273,8 @@ namespace iGUI
     /// <summary>Holds one smart object: its first child element.</summary>
     public class iGUISmartObjectHolder : iGUIContainer
     {
-        public iGUIElement GetInstance() { return items.FirstOrDefault(); }
+        /// <summary>The held smart object's element; with no layout, a blank container made on first use.</summary>
+        public iGUIElement GetInstance() { return items.FirstOrDefault() ?? addElement<iGUIContainer>(name + "Instance"); }
     }
 
     public class iGUILabel : iGUIElement

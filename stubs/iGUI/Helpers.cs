@@ -63,6 +63,13 @@ namespace iGUI
         /// the topmost modal window. Returns whether a callback was called. An exception from the
         /// callback is logged, as Unity does.
         /// </summary>
+        /// <summary>An element takes no clicks while it or one of its containers is passive.</summary>
+        static bool IsPassive(iGUIElement e)
+        {
+            for (; e != null; e = e.container) if (e.passive) return true;
+            return false;
+        }
+
         public static bool Click(string name)
         {
             var shown = ShownElements();
@@ -71,7 +78,7 @@ namespace iGUI
             {
                 var callback = e is iGUIButton ? ((iGUIButton)e).clickCallback
                     : e is iGUIImage ? ((iGUIImage)e).clickCallback : null;
-                if (e.name != name || e.passive || callback == null || (modal != null && !e.IsInside(modal))) continue;
+                if (e.name != name || IsPassive(e) || callback == null || (modal != null && !e.IsInside(modal))) continue;
                 try { callback(e); }
                 catch (Exception ex) { UnityEngine.Debug.LogException(ex); }
                 return true;
@@ -81,6 +88,3 @@ namespace iGUI
     }
 }
 
-// Namespaces the game imports without using anything from them.
-namespace iGUI.Localizer { class _Ns { } }
-namespace iGUI.NativeLayoutFormat { class _Ns { } }
