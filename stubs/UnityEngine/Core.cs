@@ -443,6 +443,7 @@ namespace UnityEngine
 
         public static void FillDesignerFields(Component c)
         {
+            FillSerializableFields(c, 0);
             if (c.transform.Depth > 8) return;
             Transform layoutTop = null;
             bool first = true;
@@ -457,6 +458,21 @@ namespace UnityEngine
                 // (other than a root), the later elements go inside it.
                 if (first && IsKind(f.FieldType, "iGUIContainer") && !IsKind(f.FieldType, "iGUIRoot")) layoutTop = child.transform;
                 first = false;
+            }
+        }
+
+        /// <summary>Unity never leaves a public field of a [Serializable] class null: it makes one.</summary>
+        static void FillSerializableFields(object o, int depth)
+        {
+            if (depth > 4) return;
+            foreach (var f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                var t = f.FieldType;
+                if (!t.IsClass || t.Assembly == typeof(object).Assembly || typeof(Object).IsAssignableFrom(t) || !t.IsDefined(typeof(SerializableAttribute), false)
+                    || t.GetConstructor(Type.EmptyTypes) == null || f.GetValue(o) != null) continue;
+                var value = Activator.CreateInstance(t);
+                FillSerializableFields(value, depth + 1);
+                f.SetValue(o, value);
             }
         }
 
