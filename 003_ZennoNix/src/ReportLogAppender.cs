@@ -4,9 +4,8 @@ using log4net.Core;
 namespace log4net.Appender
 {
     /// <summary>
-    /// Leads the log4net events it gets (Error and above, as ExceptionsHandlerInitializer sets it
-    /// up) to the bug-report handling: each is kept for the report and the bug-report screen is
-    /// shown.
+    /// Keeps the log4net events it gets (Error and above, as ExceptionsHandlerInitializer sets it
+    /// up) for the bug report that LogReport writes.
     /// </summary>
     public class ReportLogAppender : AppenderSkeleton
     {
@@ -15,7 +14,6 @@ namespace log4net.Appender
         protected override void Append(LoggingEvent loggingEvent)
         {
             ReportedEvents.Add(RenderLoggingEvent(loggingEvent));
-            ExceptionsHandlerInitializer.ShowBugReportScreen();
         }
     }
 }
