@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using Newtonsoft.Json.Linq;
 using JsonCSharpClassGenerator;
 using ZennoNix;

@@ -9,6 +9,7 @@ using ZennoNix;
 using ZennoNix.UserProfile;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
+using LootsCollection = ZennoNix.Catalog.LootsCollection;
 using FishSpecies = ZennoNix.Catalog.FishSpecies;
 using Minigame;
 using iGUI;

@@ -268,7 +268,7 @@ public class ServicesInteractionManager
                 {
                     if (context != null && context.ContainsKey(_contextKeyAutoLoginResultHandler) && context[_contextKeyAutoLoginResultHandler] is Action<AutoLoginResult>)
                     {
-                        AutoLoginResult.LoginType loginType = SocialAuthState.Equals(SocialAuthorizationState.FBAuthorized) ? AutoLoginResult.LoginType.FB : AutoLoginResult.LoginType.Guest;
+                        AutoLoginResult.LoginType loginType = SocialAuthState.Equals(SocialAuthorizationState.FBAuthorized) ? AutoLoginResult.LoginType.Facebook : AutoLoginResult.LoginType.Guest;
                         ((Action<AutoLoginResult>)context[_contextKeyAutoLoginResultHandler]).Invoke(new AutoLoginResult(profile, loginType));
                     }
                     else if (context != null && context.ContainsKey(_contextKeyGuestLoginResultHandler) && context[_contextKeyGuestLoginResultHandler] is Action<GuestLoginResult>)

@@ -4,6 +4,7 @@ using Minigame;
 using ZennoNix;
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
+using FishSpecies = ZennoNix.Catalog.FishSpecies;
 using ZennoNix.UserProfile;
 using UnityEngine;
 

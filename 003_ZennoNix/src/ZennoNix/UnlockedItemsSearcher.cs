@@ -1,5 +1,6 @@
 using ZennoNix.Catalog;
 using ZennoNix.Catalog.XMLModel;
+using UnlockCondition = ZennoNix.Catalog.UnlockCondition;
 using Sponsor = ZennoNix.Catalog.Sponsor;
 using System;
 using System.Collections.Generic;

@@ -4,6 +4,9 @@ using System.Linq;
 using IxleNor;
 using iGUI;
 using ZennoNix.Catalog.XMLModel;
+using FishSpecies = ZennoNix.Catalog.FishSpecies;
+using Quest = ZennoNix.Catalog.Quest;
+using Sponsor = ZennoNix.Catalog.Sponsor;
 using ZennoNix.UserProfile;
 using ZennoNix.Catalog;
 
