@@ -23,7 +23,10 @@ static class Player
     /// <summary>Scene name to its objects: an object's name, then its component types.</summary>
     static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
     {
-        { "startup", new[] { new[] { "iGUI Root", "iGUICode_startup" }, new[] { "StartupLogicDirector", "StartupLogicDirector" } } },
+        // The first scene also holds the persistent objects whose Start must have run before the
+        // login scene uses them; DontDestroyOnLoadObject keeps them.
+        { "startup", new[] { new[] { "iGUI Root", "iGUICode_startup" }, new[] { "StartupLogicDirector", "StartupLogicDirector" },
+            new[] { "UserSessionManager", "UserSessionManager", "DontDestroyOnLoadObject" }, new[] { "LogReport", "LogReport", "DontDestroyOnLoadObject" } } },
         { "login", new[] { new[] { "iGUI Root", "iGUICode_login" }, new[] { "AuthorizationLogicDirector", "AuthorizationLogicDirector" } } },
         { "managementBootstrap", new[] { new[] { "iGUI Root", "iGUICode_managementBootstrap" }, new[] { "ManagementBootstraper", "ManagementBootstraper" } } },
         { "management", new[] { new[] { "Main Camera", "UnityEngine.Camera" }, new[] { "iGUI Root", "iGUICode_management" }, new[] { "ManagementLogicDirector", "ZennoNix.ManagementLogicDirector" } } },

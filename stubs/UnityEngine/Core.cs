@@ -112,6 +112,7 @@ namespace UnityEngine
         internal bool m_started;
         readonly List<Coroutine> m_coroutines = new List<Coroutine>();
         readonly List<KeyValuePair<string, float>> m_invokes = new List<KeyValuePair<string, float>>();
+        int m_invokeFrame = -1;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -126,6 +127,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time)
         {
             m_invokes.Add(new KeyValuePair<string, float>(methodName, Time.time + time));
+            m_invokeFrame = Time.frameCount;
         }
 
         internal void RunCoroutinesAndInvokes()
@@ -136,6 +138,8 @@ namespace UnityEngine
                 co.Step(this);
             }
             m_coroutines.RemoveAll(c => c.IsDone);
+            // An invoke runs on a later frame than the one it was asked in, after the object's Start.
+            if (m_invokeFrame == Time.frameCount || !m_started) return;
             foreach (var inv in m_invokes.ToArray())
             {
                 if (inv.Value > Time.time) continue;
@@ -445,20 +449,24 @@ namespace UnityEngine
         {
             FillSerializableFields(c, 0);
             if (c.transform.Depth > 8) return;
-            Transform layoutTop = null;
-            bool first = true;
-            foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-            {
-                if (!typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract || f.GetValue(c) != null
-                    || !f.IsDefined(typeof(HideInInspector), true)) continue;
-                var child = new GameObject(f.Name);
-                child.transform.parent = layoutTop != null && !IsKind(f.FieldType, "iGUIRoot") ? layoutTop : c.transform;
-                f.SetValue(c, f.FieldType == typeof(Transform) ? (object)child.transform : child.AddComponent(f.FieldType));
-                // The GUI designer lists a layout's top element first: when that is a container
-                // (other than a root), the later elements go inside it.
-                if (first && IsKind(f.FieldType, "iGUIContainer") && !IsKind(f.FieldType, "iGUIRoot")) layoutTop = child.transform;
-                first = false;
-            }
+            var fields = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
+                .Where(f => typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.GetValue(c) == null
+                    && f.IsDefined(typeof(HideInInspector), true)).ToList();
+            // A scene's GUI layout lies in its root; a prefab's lies in the first element the GUI
+            // designer lists, when that is a container.
+            var top = fields.FirstOrDefault(f => IsKind(f.FieldType, "iGUIRoot"))
+                ?? fields.Take(1).FirstOrDefault(f => IsKind(f.FieldType, "iGUIContainer"));
+            if (top != null) fields.Remove(top);
+            Transform layoutTop = top == null ? null : Fill(c, top, c.transform);
+            foreach (var f in fields) Fill(c, f, IsKind(f.FieldType, "iGUIRoot") ? c.transform : layoutTop ?? c.transform);
+        }
+
+        static Transform Fill(Component c, FieldInfo f, Transform parent)
+        {
+            var child = new GameObject(f.Name);
+            child.transform.parent = parent;
+            f.SetValue(c, f.FieldType == typeof(Transform) ? (object)child.transform : child.AddComponent(f.FieldType));
+            return child.transform;
         }
 
         /// <summary>Unity never leaves a public field of a [Serializable] class null: it makes one.</summary>

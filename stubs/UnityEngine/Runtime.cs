@@ -19,7 +19,8 @@ namespace UnityEngine
         static LogCallback s_logCallback;
 
         public static string loadedLevelName { get; internal set; }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        /// <summary>The stand-in is an Android player: the device is AndroidJavaClass.</summary>
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         public static bool isEditor { get { return false; } }
@@ -308,8 +309,15 @@ namespace UnityEngine
     {
         public static readonly List<string> Calls = new List<string>();
 
-        /// <summary>Answers to non-void static calls, by method name; none means an empty string.</summary>
-        public static readonly Dictionary<string, Func<object[], object>> Answers = new Dictionary<string, Func<object[], object>>();
+        /// <summary>
+        /// Answers to static calls, by method name: the app was started without a URL, and the
+        /// store holds no purchases.
+        /// </summary>
+        public static readonly Dictionary<string, Func<object[], object>> Answers = new Dictionary<string, Func<object[], object>>
+        {
+            { "getStartUpURL", args => "" },
+            { "RestoreTransactions", args => "{\"Purchases\":[]}" },
+        };
 
         readonly string m_className;
 
