@@ -19,8 +19,16 @@ namespace JsonCSharpClassGenerator
             return token as T;
         }
 
+        /// <summary>
+        /// JObject.Parse turns ISO date strings into date tokens; they are read back as the ISO
+        /// text they came from.
+        /// </summary>
         public static string ReadString(JToken token)
         {
+            if (token != null && token.Type == JTokenType.Date)
+            {
+                return ((DateTime)token).ToString("yyyy-MM-ddTHH:mm:ss.FFFFFFFK", System.Globalization.CultureInfo.InvariantCulture);
+            }
             return token == null ? null : (string)token;
         }
 
