@@ -38,7 +38,6 @@ public class ExceptionsHandlerInitializer {
         logger.ActivateOptions();
 
         log4net.Config.BasicConfigurator.Configure(logger);
-        var dbg = new log4net.Appender.ConsoleAppender(); dbg.Layout = layout; dbg.ActivateOptions(); log4net.Config.BasicConfigurator.Configure(dbg);
     }
 
     /// <summary>

@@ -505,7 +505,12 @@ namespace UnityEngine
         {
             var m = FindMessage(target.GetType(), message, args.Length);
             if (m == null) return;
-            try { m.Invoke(target, m.GetParameters().Length == 0 ? null : args); }
+            try
+            {
+                // A message that returns IEnumerator (such as Start) runs as a coroutine.
+                var routine = m.Invoke(target, m.GetParameters().Length == 0 ? null : args) as IEnumerator;
+                if (routine != null && target is MonoBehaviour) ((MonoBehaviour)target).StartCoroutine(routine);
+            }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 

@@ -26,7 +26,9 @@ namespace UnityEngine
         public WWW(string url, byte[] postData, Hashtable headers)
         {
             m_url = url;
-            ThreadPool.QueueUserWorkItem(_ => Fetch(postData, headers));
+            // A local file is read at once; a web request runs on a worker thread.
+            if (url.StartsWith("file://")) Fetch(postData, headers);
+            else ThreadPool.QueueUserWorkItem(_ => Fetch(postData, headers));
         }
 
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
