@@ -12,11 +12,15 @@ static class Frames
     public static void RunUntil(Func<bool> done, double seconds = 10)
     {
         var watch = Stopwatch.StartNew();
+        var last = watch.Elapsed.TotalSeconds;
         while (!done())
         {
             Assert.True(watch.Elapsed.TotalSeconds < seconds, "timed out waiting in the frame loop");
-            Host.Frame(0.05f);
-            Thread.Sleep(5);
+            Thread.Sleep(10);
+            // Game time follows real time, as in the player.
+            var now = watch.Elapsed.TotalSeconds;
+            Host.Frame((float)(now - last));
+            last = now;
         }
     }
 }

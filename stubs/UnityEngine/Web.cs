@@ -57,6 +57,14 @@ namespace UnityEngine
                 if (m_url.StartsWith("file://")) m_bytes = File.ReadAllBytes(LocalPath(m_url.Substring(7)));
                 else Request(new Uri(m_url), postData, headers);
             }
+            catch (WebException e) when (e.Status == WebExceptionStatus.ConnectFailure || e.Status == WebExceptionStatus.NameResolutionFailure)
+            {
+                m_error = "couldn't connect to host";
+            }
+            catch (WebException e) when (e.Status == WebExceptionStatus.Timeout)
+            {
+                m_error = "the operation timed out";
+            }
             catch (Exception e)
             {
                 if (m_error == null) m_error = e.Message;
