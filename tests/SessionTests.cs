@@ -1,8 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 using ZennoNix.UserProfile;
@@ -11,9 +8,8 @@ using ZennoNix.UserSession;
 /// <summary>Session and profile: the game's session classes against the game server stand-in.</summary>
 public class SessionTests : IDisposable
 {
-    Process m_server;
+    GameServerProcess m_server;
     string m_url;
-    readonly System.Collections.Generic.List<string> m_requests = new System.Collections.Generic.List<string>();
 
     public SessionTests()
     {
@@ -36,29 +32,9 @@ public class SessionTests : IDisposable
         if (m_url != null) api.Constants.API_URL = m_url;
     }
 
-    static void UseFreePort()
-    {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        api.Constants.API_URL = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-        probe.Stop();
-    }
-
-    void StartServer()
-    {
-        UseFreePort();
-        m_url = api.Constants.API_URL;
-        var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameServer.exe");
-        m_server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + api.Constants.API_URL)
-            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
-        m_server.OutputDataReceived += (o, e) => { lock (m_requests) m_requests.Add(e.Data); };
-        m_server.BeginOutputReadLine();
-        Frames.RunUntil(() => { lock (m_requests) return m_requests.Count > 0; });
-    }
-
     public void Dispose()
     {
-        if (m_server != null) { m_server.StandardInput.Close(); m_server.WaitForExit(5000); }
+        if (m_server != null) m_server.Dispose();
         Host.Reset();
     }
 
@@ -75,7 +51,9 @@ public class SessionTests : IDisposable
     [Fact]
     public void GuestLoginSetsTheClockAndGetsTheSavedProfileBack()
     {
-        StartServer();
+        m_server = new GameServerProcess();
+        m_url = m_server.Url;
+        api.Constants.API_URL = m_url;
         GetServerTimeResult time = null;
         UserSessionManager.GetInstance().GetServerTime(r => { time = r; MainTimer.InitTimer(r.Time); }, e => Assert.Fail(e.ErrorDescription));
         Frames.RunUntil(() => time != null);
@@ -89,7 +67,7 @@ public class SessionTests : IDisposable
         user.Profile.Coins = 1234;
         profiles.UpdateProfile();
         // The stand-in serves one request at a time, so a login after the save sees it.
-        Frames.RunUntil(() => { lock (m_requests) return m_requests.Contains("POST api/account/update"); });
+        Frames.RunUntil(() => m_server.Received("POST api/account/update"));
 
         // The next start logs in automatically, as the login scene does.
         Host.Reset();
@@ -104,7 +82,7 @@ public class SessionTests : IDisposable
     [Fact]
     public void ServerThatDoesNotAnswerLeadsToTheLostConnectionPath()
     {
-        UseFreePort();
+        api.Constants.API_URL = GameServerProcess.FreeUrl();
         bool lost = false;
         UserSessionManager.GetInstance().LostConnectionEvent += () => lost = true;
         UserSessionManager.GetInstance().GetServerTime(r => { }, e => { });

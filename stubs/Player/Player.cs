@@ -16,7 +16,7 @@ using System.Linq;
 using System.Threading;
 using UnityEngine;
 
-static class Player
+public static class Player
 {
     const float FrameSeconds = 1f / 30f;
 
@@ -114,7 +114,7 @@ static class Player
         Console.WriteLine("---");
     }
 
-    static void BuildScene(string scene)
+    public static void BuildScene(string scene)
     {
         string[][] objects;
         if (!Scenes.TryGetValue(scene, out objects))

@@ -424,7 +424,9 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears the frame state, for a fresh start.</summary>
         public static void Reset()
         {
-            foreach (var go in Objects.ToArray()) go.DestroyNow();
+            // OnDestroy handlers may make new objects; those go too.
+            for (int round = 0; Objects.Count > 0 && round < 10; round++)
+                foreach (var go in Objects.ToArray()) go.DestroyNow();
             Objects.Clear();
             s_pendingLevel = null;
             QuitRequested = false;
