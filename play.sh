@@ -9,6 +9,6 @@ coproc SERVER { exec mono stubs/GameServer/bin/Debug/net48/GameServer.exe http:/
 sleep 1
 status=0
 mono stubs/Player/bin/Debug/net48/Player.exe "$@" || status=$?
-exec {SERVER[1]}>&-
+if [ -n "${SERVER[1]:-}" ]; then exec {SERVER[1]}>&-; fi
 wait "$SERVER_PID" || true
 exit $status

@@ -112,10 +112,11 @@ public class iGUICode_gameSimulatorScene : MonoBehaviour
 		sfUser.Profile.EquippedItems.Lure = lureItem;
 		sfUser.Profile.EquippedItems.FishFinder = ff;
 
-		// The building goes into slot 2 of the field map and starts at the current timer time.
+		// The building goes into slot 6 of the field map (a new profile already has its bivvy
+		// place in slot 2) and starts at the current timer time.
 		UPBuilding UPBuildingObject4 = new UPBuilding(
 			CatalogManager.Shared.BuildingManager.GetBuilding("building.lostAndFound"), 
-			CatalogManager.Shared.PlayerSiteManager.FieldMap.GetBuildingSlot(2), MainTimer.Now);
+			CatalogManager.Shared.PlayerSiteManager.FieldMap.GetBuildingSlot(6), MainTimer.Now);
 		sfUser.Profile.Field.Buildings.AddObject(UPBuildingObject4);
 	}
 	
