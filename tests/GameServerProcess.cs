@@ -39,6 +39,12 @@ sealed class GameServerProcess : IDisposable
         lock (m_lines) return m_lines.Contains(request);
     }
 
+    /// <summary>How many times the stand-in has logged this request line.</summary>
+    public int Count(string request)
+    {
+        lock (m_lines) return m_lines.FindAll(l => l == request).Count;
+    }
+
     public void Dispose()
     {
         m_process.StandardInput.Close();
