@@ -13,6 +13,8 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Threading;
 using UnityEngine;
 
@@ -20,7 +22,12 @@ public static class Player
 {
     const float FrameSeconds = 1f / 30f;
 
-    /// <summary>Scene name to its objects: an object's name, then its component types.</summary>
+    /// <summary>
+    /// Scene name to its objects: an object's name ("Parent/Child" puts it under the object of
+    /// that path), then its components. A component is its type, then the values a designer set on
+    /// it, each "field=value" ("field.member=value" sets a member of a serializable field; a field
+    /// holding a component names the child object that holds it).
+    /// </summary>
     static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
     {
         // The first scene also holds the persistent objects whose Start must have run before the
@@ -29,10 +36,37 @@ public static class Player
             new[] { "UserSessionManager", "UserSessionManager", "DontDestroyOnLoadObject" }, new[] { "LogReport", "LogReport", "DontDestroyOnLoadObject" } } },
         { "login", new[] { new[] { "iGUI Root", "iGUICode_login" }, new[] { "AuthorizationLogicDirector", "AuthorizationLogicDirector" } } },
         { "managementBootstrap", new[] { new[] { "iGUI Root", "iGUICode_managementBootstrap" }, new[] { "ManagementBootstraper", "ManagementBootstraper" } } },
-        { "management", new[] { new[] { "Main Camera", "UnityEngine.Camera" }, new[] { "iGUI Root", "iGUICode_management" }, new[] { "ManagementLogicDirector", "ZennoNix.ManagementLogicDirector" } } },
+        // The fish farm: the camera with its pan and zoom behaviours, the field and the lakes with
+        // the building slots the catalog's FieldMap and lakes number.
+        { "management", new[] {
+            new[] { "Main Camera", "UnityEngine.Camera", "CameraPan", "CameraZoom", "CameraMouseTouchPan", "CameraPinchZoom", "CameraMouseZoom", "CameraSetup" },
+            new[] { "MOField", "MOField" } }
+            .Concat(Slots("MOField", "MOFieldBuildingSlot", 11))
+            .Concat(Lake("MOLakeSmallPond", "lake.smallPond", 2))
+            .Concat(Lake("MOLakeTropicalLake", "lake.tropicalLake", 3))
+            .Concat(new[] { new[] { "iGUI Root", "iGUI.iGUIRoot", "iGUICode_management" }, new[] { "ManagementLogicDirector", "ZennoNix.ManagementLogicDirector" }, new[] { "DebugCheats", "DebugCheats" } })
+            .ToArray() },
         { "minigameBootstrap", new[] { new[] { "iGUI Root", "iGUICode_minigameBootstrap" }, new[] { "MiniGameBootstraper", "MiniGameBootstraper" } } },
         { "bugReport", new[] { new[] { "iGUI Root", "iGUICode_bugReport" } } },
     };
+
+    /// <summary>A lake on the farm: its catalog id, the collider button it is clicked by, its centre and its slots.</summary>
+    static IEnumerable<string[]> Lake(string name, string lakeId, int slots)
+    {
+        return new[] { new[] { name, "MOLake lakeReference.id=" + lakeId }, new[] { name + "/Button", "UnityEngine.Collider", "ColliderButton" }, new[] { name + "/LakeCenter" } }
+            .Concat(Slots(name, "MOLakeBuildingSlot", slots));
+    }
+
+    /// <summary>Building slots 1..count under a field or lake, each with its background and selection frame sprites.</summary>
+    static IEnumerable<string[]> Slots(string parent, string slotType, int count)
+    {
+        return Enumerable.Range(1, count).SelectMany(i => new[]
+        {
+            new[] { parent + "/Slot" + i + "/background", "tk2dSprite" },
+            new[] { parent + "/Slot" + i + "/selectionFrame", "tk2dSprite" },
+            new[] { parent + "/Slot" + i, slotType + " index=" + i + " background=background selectionFrame=selectionFrame" },
+        });
+    }
 
     /// <summary>A fishing location's scene (any other name).</summary>
     static readonly string[][] FishingScene =
@@ -45,6 +79,7 @@ public static class Player
     static int Main(string[] args)
     {
         Host.SceneBuilder += BuildScene;
+        Host.FieldInitializer = SetDesignerValues;
         new Thread(ReadCommands) { IsBackground = true }.Start();
         Application.LoadLevel(args.Length > 0 ? args[0] : "startup");
         float waitUntil = 0;
@@ -119,20 +154,75 @@ public static class Player
         string[][] objects;
         if (!Scenes.TryGetValue(scene, out objects))
             objects = FindType("iGUICode_" + scene) != null ? new[] { new[] { "iGUI Root", "iGUICode_" + scene } } : FishingScene;
+        // As from a scene file: every object is there before the first Awake, and a component has
+        // its designer-set values (a reference to a component of a row above) before its Awake.
+        var made = new Dictionary<string, GameObject>();
+        foreach (var obj in objects) Made(made, obj[0]);
         foreach (var obj in objects)
-        {
-            var go = new GameObject(obj[0]);
-            foreach (var typeName in obj.Skip(1))
+            foreach (var component in obj.Skip(1))
             {
-                var type = FindType(typeName);
-                if (type == null) Console.WriteLine("player: " + typeName + " is not in the build");
-                else go.AddComponent(type);
+                var parts = component.Split(' ');
+                var type = FindType(parts[0]);
+                if (type == null) { Console.WriteLine("player: " + parts[0] + " is not in the build"); continue; }
+                s_values = parts.Skip(1).ToArray();
+                try { made[obj[0]].AddComponent(type); }
+                finally { s_values = null; }
+            }
+    }
+
+    /// <summary>The object of that path, made (with its parents) when first named.</summary>
+    static GameObject Made(Dictionary<string, GameObject> made, string path)
+    {
+        GameObject go;
+        if (made.TryGetValue(path, out go)) return go;
+        var slash = path.LastIndexOf('/');
+        go = new GameObject(path.Substring(slash + 1));
+        if (slash >= 0) go.transform.parent = Made(made, path.Substring(0, slash)).transform;
+        return made[path] = go;
+    }
+
+    /// <summary>The values the scene table gives the component being added, "field=value" each.</summary>
+    static string[] s_values;
+
+    /// <summary>Restores the designer-set values of a new component (before its Awake), then the engine's blank elements.</summary>
+    static void SetDesignerValues(Component c)
+    {
+        foreach (var assignment in s_values ?? new string[0])
+        {
+            var eq = assignment.IndexOf('=');
+            var path = assignment.Substring(0, eq).Split('.');
+            var text = assignment.Substring(eq + 1);
+            object target = c;
+            for (int i = 0; i < path.Length; i++)
+            {
+                var field = target.GetType().GetField(path[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (i < path.Length - 1)
+                {
+                    var inner = field.GetValue(target);
+                    if (inner == null) field.SetValue(target, inner = FormatterServices.GetUninitializedObject(field.FieldType));
+                    target = inner;
+                }
+                else field.SetValue(target, Parse(c, field.FieldType, text));
             }
         }
+        Host.FillDesignerFields(c);
+    }
+
+    static object Parse(Component c, Type type, string text)
+    {
+        if (typeof(Component).IsAssignableFrom(type))
+        {
+            var t = c.transform;
+            foreach (var name in text.Split('/')) t = t.FindChild(name);
+            return t.GetComponent(type);
+        }
+        if (type.IsEnum) return Enum.Parse(type, text);
+        return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     static Type FindType(string name)
     {
-        return typeof(ApiWrapper).Assembly.GetType(name) ?? typeof(Camera).Assembly.GetType(name);
+        return typeof(ApiWrapper).Assembly.GetType(name) ?? typeof(Camera).Assembly.GetType(name) ?? typeof(tk2dSprite).Assembly.GetType(name)
+            ?? typeof(iGUI.iGUIRoot).Assembly.GetType(name);
     }
 }

@@ -295,7 +295,6 @@ namespace UnityEngine
         }
 
         internal Transform Root { get { return m_parent == null ? this : m_parent.Root; } }
-        internal int Depth { get { return m_parent == null ? 0 : m_parent.Depth + 1; } }
 
         public Vector3 position
         {
@@ -371,8 +370,9 @@ namespace UnityEngine
         /// <summary>
         /// Called for each new component before its Awake, as Unity restores the references a
         /// designer set. No scene or prefab data is here, so by default each null
-        /// [HideInInspector] public field of a component type gets a blank child object named
-        /// after the field, holding that component.
+        /// [HideInInspector] public field of a component type, and each null public field holding
+        /// a GUI (iGUI) element, gets a blank child object named after the field, holding that
+        /// component.
         /// </summary>
         public static Action<Component> FieldInitializer = FillDesignerFields;
 
@@ -450,24 +450,32 @@ namespace UnityEngine
         public static void FillDesignerFields(Component c)
         {
             FillSerializableFields(c, 0);
-            if (c.transform.Depth > 8) return;
+            // A blank element whose type is being filled already gets no blank elements of its
+            // own, so a type that holds itself does not nest forever.
+            if (s_filling.Contains(c.GetType())) return;
             var fields = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
                 .Where(f => typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.GetValue(c) == null
-                    && f.IsDefined(typeof(HideInInspector), true)).ToList();
+                    && (f.IsDefined(typeof(HideInInspector), true) || IsKind(f.FieldType, "iGUIElement"))).ToList();
             // A scene's GUI layout lies in its root; a prefab's lies in the first element the GUI
-            // designer lists, when that is a container.
+            // designer lists, when that is a container. Images listed before it (a backdrop) lie
+            // in it too.
             var top = fields.FirstOrDefault(f => IsKind(f.FieldType, "iGUIRoot"))
-                ?? fields.Take(1).FirstOrDefault(f => IsKind(f.FieldType, "iGUIContainer"));
+                ?? fields.SkipWhile(f => IsKind(f.FieldType, "iGUIImage")).Take(1).FirstOrDefault(f => IsKind(f.FieldType, "iGUIContainer"));
             if (top != null) fields.Remove(top);
             Transform layoutTop = top == null ? null : Fill(c, top, c.transform);
             foreach (var f in fields) Fill(c, f, IsKind(f.FieldType, "iGUIRoot") ? c.transform : layoutTop ?? c.transform);
         }
 
+        /// <summary>The types whose blank elements are being made.</summary>
+        static readonly HashSet<Type> s_filling = new HashSet<Type>();
+
         static Transform Fill(Component c, FieldInfo f, Transform parent)
         {
             var child = new GameObject(f.Name);
             child.transform.parent = parent;
-            f.SetValue(c, f.FieldType == typeof(Transform) ? (object)child.transform : child.AddComponent(f.FieldType));
+            bool outer = s_filling.Add(c.GetType());
+            try { f.SetValue(c, f.FieldType == typeof(Transform) ? (object)child.transform : child.AddComponent(f.FieldType)); }
+            finally { if (outer) s_filling.Remove(c.GetType()); }
             return child.transform;
         }
 
