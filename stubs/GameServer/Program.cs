@@ -1,8 +1,9 @@
 // GameServer: a stand-in for the game's server, NOT the real server. It answers the HTTP paths the
 // client in 001_api calls (shared/survey/server.md, section 3) so that the client can run. All data
-// (accounts, profiles, sessions, queued events) is kept in memory and lost when it stops.
+// (accounts, profiles, sessions, queued events) is kept in memory; when a state file is given, the
+// accounts are also written to it after each request and read back at the next start.
 //
-// Usage: GameServer.exe [prefix]   (default http://127.0.0.1:9000/, the address in Constants.cs)
+// Usage: GameServer.exe [prefix [statefile]]   (default http://127.0.0.1:9000/, the address in Constants.cs)
 // It stops when its standard input closes or on Ctrl+C.
 using System;
 using System.Collections.Generic;
@@ -47,6 +48,33 @@ namespace GameServer
         Account lastLoggedIn; // used when a request carries no cookie at all
         int nextUserId = 1, nextEventId = 1;
         readonly Random random = new Random();
+
+        /// <summary>The accounts, their logins, profiles and pending events, as JSON.</summary>
+        public string SaveState()
+        {
+            var accounts = new JArray(accountsById.Values.Select(a => new JObject
+            {
+                ["userId"] = a.UserId,
+                ["logins"] = new JArray(accountsByLogin.Where(kv => kv.Value == a).Select(kv => kv.Key)),
+                ["profile"] = a.Profile,
+                ["events"] = new JArray(a.Events),
+            }));
+            return new JObject { ["nextUserId"] = nextUserId, ["nextEventId"] = nextEventId, ["accounts"] = accounts }.ToString(Formatting.None);
+        }
+
+        public void LoadState(string text)
+        {
+            var state = Parse(text);
+            nextUserId = (int)state["nextUserId"];
+            nextEventId = (int)state["nextEventId"];
+            foreach (JObject a in state["accounts"])
+            {
+                var account = new Account { UserId = (string)a["userId"], Profile = a["profile"] };
+                account.Events.AddRange(a["events"].Cast<JObject>());
+                accountsById[account.UserId] = account;
+                foreach (var login in a["logins"]) accountsByLogin[(string)login] = account;
+            }
+        }
 
         static string Now() { return DateTime.Now.ToString(TimeFormat, CultureInfo.InvariantCulture); }
         string NewEventId() { return "e" + nextEventId++; }
@@ -246,6 +274,8 @@ namespace GameServer
             Console.WriteLine("GameServer stand-in listening on " + prefix);
 
             var server = new Server();
+            string stateFile = args.Length > 1 ? args[1] : null;
+            if (stateFile != null && File.Exists(stateFile)) server.LoadState(File.ReadAllText(stateFile));
             while (true)
             {
                 var pending = listener.BeginGetContext(null, null);
@@ -254,6 +284,7 @@ namespace GameServer
                 try { context = listener.EndGetContext(pending); }
                 catch (Exception e) { Console.Error.WriteLine("GameServer: " + e.Message); continue; }
                 Serve(server, context, basePath);
+                if (stateFile != null) File.WriteAllText(stateFile, server.SaveState());
             }
             listener.Close();
             Console.WriteLine("GameServer stand-in stopped");
