@@ -220,6 +220,8 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return Components.FirstOrDefault(type.IsInstanceOfType); }
 
+        public T[] GetComponents<T>() where T : class { return Components.OfType<T>().ToArray(); }
+
         public T GetComponentInChildren<T>() where T : class { return ComponentsInChildren<T>().FirstOrDefault(); }
 
         internal T[] ComponentsInChildren<T>() where T : class

@@ -1,6 +1,7 @@
 // Stand-in for the iGUI library, not the library: the loading indicator, the two empty
 // namespaces the game imports, and the host's view of the GUI (what is shown, and a click).
 using System;
+using System.Reflection;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -70,6 +71,23 @@ namespace iGUI
             return false;
         }
 
+        /// <summary>
+        /// A click action set in the GUI designer: the method NAME_Click of a script on the
+        /// button's own object or on one above it, taking the button.
+        /// </summary>
+        static iGUIEventCallback DesignerClickHandler(iGUIElement button)
+        {
+            for (var t = button.transform; t != null; t = t.parent)
+                foreach (var script in t.gameObject.GetComponents<MonoBehaviour>())
+                {
+                    var method = script.GetType().GetMethod(button.name + "_Click", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    var parameters = method == null ? null : method.GetParameters();
+                    if (parameters != null && parameters.Length == 1 && parameters[0].ParameterType.IsInstanceOfType(button))
+                        return caller => method.Invoke(script, new object[] { caller });
+                }
+            return null;
+        }
+
         public static bool Click(string name)
         {
             var shown = ShownElements();
@@ -78,9 +96,10 @@ namespace iGUI
             {
                 var callback = e is iGUIButton ? ((iGUIButton)e).clickCallback
                     : e is iGUIImage ? ((iGUIImage)e).clickCallback : null;
+                if (callback == null && e is iGUIButton) callback = DesignerClickHandler(e);
                 if (e.name != name || IsPassive(e) || callback == null || (modal != null && !e.IsInside(modal))) continue;
                 try { callback(e); }
-                catch (Exception ex) { UnityEngine.Debug.LogException(ex); }
+                catch (Exception ex) { UnityEngine.Debug.LogException(ex is TargetInvocationException ? ex.InnerException : ex); }
                 return true;
             }
             return false;
