@@ -388,6 +388,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.frameCount++;
+            AndroidJavaObject.DeliverMessages();
             foreach (var c in LiveBehaviours())
                 if (c && !c.m_started) { c.m_started = true; Send(c, "Start"); }
             foreach (var c in LiveBehaviours()) if (c) Send(c, "Update");
@@ -432,6 +433,7 @@ namespace UnityEngine
             Objects.Clear();
             s_pendingLevel = null;
             QuitRequested = false;
+            AndroidJavaObject.Reset();
         }
 
         internal static bool IsReady(object wait)

@@ -302,22 +302,39 @@ namespace UnityEngine
     public sealed class ExecuteInEditMode : Attribute { }
 
     /// <summary>
-    /// The Android device: static calls on a Java class are recorded in Calls. The billing side
-    /// answers unpaid: a purchase is reported failed, unless a test's own call sets PurchaseAnswer.
+    /// The Android device: static calls on a Java class are recorded in Calls, and answered by
+    /// Answers. The game activity's billing side answers as a device whose store supports billing,
+    /// lists every asked product and is not paid: a purchase is reported cancelled, unless a test's
+    /// own call sets PaysPurchases. It answers as the Java side does, by a message to the
+    /// AndroidStoreKitManager object on a later frame. Notifications are only recorded.
     /// </summary>
     public class AndroidJavaObject
     {
         public static readonly List<string> Calls = new List<string>();
 
+        /// <summary>Whether a purchase is paid; the stand-in's store is not, until a test says so.</summary>
+        public static bool PaysPurchases;
+
+        /// <summary>The store's paid and not yet consumed purchases, as purchase JSON.</summary>
+        public static readonly List<string> OwnedPurchases = new List<string>();
+
         /// <summary>
         /// Answers to static calls, by method name: the app was started without a URL, and the
-        /// store holds no purchases.
+        /// billing calls are answered as described above.
         /// </summary>
         public static readonly Dictionary<string, Func<object[], object>> Answers = new Dictionary<string, Func<object[], object>>
         {
             { "getStartUpURL", args => "" },
-            { "RestoreTransactions", args => "{\"Purchases\":[]}" },
+            { "IsAndroidIAPSupported", args => Billing("IsAndroidIAPSupportedCallback", "true") },
+            { "RequestPurchaseItemDescriptions", args => Billing("RequestPurchaseItemDescriptionsCallback",
+                "{\"Details\":[" + string.Join(",", Convert.ToString(args[0]).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                    .Select(id => "{\"productId\":" + Quote(id) + ",\"price\":\"$0.99\"}").ToArray()) + "]}") },
+            { "MakePurchase", args => PaysPurchases ? Billing("MakePurchaseCallback", Buy(Convert.ToString(args[0]))) : Billing("MakePurchaseCancelledCallback", "") },
+            { "ConsumePurchase", args => Billing("ConsumePurchaseCallback", Consume(Convert.ToString(args[0]))) },
+            { "RestoreTransactions", args => "{\"Purchases\":[" + string.Join(",", OwnedPurchases.ToArray()) + "]}" },
         };
+
+        static readonly List<KeyValuePair<string, string>> s_messages = new List<KeyValuePair<string, string>>();
 
         readonly string m_className;
 
@@ -340,6 +357,54 @@ namespace UnityEngine
         void Record(string methodName, object[] args)
         {
             Calls.Add(m_className + "." + methodName + "(" + string.Join(", ", args.Select(a => Convert.ToString(a)).ToArray()) + ")");
+        }
+
+        /// <summary>Queues the Java side's message to the store kit object for the next frame.</summary>
+        static object Billing(string callback, string payload)
+        {
+            s_messages.Add(new KeyValuePair<string, string>(callback, payload));
+            return null;
+        }
+
+        static string Buy(string sku)
+        {
+            var token = Guid.NewGuid().ToString("N");
+            var purchase = "{\"orderId\":" + Quote("GPA." + token.Substring(0, 16)) + ",\"packageName\":\"com.brilarex.fishing\",\"sku\":" + Quote(sku)
+                + ",\"purchaseTime\":" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ",\"purchaseState\":0,\"developerPayload\":\"\",\"token\":" + Quote(token) + "}";
+            OwnedPurchases.Add(purchase);
+            return purchase;
+        }
+
+        /// <summary>Removes the purchase with the given purchase JSON's token from the store.</summary>
+        static string Consume(string purchaseJson)
+        {
+            var token = System.Text.RegularExpressions.Regex.Match(purchaseJson, "\"token\"\\s*:\\s*\"([^\"]*)\"").Groups[1].Value;
+            OwnedPurchases.RemoveAll(p => p.Contains("\"token\":" + Quote(token)));
+            return purchaseJson;
+        }
+
+        static string Quote(string s) { return "\"" + s.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\""; }
+
+        /// <summary>Sends the queued billing messages, as the Java side's UnitySendMessage does.</summary>
+        internal static void DeliverMessages()
+        {
+            var messages = s_messages.ToArray();
+            s_messages.Clear();
+            foreach (var m in messages)
+            {
+                Debug.Log("Device: AndroidStoreKitManager." + m.Key + "(" + m.Value + ")");
+                var target = GameObject.Find("AndroidStoreKitManager");
+                if (target != null) target.SendMessage(m.Key, m.Value);
+                else Debug.LogWarning("SendMessage: object AndroidStoreKitManager not found");
+            }
+        }
+
+        /// <summary>A fresh device: no queued messages, no owned purchases, unpaid.</summary>
+        internal static void Reset()
+        {
+            s_messages.Clear();
+            OwnedPurchases.Clear();
+            PaysPurchases = false;
         }
     }
 
