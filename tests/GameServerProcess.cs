@@ -11,11 +11,12 @@ sealed class GameServerProcess : IDisposable
     readonly Process m_process;
     readonly List<string> m_lines = new List<string>();
 
-    public GameServerProcess()
+    /// <param name="stateFile">Where the stand-in writes its accounts after each request (none by default).</param>
+    public GameServerProcess(string stateFile = null)
     {
         Url = FreeUrl();
         var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameServer.exe");
-        m_process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Url)
+        m_process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Url + (stateFile == null ? "" : " \"" + stateFile + "\""))
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
         m_process.OutputDataReceived += (o, e) => { lock (m_lines) m_lines.Add(e.Data); };
         m_process.BeginOutputReadLine();

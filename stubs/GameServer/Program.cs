@@ -142,7 +142,11 @@ namespace GameServer
             Account account;
             if (!accountsByLogin.TryGetValue(key, out account))
             {
-                account = new Account { UserId = "u" + nextUserId++ };
+                // The real server names a Facebook player "fb_" + the Facebook user id (the client's
+                // const.fb_prefix, FriendsLogicHelper); the Facebook stand-in's token carries that id.
+                string token = authType == "fbk" ? (string)request.SelectToken("authParams.authToken") ?? "" : "";
+                string fbUserId = token.StartsWith("standin-token-") ? token.Substring("standin-token-".Length) : null;
+                account = new Account { UserId = fbUserId != null && !accountsById.ContainsKey("fb_" + fbUserId) ? "fb_" + fbUserId : "u" + nextUserId++ };
                 accountsByLogin[key] = account;
                 accountsById[account.UserId] = account;
             }

@@ -28,6 +28,12 @@ public class FBAndroidBinding
     public static string StandInLastDialog;
     public static Dictionary<string, string> StandInLastDialogParameters;
 
+    /// <summary>
+    /// Test hook: while set, read instead of the setting file (the same key=value lines), so a test
+    /// can sign in as another local user or make the sign-in fail. Null by default.
+    /// </summary>
+    public static string StandInSettingsText;
+
     static FBAndroidBinding s_shared;
     static int s_requestCount;
 
@@ -52,6 +58,7 @@ public class FBAndroidBinding
         StandInRequestRecipients = new string[0];
         StandInLastDialog = null;
         StandInLastDialogParameters = null;
+        StandInSettingsText = null;
     }
 
     public string AppId { get; private set; }
@@ -292,10 +299,15 @@ internal class FacebookStandInSettings
     public static FacebookStandInSettings Load()
     {
         var s = new FacebookStandInSettings();
-        var asset = Resources.Load("_Configs/facebook_standin") as TextAsset;
-        if (asset == null) return s;
+        string text = FBAndroidBinding.StandInSettingsText;
+        if (text == null)
+        {
+            var asset = Resources.Load("_Configs/facebook_standin") as TextAsset;
+            if (asset == null) return s;
+            text = asset.text;
+        }
         s.Found = true;
-        foreach (var raw in asset.text.Split('\n'))
+        foreach (var raw in text.Split('\n'))
         {
             string line = raw.Trim();
             if (line.Length == 0 || line.StartsWith(";") || line.StartsWith("#")) continue;
