@@ -422,7 +422,13 @@ namespace UnityEngine
             if (SceneBuilder != null) SceneBuilder(name);
         }
 
-        public static void Quit() { QuitRequested = true; }
+        /// <summary>As Unity quits: the scripts get OnApplicationQuit and PlayerPrefs are written.</summary>
+        public static void Quit()
+        {
+            QuitRequested = true;
+            foreach (var c in LiveBehaviours()) if (c) Send(c, "OnApplicationQuit");
+            PlayerPrefs.Save();
+        }
 
         /// <summary>Destroys every object and clears the frame state, for a fresh start.</summary>
         public static void Reset()
