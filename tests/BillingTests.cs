@@ -23,14 +23,7 @@ public class BillingTests : IDisposable
     {
         Host.Reset();
         AndroidJavaObject.Calls.Clear();
-        Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.GetTempFileName());
-        PlayerPrefs.DeleteAll();
-        CatalogManager.Initialize("_Catalog/Catalog");
-        m_server = new GameServerProcess();
-        new GameObject("UserSessionManager").AddComponent<UserSessionManager>();
-        Host.Frame(0.05f);
-        ServerAPIManager.GetInstance();
-        api.Constants.API_URL = m_server.Url;
+        m_server = GameStart.WithServer();
     }
 
     public void Dispose()
@@ -42,14 +35,7 @@ public class BillingTests : IDisposable
     /// <summary>Logs a guest in and manages its profile, as the login scene does.</summary>
     UPProfile StartSession()
     {
-        GetServerTimeResult time = null;
-        UserSessionManager.GetInstance().GetServerTime(r => { time = r; MainTimer.InitTimer(r.Time); }, e => Assert.Fail(e.ErrorDescription));
-        Frames.RunUntil(() => time != null);
-        UPUser user = null;
-        GuestLoginError failure = null;
-        UserSessionManager.GetInstance().LoginGuest(false, r => user = r.Profile, e => failure = e);
-        Frames.RunUntil(() => user != null || failure != null);
-        Assert.Null(failure);
+        var user = GameStart.GuestLogin();
         UserProfileManager.GetInstance().SetProfile(user);
         Buy4MoneyManager.SharedInstance.Init();
         return user.Profile;

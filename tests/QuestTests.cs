@@ -22,15 +22,7 @@ public class QuestTests : IDisposable
 
     public QuestTests()
     {
-        Host.Reset();
-        Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.GetTempFileName());
-        PlayerPrefs.DeleteAll();
-        CatalogManager.Initialize("_Catalog/Catalog");
-        m_server = new GameServerProcess();
-        new GameObject("UserSessionManager").AddComponent<UserSessionManager>();
-        Host.Frame(0.05f);
-        ServerAPIManager.GetInstance();
-        api.Constants.API_URL = m_server.Url;
+        m_server = GameStart.WithServer();
     }
 
     public void Dispose()
@@ -48,15 +40,7 @@ public class QuestTests : IDisposable
     /// </summary>
     UPProfile StartSession(Action<UPProfile> setUp)
     {
-        // The login scene sets the clock from the server before logging in.
-        GetServerTimeResult time = null;
-        UserSessionManager.GetInstance().GetServerTime(r => { time = r; MainTimer.InitTimer(r.Time); }, e => Assert.Fail(e.ErrorDescription));
-        Frames.RunUntil(() => time != null);
-        UPUser user = null;
-        GuestLoginError failure = null;
-        UserSessionManager.GetInstance().LoginGuest(false, r => user = r.Profile, e => failure = e);
-        Frames.RunUntil(() => user != null || failure != null);
-        Assert.Null(failure);
+        var user = GameStart.GuestLogin();
         setUp(user.Profile);
         UserProfileManager.GetInstance().SetProfile(user);
         QuestsManager.SharedInstance.Init();

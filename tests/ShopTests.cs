@@ -22,15 +22,7 @@ public class ShopTests : IDisposable
 
     public ShopTests()
     {
-        Host.Reset();
-        Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.GetTempFileName());
-        PlayerPrefs.DeleteAll();
-        CatalogManager.Initialize("_Catalog/Catalog");
-        m_server = new GameServerProcess();
-        new GameObject("UserSessionManager").AddComponent<UserSessionManager>();
-        Host.Frame(0.05f);
-        ServerAPIManager.GetInstance();
-        api.Constants.API_URL = m_server.Url;
+        m_server = GameStart.WithServer();
     }
 
     public void Dispose()
@@ -42,14 +34,7 @@ public class ShopTests : IDisposable
     /// <summary>Logs a guest in, lets the test change the profile, and sets it as the session's.</summary>
     UPProfile StartSession(Action<UPProfile> setUp)
     {
-        GetServerTimeResult time = null;
-        UserSessionManager.GetInstance().GetServerTime(r => { time = r; MainTimer.InitTimer(r.Time); }, e => Assert.Fail(e.ErrorDescription));
-        Frames.RunUntil(() => time != null);
-        UPUser user = null;
-        GuestLoginError failure = null;
-        UserSessionManager.GetInstance().LoginGuest(false, r => user = r.Profile, e => failure = e);
-        Frames.RunUntil(() => user != null || failure != null);
-        Assert.Null(failure);
+        var user = GameStart.GuestLogin();
         setUp(user.Profile);
         UserProfileManager.GetInstance().SetProfile(user);
         m_row = new GameObject("iGUI Root").AddComponent<iGUIRoot>().addElement<iGUIContainer>("containerRow1");
