@@ -102,10 +102,7 @@ public class BugReportTests : IDisposable
     /// <summary>The startup scene's session manager, pointed at the test's server.</summary>
     void StartSession()
     {
-        new GameObject("UserSessionManager").AddComponent<UserSessionManager>();
-        Host.Frame(0.05f);
-        ServerAPIManager.GetInstance();
-        api.Constants.API_URL = m_server.Url;
+        GameStart.SessionManager(m_server.Url);
     }
 
     /// <summary>

@@ -62,10 +62,7 @@ public class FacebookTests : IDisposable
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(folder, "PlayerPrefs.txt"));
         // The values in memory belong to the last device; this one starts blank (a new device id).
         PlayerPrefs.DeleteAll();
-        new GameObject("UserSessionManager").AddComponent<UserSessionManager>();
-        Host.Frame(0.05f);
-        ServerAPIManager.GetInstance();
-        api.Constants.API_URL = m_server.Url;
+        GameStart.SessionManager(m_server.Url);
         GetServerTimeResult time = null;
         UserSessionManager.GetInstance().GetServerTime(r => { time = r; MainTimer.InitTimer(r.Time); }, e => Assert.Fail(e.ErrorDescription));
         Frames.RunUntil(() => time != null);
@@ -144,10 +141,7 @@ public class FacebookTests : IDisposable
         Host.Reset();
         FBAndroidBinding.StandInReset();
         FBAndroidBinding.StandInSettingsText = StandIn("100001", "Sam Angler");
-        new GameObject("UserSessionManager").AddComponent<UserSessionManager>();
-        Host.Frame(0.05f);
-        ServerAPIManager.GetInstance();
-        api.Constants.API_URL = m_server.Url;
+        GameStart.SessionManager(m_server.Url);
         UPUser upgraded = null;
         GuestProfileUpgradeError upgradeError = null;
         UserSessionManager.GetInstance().LoginGuest(false, result =>
