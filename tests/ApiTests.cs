@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -19,11 +18,7 @@ public class ApiTests : IDisposable
     {
         Host.Reset();
         api.Session.ClearSessionCookie();
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        api.Constants.API_URL = "http://127.0.0.1:" + port + "/";
+        api.Constants.API_URL = GameServerProcess.FreeUrl();
         m_listener.Prefixes.Add(api.Constants.API_URL);
         m_listener.Start();
         new Thread(Serve) { IsBackground = true }.Start();
