@@ -1,0 +1,254 @@
+using System;
+using System.Linq;
+using iGUI;
+using UnityEngine;
+using Xunit;
+using ZennoNix;
+using ZennoNix.Catalog;
+using FishSpeciesAmount = ZennoNix.Catalog.XMLModel.FishSpeciesAmount;
+using ZennoNix.Common;
+using ZennoNix.Management;
+using ZennoNix.UserProfile;
+
+/// <summary>
+/// The management scene (jobs 13, 14, 15, 22, 23): the shipped catalog on a guest's profile, through
+/// the profile managers, the scene's building objects and features, and the lottery and sponsor
+/// managers, as the management scene joins them. Time is moved by MainTimer, not waited for.
+/// </summary>
+public class ManagementTests : IDisposable
+{
+    readonly GameServerProcess m_server;
+
+    public ManagementTests()
+    {
+        m_server = GameStart.WithServer();
+    }
+
+    public void Dispose()
+    {
+        // The lottery manager and the game events outlive scenes; unsubscribe as logout does.
+        LotteryManager.SharedInstance.Reset();
+        m_server.Dispose();
+        Host.Reset();
+    }
+
+    static CatalogManager Catalog { get { return CatalogManager.Shared; } }
+    static UserProfileManager Manager { get { return UserProfileManager.GetInstance(); } }
+
+    /// <summary>Logs a guest in, lets the test change the profile, and sets it as the session's.</summary>
+    static UPProfile StartSession(Action<UPProfile> setUp)
+    {
+        var user = GameStart.GuestLogin();
+        setUp(user.Profile);
+        Manager.SetProfile(user);
+        return user.Profile;
+    }
+
+    /// <summary>A field building slot of the management scene: under the MOField, with its sprites.</summary>
+    static MOFieldBuildingSlot FieldSlot(int index)
+    {
+        var field = new GameObject("MOField").AddComponent<MOField>();
+        var slot = new GameObject("Slot" + index);
+        slot.transform.parent = field.transform;
+        var script = slot.AddComponent<MOFieldBuildingSlot>();
+        script.index = index;
+        script.background = new GameObject("background").AddComponent<tk2dSprite>();
+        script.selectionFrame = new GameObject("selectionFrame").AddComponent<tk2dSprite>();
+        return script;
+    }
+
+    /// <summary>
+    /// Builds in a slot as BuildingsController.CreateBuildingInSlot does: one energy and ten
+    /// experience in the same profile update as the purchase.
+    /// </summary>
+    static MOBuilding Build(MOBuildingSlot slot, Building building)
+    {
+        Assert.True(Manager.Resource.GetCurrentEnergy() >= 1);
+        Manager.BeginUpdate();
+        Manager.Resource.ChangeEnergy(-1);
+        Manager.Resource.AddExperience(10);
+        var placed = MOBuilding.BuyBuilding(slot, building);
+        Manager.EndUpdate();
+        return placed;
+    }
+
+    int Saves { get { return m_server.Count("POST api/account/update"); } }
+
+    [Fact]
+    public void BuildingInASlotCostsItsCatalogPriceAndOneEnergyAndGivesExperience()
+    {
+        var profile = StartSession(p => { p.Level = 2; p.Coins = 1000; });
+        var cafe = Catalog.BuildingManager.GetBuilding("building.cafe");
+        var slot = FieldSlot(1);
+        int energy = Manager.Resource.GetCurrentEnergy(), experience = profile.Experience, saves = Saves;
+
+        var placed = Build(slot, cafe);
+
+        Assert.Equal(1000 - cafe.XmlModel.Cost.Coins, profile.Coins);
+        Assert.Equal(energy - 1, Manager.Resource.GetCurrentEnergy());
+        Assert.Equal(experience + 10, profile.Experience);
+        Assert.Same(placed, slot.BuildingObject);
+        Assert.Same(placed.BuildingState, profile.Field.Buildings.Objects.Single(b => b.Slot == slot.GetSlotInfo()));
+        Assert.Equal(cafe, placed.BuildingState.Type);
+        Frames.RunUntil(() => Saves > saves);
+    }
+
+    [Fact]
+    public void CoinsBuildingPaysWhenItsPeriodIsOverAndNotBefore()
+    {
+        var profile = StartSession(p => { p.Level = 2; p.Coins = 1000; });
+        var cafe = Catalog.BuildingManager.GetBuilding("building.cafe");
+        var income = cafe.Abilities.OfType<CoinsIncome>().Single();
+        DateTime built = MainTimer.Now;
+        var placed = Build(FieldSlot(1), cafe);
+        int coins = profile.Coins;
+
+        // The feature the building object makes for its CoinsIncome ability, on the scene's site view.
+        new GameObject("Main Camera").AddComponent<Camera>();
+        var siteView = new SiteViewController(new GameObject("iGUI Root").AddComponent<iGUIRoot>().addElement<iGUIContainer>("siteViewContainer"));
+        var feature = new CoinsIncomeBuildingFeature(placed, siteView);
+        Assert.Equal(TimeSpan.FromMinutes(income.CollectionPeriod), feature.Timer.TimeTotal);
+
+        // A minute before the period is over nothing is paid.
+        MainTimer.InitTimer(built + feature.Timer.TimeTotal - TimeSpan.FromMinutes(1));
+        Assert.False(feature.Timer.IsReady);
+        Assert.False(feature.GatherResources());
+        Assert.Equal(coins, profile.Coins);
+
+        // Once it is over the income is paid and the period starts again.
+        MainTimer.InitTimer(built + feature.Timer.TimeTotal + TimeSpan.FromSeconds(1));
+        Assert.True(feature.Timer.IsReady);
+        Assert.True(feature.GatherResources());
+        Assert.Equal(coins + (int)income.IncomeAmount, profile.Coins);
+        Assert.False(feature.Timer.IsReady);
+        Assert.False(feature.GatherResources());
+        Assert.Equal(coins + (int)income.IncomeAmount, profile.Coins);
+    }
+
+    [Fact]
+    public void BoughtLakeBreedsItsFishUntilTheTimerRunsOut()
+    {
+        var profile = StartSession(p => { p.Level = 3; p.Coins = 1500; });
+        var lakeInfo = Catalog.PlayerSiteManager.GetLake("lake.tropicalLake");
+        Assert.Null(Manager.Lakes.GetLakeState(lakeInfo));
+
+        var lake = Manager.Lakes.BuyLake(lakeInfo);
+        Assert.Equal(1500 - lakeInfo.XmlModel.BuyingCost.Cost.Coins, profile.Coins);
+        Assert.Same(lake, Manager.Lakes.GetLakeState(lakeInfo));
+
+        // The lake comes with its catalog's small population, breeding from the purchase.
+        DateTime bought = MainTimer.Now;
+        var tilapia = lake.FishPopulation.Objects.Single(x => x.Species.XmlModel.id == "fish.tilapia");
+        Assert.Equal(FishSpeciesAmount.small, tilapia.Amount);
+        Assert.Equal(UPFishPopulation.FP_STATE.Breeding, tilapia.State);
+        RunBreedingTimer(tilapia, bought, FishSpeciesAmount.normal);
+
+        // The player breeds it further for the species' breeding price, on a timer twice as long.
+        int coins = profile.Coins, price;
+        Currency currency;
+        Manager.Lakes.GetCostToBreed(tilapia, out price, out currency);
+        Assert.Equal(tilapia.Species.XmlModel.BreedCost.Cost.Coins, price);
+        DateTime started = MainTimer.Now;
+        Manager.Lakes.StartBreeding(tilapia);
+        Assert.Equal(coins - price, profile.Coins);
+        Assert.Equal(UPFishPopulation.FP_STATE.Breeding, tilapia.State);
+        Assert.Equal(TimeSpan.FromMinutes(2 * tilapia.Species.XmlModel.BreedTime), Manager.Lakes.GetTimeToBreed(tilapia).Value);
+        RunBreedingTimer(tilapia, started, FishSpeciesAmount.abundant);
+    }
+
+    /// <summary>
+    /// The profile's update, each frame, leaves a population breeding until its time is over, then
+    /// finishes it: it grows one step, is idle again, and is saved.
+    /// </summary>
+    void RunBreedingTimer(UPFishPopulation population, DateTime started, FishSpeciesAmount grown)
+    {
+        var amount = population.Amount;
+        var breedTime = Manager.Lakes.GetTimeToBreed(population).Value;
+        MainTimer.InitTimer(started + breedTime - TimeSpan.FromMinutes(1));
+        Host.Frame(0.05f);
+        Assert.Equal(UPFishPopulation.FP_STATE.Breeding, population.State);
+        Assert.Equal(amount, population.Amount);
+
+        int saves = Saves;
+        MainTimer.InitTimer(started + breedTime + TimeSpan.FromSeconds(1));
+        Host.Frame(0.05f);
+        Assert.Equal(UPFishPopulation.FP_STATE.Idle, population.State);
+        Assert.Equal(grown, population.Amount);
+        Frames.RunUntil(() => Saves > saves);
+    }
+
+    [Fact]
+    public void ServingAClientPaysItsRewardForOneEnergy()
+    {
+        var profile = StartSession(p => { });
+        var angler = Catalog.ClientTypeManager.GetClientType("client.angler");
+        Manager.Clients.PutNewClient(angler);
+        int clients = Manager.Clients.GetClientsCount(), coins = profile.Coins, experience = profile.Experience;
+        int energy = Manager.Resource.GetCurrentEnergy(), saves = Saves;
+
+        Manager.Clients.ServeClient(angler, angler.Reward);
+
+        Assert.Equal(clients - 1, Manager.Clients.GetClientsCount());
+        Assert.Equal(coins + angler.Reward.XmlModel.Coins, profile.Coins);
+        Assert.Equal(experience + angler.Reward.XmlModel.Expirience, profile.Experience);
+        Assert.Equal(energy - 1, Manager.Resource.GetCurrentEnergy());
+        Frames.RunUntil(() => Saves > saves);
+    }
+
+    [Fact]
+    public void NewGameDayGivesTheLotteryPrizeForTheDaysInARow()
+    {
+        // The game day starts at the catalog's hour of local time; a visit on the day before counts
+        // in a row only once both are past that hour, and a longer break starts the row again.
+        var dayStart = TimeSpan.Parse(Catalog.ConstantsManager.GetStringConstant("const.game_day_start"));
+        bool inRow = DateTime.Now.TimeOfDay > dayStart + TimeSpan.FromMinutes(1);
+        var profile = StartSession(p =>
+        {
+            p.VisitedDaysInRow = 1;
+            p.LastVisited = inRow ? DateTime.Now.Date.AddDays(-1) + dayStart + TimeSpan.FromMinutes(1) : DateTime.Now.AddDays(-3);
+        });
+        int days = inRow ? 2 : 1;
+        var prize = Catalog.LotteryPrizesManager.GetLotteryPrizeForDaysInRow(days).Single();
+        LotteryManager.SharedInstance.Init();
+        var lottery = new LotteryLogicHelper("ManagementTests");
+        var display = new ActiveOnlyDialogDisplayImpl(new GameObject("iGUI Root").AddComponent<iGUIRoot>().addElement<iGUIContainer>("mainScreen"));
+        lottery.SetGUIDirector(new LotteryGUIDirector(display, new MessagesGUIContainer(display)));
+        Assert.False(lottery.IsNextDayInRowBecame());
+
+        // The profile's update notices the new day; the scene then gives and shows the prize.
+        Host.Frame(0.05f);
+        Assert.True(lottery.IsNextDayInRowBecame());
+        Assert.Equal(days, profile.VisitedDaysInRow);
+        int coins = profile.Coins, saves = Saves;
+        lottery.ShowLotteryPrize();
+        Assert.Equal(coins + prize.Reward.XmlModel.Coins, profile.Coins);
+        Assert.False(lottery.IsNextDayInRowBecame());
+        Frames.RunUntil(() => Saves > saves);
+    }
+
+    [Fact]
+    public void EnoughReputationBringsASponsor()
+    {
+        var profile = StartSession(p => { p.Reputation = 0; });
+        var sponsors = SponsorManager.GetInstance();
+
+        // With no reputation no sponsor comes at the check.
+        sponsors.Init();
+        Host.Frame(0.05f);
+        Assert.False(sponsors.IsNewSponsorAvailable());
+
+        // 500 above a sponsor's need makes it certain at the next session's first check.
+        profile.Reputation = 500 + Catalog.SponsorsManager.GetSponsor("sponsor.sponsor1").XmlModel.ReputationNeeded + 1;
+        sponsors.Init();
+        Host.Frame(0.05f);
+        Assert.True(sponsors.IsNewSponsorAvailable());
+        var sponsor = sponsors.GetNewSponsor();
+        Assert.Equal("sponsor.sponsor1", sponsor.XmlModel.id);
+
+        int saves = Saves;
+        sponsors.ApplyNewSponsor(sponsor);
+        Assert.True(profile.Sponsors.IsObjectExists("sponsor.sponsor1"));
+        Assert.True(sponsors.ShouldShowSponsorAsNew("sponsor.sponsor1"));
+        Frames.RunUntil(() => Saves > saves);
+    }
+}
