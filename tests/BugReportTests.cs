@@ -99,12 +99,6 @@ public class BugReportTests : IDisposable
         void Update() { throw new InvalidOperationException("crash in Update"); }
     }
 
-    /// <summary>The startup scene's session manager, pointed at the test's server.</summary>
-    void StartSession()
-    {
-        GameStart.SessionManager(m_server.Url);
-    }
-
     /// <summary>
     /// Asks the server's time and waits for it; the session manager runs its requests in turn, so
     /// every save asked for before has then been answered.
@@ -121,11 +115,8 @@ public class BugReportTests : IDisposable
     {
         ZennoNix.Catalog.CatalogManager.Initialize("_Catalog/Catalog");
         m_server = new GameServerProcess();
-        StartSession();
-        AskServerTime();
-        UPUser user = null;
-        UserSessionManager.GetInstance().LoginGuest(false, r => user = r.Profile, e => Assert.Fail(e.ErrorDescription));
-        Frames.RunUntil(() => user != null);
+        GameStart.SessionManager(m_server.Url);
+        var user = GameStart.GuestLogin();
         var profiles = UserProfileManager.GetInstance();
         profiles.SetProfile(user);
         user.Profile.Coins = 1234;
@@ -158,7 +149,7 @@ public class BugReportTests : IDisposable
 
         // The next start logs in automatically and gets the reset profile back.
         Host.Reset();
-        StartSession();
+        GameStart.SessionManager(m_server.Url);
         UPUser again = null;
         UserSessionManager.GetInstance().AutoLogin(false, r => again = r.Profile, e => Assert.Fail(e.ErrorDescription));
         Frames.RunUntil(() => again != null);

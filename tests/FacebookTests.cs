@@ -125,9 +125,7 @@ public class FacebookTests : IDisposable
     {
         // First start: a guest plays and saves.
         StartGame("a", StandIn("100001", "Sam Angler"));
-        UPUser guest = null;
-        UserSessionManager.GetInstance().LoginGuest(false, r => guest = r.Profile, e => Assert.Fail(e.ErrorDescription));
-        Frames.RunUntil(() => guest != null);
+        var guest = GameStart.GuestLogin();
         InitSession(guest);
         guest.Profile.Money = 321;
         guest.Profile.Coins = 45;

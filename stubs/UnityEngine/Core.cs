@@ -122,8 +122,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopAllCoroutines() { m_coroutines.Clear(); }
-
         public void Invoke(string methodName, float time)
         {
             m_invokes.Add(new KeyValuePair<string, float>(methodName, Time.time + time));
@@ -147,8 +145,6 @@ namespace UnityEngine
                 Host.Send(this, inv.Key);
             }
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class GameObject : Object
@@ -185,8 +181,6 @@ namespace UnityEngine
         {
             get { return m_active && !m_destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
-
-        public void SetActive(bool value) { m_active = value; }
 
         public void SetActiveRecursively(bool state)
         {
@@ -281,7 +275,6 @@ namespace UnityEngine
         internal readonly List<Transform> Children = new List<Transform>();
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = new Vector3(1, 1, 1);
 
         public Transform parent
         {
@@ -309,7 +302,6 @@ namespace UnityEngine
         public int GetChildCount() { return Children.Count; }
         public Transform GetChild(int index) { return Children[index]; }
         public Transform FindChild(string name) { return Children.FirstOrDefault(c => c.gameObject.name == name); }
-        public Transform Find(string name) { return FindChild(name); }
         public IEnumerator GetEnumerator() { return Children.ToArray().GetEnumerator(); }
     }
 
@@ -354,7 +346,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { Seconds = seconds; }
     }
 
-    public class WaitForEndOfFrame : YieldInstruction { }
 
     /// <summary>
     /// The host's side of the stand-in: the live objects, the frame loop and the scene switch. The

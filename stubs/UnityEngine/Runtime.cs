@@ -23,7 +23,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-        public static bool isEditor { get { return false; } }
 
         public static void LoadLevel(string name) { Host.RequestLevel(name); }
 
@@ -57,7 +56,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float timeScale = 1f;
-        public static float realtimeSinceStartup { get { return (float)(DateTime.Now - System.Diagnostics.Process.GetCurrentProcess().StartTime).TotalSeconds; } }
         public static int frameCount { get; internal set; }
     }
 
@@ -68,7 +66,6 @@ namespace UnityEngine
 
         public static void Log(object message) { Write(message, LogType.Log); }
         public static void LogWarning(object message) { Write(message, LogType.Warning); }
-        public static void LogError(object message) { Write(message, LogType.Error); }
 
         public static void LogException(Exception e)
         {
@@ -124,14 +121,6 @@ namespace UnityEngine
             return go;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var dir = Path.Combine(Root, path);
-            if (!Directory.Exists(dir)) return new T[0];
-            return Directory.GetFiles(dir).Select(f => Load(Path.Combine(path, Path.GetFileNameWithoutExtension(f)), typeof(T)))
-                .OfType<T>().ToArray();
-        }
-
         public static Object[] LoadAll(string path, Type type)
         {
             var dir = Path.Combine(Root, path);
@@ -155,8 +144,6 @@ namespace UnityEngine
             o.name = name;
             return o;
         }
-
-        public static void UnloadUnusedAssets() { }
     }
 
     /// <summary>Kept in a file beside the program (or where UNITY_PLAYERPREFS says).</summary>
@@ -222,7 +209,6 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string graphicsDeviceName { get { return "Stand-in"; } }
-        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
     }
 
     public class Texture : Object
@@ -241,10 +227,7 @@ namespace UnityEngine
         public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) : this(width, height) { }
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
+    public class Shader : Object { }
 
     public class Material : Object
     {
