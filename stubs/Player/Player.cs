@@ -2,7 +2,11 @@
 // runs frames, and fills each scene that the game asks for with the game's components (there are no
 // scene files; the table below says what each scene holds). It is also the input device and the
 // screen: commands come on standard input, one a line:
-//   click NAME    taps the shown GUI element (or immediate-mode button) of that name
+//   click NAME    taps the shown GUI element (or immediate-mode button) of that name; "NAME N"
+//                 the Nth of that name on the screen; else the scene object of that path's end
+//                 (for example MOField/Slot3): a tk2d or collider button at or under it
+//   spin NAME SECONDS  presses at the GUI element of that name and drags around its centre, two
+//                 turns a second, then lets go (the fishing reel)
 //   key NAME      presses a key (for example F1) for one frame
 //   wait SECONDS  lets the game run that long
 //   screen        prints the shown GUI elements with their label text
@@ -26,7 +30,8 @@ public static class Player
     /// Scene name to its objects: an object's name ("Parent/Child" puts it under the object of
     /// that path), then its components. A component is its type, then the values a designer set on
     /// it, each "field=value" ("field.member=value" sets a member of a serializable field; a field
-    /// holding a component names the child object that holds it).
+    /// holding a component names the child object that holds it; a vector or rectangle is its numbers,
+    /// "x,y,z" or "x,y,width,height"). "UnityEngine.Transform localPosition=x,y,z" places the object.
     /// </summary>
     static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
     {
@@ -37,13 +42,14 @@ public static class Player
         { "login", new[] { new[] { "iGUI Root", "iGUICode_login" }, new[] { "AuthorizationLogicDirector", "AuthorizationLogicDirector" } } },
         { "managementBootstrap", new[] { new[] { "iGUI Root", "iGUICode_managementBootstrap" }, new[] { "ManagementBootstraper", "ManagementBootstraper" } } },
         // The fish farm: the camera with its pan and zoom behaviours, the field and the lakes with
-        // the building slots the catalog's FieldMap and lakes number.
+        // the building slots the catalog's FieldMap and lakes number: the field's row of slots, the
+        // lakes above it with their slots, all within the camera's bounds (top -5,20; 32 by 24).
         { "management", new[] {
-            new[] { "Main Camera", "UnityEngine.Camera", "CameraPan", "CameraZoom", "CameraMouseTouchPan", "CameraPinchZoom", "CameraMouseZoom", "CameraSetup" },
+            new[] { "Main Camera", "UnityEngine.Camera", "CameraPan panBoundaries=-5,20,32,-24", "CameraZoom", "CameraMouseTouchPan", "CameraPinchZoom", "CameraMouseZoom", "CameraSetup" },
             new[] { "MOField", "MOField" } }
             .Concat(Slots("MOField", "MOFieldBuildingSlot", 11))
-            .Concat(Lake("MOLakeSmallPond", "lake.smallPond", 2))
-            .Concat(Lake("MOLakeTropicalLake", "lake.tropicalLake", 3))
+            .Concat(Lake("MOLakeSmallPond", "lake.smallPond", 2, "0,10,0"))
+            .Concat(Lake("MOLakeTropicalLake", "lake.tropicalLake", 3, "12,10,0"))
             .Concat(new[] { new[] { "iGUI Root", "iGUI.iGUIRoot", "iGUICode_management" }, new[] { "ManagementLogicDirector", "ZennoNix.ManagementLogicDirector" }, new[] { "DebugCheats", "DebugCheats", "DebugSendLogs" }, new[] { "iGUI Root/fps", "iGUI.iGUILabel", "HUDFPS" } })
             .ToArray() },
         { "minigameBootstrap", new[] { new[] { "iGUI Root", "iGUICode_minigameBootstrap" }, new[] { "MiniGameBootstraper", "MiniGameBootstraper" } } },
@@ -51,20 +57,21 @@ public static class Player
     };
 
     /// <summary>A lake on the farm: its catalog id, the collider button it is clicked by, its centre and its slots.</summary>
-    static IEnumerable<string[]> Lake(string name, string lakeId, int slots)
+    static IEnumerable<string[]> Lake(string name, string lakeId, int slots, string position)
     {
-        return new[] { new[] { name, "MOLake lakeReference.id=" + lakeId }, new[] { name + "/Button", "UnityEngine.Collider", "ColliderButton" }, new[] { name + "/LakeCenter" } }
+        return new[] { new[] { name, "UnityEngine.Transform localPosition=" + position, "MOLake lakeReference.id=" + lakeId }, new[] { name + "/Button", "UnityEngine.Collider", "ColliderButton" }, new[] { name + "/LakeCenter" } }
             .Concat(Slots(name, "MOLakeBuildingSlot", slots));
     }
 
-    /// <summary>Building slots 1..count under a field or lake, each with its background and selection frame sprites.</summary>
+    /// <summary>Building slots 1..count in a row under a field or above a lake, each with its background and selection frame sprites.</summary>
     static IEnumerable<string[]> Slots(string parent, string slotType, int count)
     {
         return Enumerable.Range(1, count).SelectMany(i => new[]
         {
             new[] { parent + "/Slot" + i + "/background", "tk2dSprite" },
             new[] { parent + "/Slot" + i + "/selectionFrame", "tk2dSprite" },
-            new[] { parent + "/Slot" + i, slotType + " index=" + i + " background=background selectionFrame=selectionFrame" },
+            new[] { parent + "/Slot" + i, "UnityEngine.Transform localPosition=" + 2 * i + (parent == "MOField" ? ",0,0" : ",3,0"),
+                slotType + " index=" + i + " background=background selectionFrame=selectionFrame" },
         });
     }
 
@@ -74,7 +81,13 @@ public static class Player
         new[] { "Main Camera", "UnityEngine.Camera" }, new[] { "iGUI Root", "iGUICode_01_LohNess" }, new[] { "MiniGameLogicDirector", "MiniGameLogicDirector" },
     };
 
+    /// <summary>Per scene, the GUI element over the 3D view where no panel covers it: scene objects are tapped through it.</summary>
+    static readonly Dictionary<string, string> SceneViews = new Dictionary<string, string> { { "management", "containerSiteView" } };
+
     static readonly BlockingCollection<string> Commands = new BlockingCollection<string>();
+
+    /// <summary>The mouse's steps in the coming frames, one a frame; the next command waits for them.</summary>
+    static readonly Queue<Action> Gesture = new Queue<Action>();
 
     static int Main(string[] args)
     {
@@ -87,10 +100,11 @@ public static class Player
         while (!Host.QuitRequested)
         {
             string command;
-            while (Time.time >= waitUntil && Commands.TryTake(out command))
+            if (Gesture.Count > 0) Gesture.Dequeue()();
+            else while (Time.time >= waitUntil && Commands.TryTake(out command))
             {
                 waitUntil = Run(command);
-                if (Host.QuitRequested) break;
+                if (Host.QuitRequested || Gesture.Count > 0) break;
             }
             Host.Frame(FrameSeconds);
             var ahead = Time.time - clock.Elapsed.TotalSeconds;
@@ -115,7 +129,11 @@ public static class Player
         switch (parts[0])
         {
             case "click":
-                if (!iGUI.iGUIHost.Click(arg)) GUI.QueueClick(arg);
+                Click(arg);
+                break;
+            case "spin":
+                var spin = arg.Split(' ');
+                Spin(spin[0], float.Parse(spin[1], System.Globalization.CultureInfo.InvariantCulture));
                 break;
             case "key":
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
@@ -138,6 +156,67 @@ public static class Player
                 break;
         }
         return Time.time;
+    }
+
+    static void Click(string arg)
+    {
+        int index = 0;
+        var space = arg.LastIndexOf(' ');
+        var name = space > 0 && int.TryParse(arg.Substring(space + 1), out index) ? arg.Substring(0, space) : arg;
+        if (!iGUI.iGUIHost.Click(name, index) && !TapSceneObject(name)) GUI.QueueClick(arg);
+    }
+
+    /// <summary>
+    /// Taps the first enabled tk2d or collider button at or under the shown scene object of that
+    /// path: the mouse goes down over it in the coming frame and up in the next, where the toolkit
+    /// presses a tk2d button. The mouse is over the scene's view element, or over the modal window
+    /// shown above it.
+    /// </summary>
+    static bool TapSceneObject(string path)
+    {
+        var target = ((Transform[])UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+            .Where(t => ("/" + PathOf(t)).EndsWith("/" + path))
+            .SelectMany(t => t.GetComponentsInChildren<MonoBehaviour>())
+            .FirstOrDefault(b => (b is tk2dButton || b is ColliderButton) && b.enabled && b.gameObject.activeInHierarchy);
+        if (target == null) return false;
+        string view;
+        var shown = iGUI.iGUIHost.ShownElements();
+        iGUI.iGUIRoot.mouseOverElement = shown.LastOrDefault(e => e is iGUI.iGUIWindow && ((iGUI.iGUIWindow)e).isModal)
+            ?? (SceneViews.TryGetValue(Application.loadedLevelName, out view) ? shown.FirstOrDefault(e => e.name == view) : null);
+        Vector2 point = Camera.main.WorldToScreenPoint(target.transform.position);
+        Input.Mouse(EventType.MouseDown, point);
+        Gesture.Enqueue(() =>
+        {
+            Input.Mouse(EventType.MouseUp, point);
+            if (target is tk2dButton) ((tk2dButton)target).Press();
+        });
+        return true;
+    }
+
+    static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
+    }
+
+    /// <summary>
+    /// Presses 50 pixels right of the centre of the element's place (shown or not: the mouse goes
+    /// to the screen), circles it two turns a second, and lets go.
+    /// </summary>
+    static void Spin(string name, float seconds)
+    {
+        var element = ((iGUI.iGUIElement[])UnityEngine.Object.FindObjectsOfType(typeof(iGUI.iGUIElement))).LastOrDefault(e => e.name == name);
+        if (element == null) { Console.WriteLine("spin: no element " + name); return; }
+        var centre = element.getAbsoluteRect().center;
+        Func<float, Vector2> at = turns => new Vector2(centre.x + 50 * (float)Math.Cos(turns * 2 * Math.PI),
+            Screen.height - (centre.y + 50 * (float)Math.Sin(turns * 2 * Math.PI)));
+        Input.Mouse(EventType.MouseDown, at(0));
+        int frames = (int)(seconds / FrameSeconds);
+        for (int i = 1; i <= frames; i++)
+        {
+            var turns = 2 * i * FrameSeconds;
+            Gesture.Enqueue(() => Input.Mouse(EventType.MouseDrag, at(turns)));
+        }
+        Gesture.Enqueue(() => Input.Mouse(EventType.MouseUp, at(2 * frames * FrameSeconds)));
     }
 
     static void PrintScreen()
@@ -165,6 +244,7 @@ public static class Player
                 var type = FindType(parts[0]);
                 if (type == null) { Console.WriteLine("player: " + parts[0] + " is not in the build"); continue; }
                 s_values = parts.Skip(1).ToArray();
+                if (type == typeof(Transform)) { SetDesignerValues(made[obj[0]].transform); s_values = null; continue; }
                 try { made[obj[0]].AddComponent(type); }
                 finally { s_values = null; }
             }
@@ -217,6 +297,9 @@ public static class Player
             return t.GetComponent(type);
         }
         if (type.IsEnum) return Enum.Parse(type, text);
+        // A vector or rectangle: its constructor's numbers, "x,y,z" or "x,y,width,height".
+        if (text.Contains(","))
+            return Activator.CreateInstance(type, text.Split(',').Select(v => (object)float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray());
         return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
     }
 

@@ -385,7 +385,7 @@ namespace UnityEngine
             foreach (var c in LiveBehaviours()) if (c) Send(c, "Update");
             foreach (var c in LiveBehaviours()) if (c) c.RunCoroutinesAndInvokes();
             foreach (var c in LiveBehaviours()) if (c) Send(c, "LateUpdate");
-            Event.current = new Event();
+            Event.current = Input.TakeEvent();
             foreach (var c in LiveBehaviours()) if (c) Send(c, "OnGUI");
             Input.EndFrame();
             GUI.EndFrame();

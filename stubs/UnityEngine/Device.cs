@@ -44,6 +44,27 @@ namespace UnityEngine
         /// <summary>Host: the key stays held until released.</summary>
         public static void HoldKey(KeyCode key, bool held) { if (held) s_held.Add(key); else s_held.Remove(key); }
 
+        static Event s_event;
+
+        /// <summary>
+        /// Host: in the next frame the left mouse button goes down, is dragged or goes up at a
+        /// screen point (origin bottom left); OnGUI sees it as that frame's event (origin top left).
+        /// </summary>
+        public static void Mouse(EventType type, Vector2 point)
+        {
+            mousePosition = point;
+            if (type == EventType.MouseDown) s_mouseDown[0] = s_mouse[0] = true;
+            if (type == EventType.MouseUp) { s_mouseUp[0] = true; s_mouse[0] = false; }
+            s_event = new Event { type = type, mousePosition = new Vector2(point.x, Screen.height - point.y) };
+        }
+
+        internal static Event TakeEvent()
+        {
+            var e = s_event ?? new Event();
+            s_event = null;
+            return e;
+        }
+
         internal static void EndFrame()
         {
             s_down.Clear();

@@ -58,12 +58,6 @@ namespace iGUI
                 if (child.enabled && child.gameObject.activeSelf) Walk(child, list);
         }
 
-        /// <summary>
-        /// Clicks the shown element of that name that has a clickCallback and is not passive, as a
-        /// player could: the topmost one (last drawn), and while a modal window is shown only inside
-        /// the topmost modal window. Returns whether a callback was called. An exception from the
-        /// callback is logged, as Unity does.
-        /// </summary>
         /// <summary>An element takes no clicks while it or one of its containers is passive.</summary>
         static bool IsPassive(iGUIElement e)
         {
@@ -88,16 +82,35 @@ namespace iGUI
             return null;
         }
 
-        public static bool Click(string name)
+        /// <summary>
+        /// Clicks the shown element of that name that has a clickCallback and is not passive, as a
+        /// player could: the topmost one (last drawn), and while a modal window is shown only inside
+        /// the topmost modal window. Returns whether a callback was called. An exception from the
+        /// callback is logged, as Unity does.
+        /// </summary>
+        public static bool Click(string name) { return Click(name, 0); }
+
+        /// <summary>
+        /// As Click(name), but index n (from 1) takes the nth shown element of that name, in
+        /// ShownElements order. With no element of that name, a button with that text (its own
+        /// label, or a shown label beside it in its container) is clicked.
+        /// </summary>
+        public static bool Click(string name, int index)
+        {
+            return Click(e => e.name == name, index) || Click(e => e is iGUIButton && (e.label.text == name
+                || (e.container != null && e.container.items.Any(l => l is iGUILabel && l.IsShown && l.label.text == name))), index);
+        }
+
+        static bool Click(Func<iGUIElement, bool> match, int index)
         {
             var shown = ShownElements();
             var modal = shown.LastOrDefault(e => e is iGUIWindow && ((iGUIWindow)e).isModal);
-            foreach (var e in shown.Reverse())
+            foreach (var e in index > 0 ? shown.Where(match).Skip(index - 1).Take(1) : shown.Reverse())
             {
                 var callback = e is iGUIButton ? ((iGUIButton)e).clickCallback
                     : e is iGUIImage ? ((iGUIImage)e).clickCallback : null;
                 if (callback == null && e is iGUIButton) callback = DesignerClickHandler(e);
-                if (e.name != name || IsPassive(e) || callback == null || (modal != null && !e.IsInside(modal))) continue;
+                if (!match(e) || IsPassive(e) || callback == null || (modal != null && !e.IsInside(modal))) continue;
                 try { callback(e); }
                 catch (Exception ex) { UnityEngine.Debug.LogException(ex is TargetInvocationException ? ex.InnerException : ex); }
                 return true;
