@@ -9,7 +9,7 @@
 //                 turns a second, then lets go (the fishing reel)
 //   key NAME      presses a key (for example F1) for one frame
 //   wait SECONDS  lets the game run that long
-//   screen        prints the shown GUI elements with their label text
+//   screen        prints the shown GUI elements with their label text, then the scene's buttons
 //   load SCENE    loads a scene by name
 //   quit          stops the player
 using System;
@@ -163,7 +163,7 @@ public static class Player
         int index = 0;
         var space = arg.LastIndexOf(' ');
         var name = space > 0 && int.TryParse(arg.Substring(space + 1), out index) ? arg.Substring(0, space) : arg;
-        if (!iGUI.iGUIHost.Click(name, index) && !TapSceneObject(name)) GUI.QueueClick(arg);
+        if (!iGUI.iGUIHost.Click(name, index) && !TapSceneObject(name)) GUI.QueueClick(name, index);
     }
 
     /// <summary>
@@ -174,10 +174,9 @@ public static class Player
     /// </summary>
     static bool TapSceneObject(string path)
     {
-        var target = ((Transform[])UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+        var target = SceneButtons(((Transform[])UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
             .Where(t => ("/" + PathOf(t)).EndsWith("/" + path))
-            .SelectMany(t => t.GetComponentsInChildren<MonoBehaviour>())
-            .FirstOrDefault(b => (b is tk2dButton || b is ColliderButton) && b.enabled && b.gameObject.activeInHierarchy);
+            .SelectMany(t => t.GetComponentsInChildren<MonoBehaviour>())).FirstOrDefault();
         if (target == null) return false;
         string view;
         var shown = iGUI.iGUIHost.ShownElements();
@@ -191,6 +190,12 @@ public static class Player
             if (target is tk2dButton) ((tk2dButton)target).Press();
         });
         return true;
+    }
+
+    /// <summary>The scene's buttons among these scripts: the enabled tk2d and collider buttons on shown objects.</summary>
+    static IEnumerable<MonoBehaviour> SceneButtons(IEnumerable<MonoBehaviour> scripts)
+    {
+        return scripts.Where(b => (b is tk2dButton || b is ColliderButton) && b.enabled && b.gameObject.activeInHierarchy);
     }
 
     static string PathOf(Transform t)
@@ -225,6 +230,8 @@ public static class Player
         foreach (var e in iGUI.iGUIHost.ShownElements())
             Console.WriteLine(e.name + (e.label != null && !string.IsNullOrEmpty(e.label.text) ? ": " + e.label.text : ""));
         foreach (var text in GUI.DrawnLastFrame) Console.WriteLine(text);
+        foreach (var button in SceneButtons(UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>()))
+            Console.WriteLine("scene: " + PathOf(button.transform));
         Console.WriteLine("---");
     }
 

@@ -178,12 +178,13 @@ namespace UnityEngine
         static readonly List<string> s_drawn = new List<string>();
         static readonly List<string> s_lastFrame = new List<string>();
         static string s_click;
+        static int s_clickIndex, s_seen;
 
         public static GUISkin skin = new GUISkin();
         public static Color color = Color.white;
 
-        /// <summary>Host: the next button drawn with this text reports a click.</summary>
-        public static void QueueClick(string text) { s_click = text; }
+        /// <summary>Host: the next button drawn with this text reports a click (index n from 1: the nth drawn in a frame).</summary>
+        public static void QueueClick(string text, int index = 0) { s_click = text; s_clickIndex = index; }
 
         /// <summary>Host: the labels and buttons drawn in the last frame.</summary>
         public static string[] DrawnLastFrame { get { return s_lastFrame.ToArray(); } }
@@ -191,7 +192,7 @@ namespace UnityEngine
         public static bool Button(Rect position, string text)
         {
             s_drawn.Add("[" + text + "]");
-            if (s_click != text) return false;
+            if (s_click != text || ++s_seen < s_clickIndex) return false;
             s_click = null;
             return true;
         }
@@ -203,6 +204,7 @@ namespace UnityEngine
 
         internal static void EndFrame()
         {
+            s_seen = 0;
             s_lastFrame.Clear();
             s_lastFrame.AddRange(s_drawn);
             s_drawn.Clear();
