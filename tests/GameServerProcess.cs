@@ -12,9 +12,10 @@ sealed class GameServerProcess : IDisposable
     readonly List<string> m_lines = new List<string>();
 
     /// <param name="stateFile">Where the stand-in writes its accounts after each request (none by default).</param>
-    public GameServerProcess(string stateFile = null)
+    /// <param name="url">Its address (a free port by default).</param>
+    public GameServerProcess(string stateFile = null, string url = null)
     {
-        Url = FreeUrl();
+        Url = url ?? FreeUrl();
         var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameServer.exe");
         m_process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Url + (stateFile == null ? "" : " \"" + stateFile + "\""))
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
