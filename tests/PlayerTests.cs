@@ -58,7 +58,7 @@ public class PlayerTests : IDisposable
             "click Sell", "click fishingResultItemContinueButton", "wait 1", "click questInfo3AcceptButton", "wait 1",
             "click returnButton", "wait 5", "click continueButton", "wait 1", "click questInfo3AcceptButton", "wait 1",
             "click MOLakeSmallPond", "wait 1", "screen", "click lakeCrossButton", "wait 1",
-            "click shopButton", "wait 1", "click unselectedButton 3", "click button 2", "wait 1", "screen", "quit" };
+            "click shopButton", "wait 1", "click Baits&Lures", "click button 2", "wait 1", "screen", "quit" };
         var info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Player.exe") + "\"")
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
         info.EnvironmentVariables["UNITY_PLAYERPREFS"] = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName, "PlayerPrefs.txt");

@@ -382,9 +382,9 @@ namespace UnityEngine
             AndroidJavaObject.DeliverMessages();
             foreach (var c in LiveBehaviours())
                 if (c && !c.m_started) { c.m_started = true; Send(c, "Start"); }
-            foreach (var c in LiveBehaviours()) if (c) Send(c, "Update");
+            foreach (var c in LiveBehaviours()) if (c && c.m_started) Send(c, "Update");
             foreach (var c in LiveBehaviours()) if (c) c.RunCoroutinesAndInvokes();
-            foreach (var c in LiveBehaviours()) if (c) Send(c, "LateUpdate");
+            foreach (var c in LiveBehaviours()) if (c && c.m_started) Send(c, "LateUpdate");
             Event.current = Input.TakeEvent();
             foreach (var c in LiveBehaviours()) if (c) Send(c, "OnGUI");
             Input.EndFrame();
