@@ -180,7 +180,7 @@ public static class Player
         if (target == null) return false;
         string view;
         var shown = iGUI.iGUIHost.ShownElements();
-        iGUI.iGUIRoot.mouseOverElement = shown.LastOrDefault(e => e is iGUI.iGUIWindow && ((iGUI.iGUIWindow)e).isModal)
+        iGUI.iGUIRoot.mouseOverElement = iGUI.iGUIHost.ModalWindow(shown)
             ?? (SceneViews.TryGetValue(Application.loadedLevelName, out view) ? shown.FirstOrDefault(e => e.name == view) : null);
         Vector2 point = Camera.main.WorldToScreenPoint(target.transform.position);
         Input.Mouse(EventType.MouseDown, point);

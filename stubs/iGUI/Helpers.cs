@@ -58,6 +58,12 @@ namespace iGUI
                 if (child.enabled && child.gameObject.activeSelf) Walk(child, list);
         }
 
+        /// <summary>The topmost modal window among these shown elements, or null.</summary>
+        public static iGUIElement ModalWindow(iGUIElement[] shown)
+        {
+            return shown.LastOrDefault(e => e is iGUIWindow && ((iGUIWindow)e).isModal);
+        }
+
         /// <summary>An element takes no clicks while it or one of its containers is passive.</summary>
         static bool IsPassive(iGUIElement e)
         {
@@ -104,7 +110,7 @@ namespace iGUI
         static bool Click(Func<iGUIElement, bool> match, int index)
         {
             var shown = ShownElements();
-            var modal = shown.LastOrDefault(e => e is iGUIWindow && ((iGUIWindow)e).isModal);
+            var modal = ModalWindow(shown);
             foreach (var e in index > 0 ? shown.Where(match).Skip(index - 1).Take(1) : shown.Reverse())
             {
                 var callback = e is iGUIButton ? ((iGUIButton)e).clickCallback
