@@ -56,7 +56,7 @@ public class PlayerTests : IDisposable
         var commands = new[] { "wait 3", "click loginGuestButton", "wait 8", "click lotteryCrossButton", "wait 1",
             "click questInfo3AcceptButton", "wait 1", "click fisheryStrikeButton", "wait 1", "spin fisheryReelKnob 3", "screen",
             "click Sell", "click fishingResultItemContinueButton", "wait 1", "click questInfo3AcceptButton", "wait 1",
-            "click returnButton", "wait 5", "click continueButton", "wait 1", "click questInfo3AcceptButton", "wait 1",
+            "click continueButton", "wait 1", "click returnButton", "wait 5", "click continueButton", "wait 1", "click questInfo3AcceptButton", "wait 1",
             "click MOLakeSmallPond", "wait 1", "screen", "click lakeCrossButton", "wait 1",
             "click shopButton", "wait 1", "click Baits&Lures", "click button 2", "wait 1", "screen", "quit" };
         var info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Player.exe") + "\"")
