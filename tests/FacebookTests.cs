@@ -34,6 +34,8 @@ public class FacebookTests : IDisposable
     public void Dispose()
     {
         Host.SceneBuilder -= Player.BuildScene;
+        Host.FieldInitializer = Host.FillDesignerFields;
+        ZennoNix.Resources.ResourceManager.Instance.UnloadAllLevels();
         Application.RegisterLogCallback(null);
         FriendsManager.SharedInstance.Reset();
         FBAndroidBinding.StandInReset();
@@ -306,5 +308,21 @@ public class FacebookTests : IDisposable
         Assert.Equal("login", Application.loadedLevelName);
         Assert.Contains(iGUIHost.ShownElements(), e => e.label != null && e.label.text == "Facebook login failed. Please try again.");
         Assert.Null(Account("fbk:standin-token-100001"));
+    }
+
+    /// <summary>A Facebook player's level-up Share on the farm posts to the wall and the reward (one cash) is saved on the server.</summary>
+    [Fact]
+    public void LevelUpShareOnTheFarmPaysTheRewardOnTheServer()
+    {
+        StartGame("a", StandIn("100001", "Sam Angler"));
+        Host.SceneBuilder += Player.BuildScene;
+        Host.FieldInitializer = Player.SetDesignerValues;
+        PlayerTests.OnTheFarm("loginFacebookButton");
+        var profile = UserProfileManager.GetInstance().GetProfile().Profile;
+        int money = profile.Money;
+        profile.Level++;
+        ZennoNix.GameEventsManager.SharedInstance.OnLevelWasUp();
+        Frames.RunUntil(() => iGUIHost.Click("levelupShareButton"));
+        Frames.RunUntil(() => (int?)Account("fbk:standin-token-100001")["profile"]["money"] == money + 1);
     }
 }

@@ -21,11 +21,16 @@ public class PlayerTests : IDisposable
         ServerAPIManager.GetInstance();
         api.Constants.API_URL = m_server.Url;
         Host.SceneBuilder += Player.BuildScene;
+        Host.FieldInitializer = Player.SetDesignerValues;
     }
 
     public void Dispose()
     {
         Host.SceneBuilder -= Player.BuildScene;
+        Host.FieldInitializer = Host.FillDesignerFields;
+        // What outlives scenes is let go as a logout does.
+        ZennoNix.Resources.ResourceManager.Instance.UnloadAllLevels();
+        ZennoNix.LotteryManager.SharedInstance.Reset();
         Application.RegisterLogCallback(null);
         m_server.Dispose();
         Host.Reset();
@@ -43,6 +48,73 @@ public class PlayerTests : IDisposable
         Assert.Contains(iGUIHost.ShownElements(), e => e.name == "loginGuestButton");
         Assert.True(MainTimer.IsInitialized);
         Assert.NotNull(ZennoNix.Catalog.CatalogManager.Shared.FishSpeciesManager.GetFishSpecies("fish.roach"));
+    }
+
+    /// <summary>
+    /// A new player from the startup scene, as the player's scenes join the game: the login popup's
+    /// button (the guest's by default), the fishing scene a level-1 player is sent to, its return to
+    /// the farm; the popups that greet a new player are closed.
+    /// </summary>
+    public static void OnTheFarm(string loginButton = "loginGuestButton")
+    {
+        Application.LoadLevel("startup");
+        Frames.RunUntil(() => iGUIHost.Click(loginButton));
+        Frames.RunUntil(() => Minigame.MiniGameGUIDirector.LogicDirector != null && Application.loadedLevelName != "minigameBootstrap", 20);
+        Minigame.MiniGameGUIDirector.LogicDirector.LoadManagementScene();
+        Frames.RunUntil(() => Application.loadedLevelName == "management", 20);
+        Wait(2);
+        Frames.RunUntil(() => !iGUIHost.Click("continueButton") & !iGUIHost.Click("questInfo3AcceptButton"));
+    }
+
+    public static void Wait(double seconds)
+    {
+        var watch = Stopwatch.StartNew();
+        Frames.RunUntil(() => watch.Elapsed.TotalSeconds > seconds);
+    }
+
+    /// <summary>Closing the "New lake!" popup removes it and the farm goes on (Unity destroys at the frame's end; Dismiss reads the parent after).</summary>
+    [Fact]
+    public void ClosingTheNewLakePopupLeavesTheFarmRunning()
+    {
+        OnTheFarm();
+        var manager = UserProfileManager.GetInstance();
+        manager.GetProfile().Profile.Coins = 1000;
+        manager.Lakes.BuyLake(ZennoNix.Catalog.CatalogManager.Shared.PlayerSiteManager.GetLake("lake.tropicalLake"));
+        Frames.RunUntil(() => iGUIHost.ShownElements().Any(e => e.name == "newLakeBoughtPopup"));
+        Assert.True(iGUIHost.Click("crossButton"));
+        Wait(1);
+        Assert.Equal("management", Application.loadedLevelName);
+        Assert.DoesNotContain(iGUIHost.ShownElements(), e => e.name == "newLakeBoughtPopup");
+    }
+
+    /// <summary>
+    /// The farm's music starts with the scene; the main menu's Music button mutes and unmutes it,
+    /// Sound off silences the taps' effects, and both settings are kept for the next start.
+    /// </summary>
+    [Fact]
+    public void TheMainMenuSwitchesMusicAndSoundAndKeepsTheSettings()
+    {
+        var output = new System.IO.StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            OnTheFarm();
+            Assert.Contains("Audio: music_farm" + Environment.NewLine, output.ToString());
+            Assert.True(iGUIHost.Click("mainMenuButton"));
+            Assert.True(iGUIHost.Click("mainMusicButton"));
+            Wait(0.2);
+            Assert.EndsWith("Audio: music_farm muted", output.ToString().Trim());
+            Assert.True(iGUIHost.Click("mainSoundButton"));
+            Wait(0.2);
+            var before = output.ToString().Length;
+            Assert.True(iGUIHost.Click("mainMusicButton"));
+            Wait(0.2);
+            Assert.Equal("Audio: music_farm", output.ToString().Substring(before).Trim());
+        }
+        finally { Console.SetOut(console); }
+        Assert.False(PrefsManager.IsSoundOn);
+        Assert.True(PrefsManager.IsMusicOn);
     }
 
     /// <summary>

@@ -38,7 +38,8 @@ public static class Player
         // The first scene also holds the persistent objects whose Start must have run before the
         // login scene uses them; DontDestroyOnLoadObject keeps them.
         { "startup", new[] { new[] { "iGUI Root", "iGUICode_startup" }, new[] { "StartupLogicDirector", "StartupLogicDirector" },
-            new[] { "UserSessionManager", "UserSessionManager", "DontDestroyOnLoadObject" }, new[] { "LogReport", "LogReport", "DontDestroyOnLoadObject" } } },
+            new[] { "UserSessionManager", "UserSessionManager", "DontDestroyOnLoadObject" }, new[] { "LogReport", "LogReport", "DontDestroyOnLoadObject" },
+            new[] { "AudioManager", string.Join(" ", new[] { "AudioManager" }.Concat(EffectClips())), "DontDestroyOnLoadObject" } } },
         { "login", new[] { new[] { "iGUI Root", "iGUICode_login" }, new[] { "AuthorizationLogicDirector", "AuthorizationLogicDirector" } } },
         { "managementBootstrap", new[] { new[] { "iGUI Root", "iGUICode_managementBootstrap" }, new[] { "ManagementBootstraper", "ManagementBootstraper" } } },
         // The fish farm: the camera with its pan and zoom behaviours, the field and the lakes with
@@ -46,7 +47,7 @@ public static class Player
         // lakes above it with their slots, all within the camera's bounds (top -5,20; 32 by 24).
         { "management", new[] {
             new[] { "Main Camera", "UnityEngine.Camera", "CameraPan panBoundaries=-5,20,32,-24", "CameraZoom", "CameraMouseTouchPan", "CameraPinchZoom", "CameraMouseZoom", "CameraSetup" },
-            new[] { "MOField", "MOField" } }
+            new[] { "MOField", "MOField" }, new[] { "Music", "MusicStarter track.source=Sounds/music_farm" } }
             .Concat(Slots("MOField", "MOFieldBuildingSlot", 11))
             .Concat(Lake("MOLakeSmallPond", "lake.smallPond", 2, "0,10,0"))
             .Concat(Lake("MOLakeTropicalLake", "lake.tropicalLake", 3, "12,10,0"))
@@ -79,7 +80,14 @@ public static class Player
     static readonly string[][] FishingScene =
     {
         new[] { "Main Camera", "UnityEngine.Camera" }, new[] { "iGUI Root", "iGUICode_01_LohNess" }, new[] { "MiniGameLogicDirector", "MiniGameLogicDirector" },
+        new[] { "Ambient", "AmbientStarter track.source=Sounds/ambient_lake" },
     };
+
+    /// <summary>The audio manager's effect slots, each with a blank clip named after its slot (the art is not here).</summary>
+    static IEnumerable<string> EffectClips()
+    {
+        return typeof(ZennoNix.Audio.AudioClips).GetFields().Select(f => "clips." + f.Name + ".source=Sounds/" + f.Name.Replace("m_sound_", ""));
+    }
 
     /// <summary>Per scene, the GUI element over the 3D view where no panel covers it: scene objects are tapped through it.</summary>
     static readonly Dictionary<string, string> SceneViews = new Dictionary<string, string> { { "management", "containerSiteView" } };
@@ -272,9 +280,12 @@ public static class Player
     static string[] s_values;
 
     /// <summary>Restores the designer-set values of a new component (before its Awake), then the engine's blank elements.</summary>
-    static void SetDesignerValues(Component c)
+    public static void SetDesignerValues(Component c)
     {
-        foreach (var assignment in s_values ?? new string[0])
+        // The values are the scene's component's own, not those of components its Awake adds.
+        var values = s_values ?? new string[0];
+        s_values = null;
+        foreach (var assignment in values)
         {
             var eq = assignment.IndexOf('=');
             var path = assignment.Substring(0, eq).Split('.');
@@ -286,7 +297,8 @@ public static class Player
                 if (i < path.Length - 1)
                 {
                     var inner = field.GetValue(target);
-                    if (inner == null) field.SetValue(target, inner = FormatterServices.GetUninitializedObject(field.FieldType));
+                    if (inner == null) field.SetValue(target, inner = field.FieldType.GetConstructor(Type.EmptyTypes) != null
+                        ? Activator.CreateInstance(field.FieldType) : FormatterServices.GetUninitializedObject(field.FieldType));
                     target = inner;
                 }
                 else field.SetValue(target, Parse(c, field.FieldType, text));
@@ -303,6 +315,7 @@ public static class Player
             foreach (var name in text.Split('/')) t = t.FindChild(name);
             return t.GetComponent(type);
         }
+        if (typeof(UnityEngine.Object).IsAssignableFrom(type)) return Resources.Load(text, type);
         if (type.IsEnum) return Enum.Parse(type, text);
         // A vector or rectangle: its constructor's numbers, "x,y,z" or "x,y,width,height".
         if (text.Contains(","))

@@ -30,7 +30,10 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static void Destroy(Object obj)
+        /// <summary>As Unity does, the object goes at the end of the current frame.</summary>
+        public static void Destroy(Object obj) { if (obj) Host.PendingDestroys.Add(obj); }
+
+        internal static void DestroyPending(Object obj)
         {
             if (!obj) return;
             var go = obj as GameObject;
@@ -389,7 +392,21 @@ namespace UnityEngine
             foreach (var c in LiveBehaviours()) if (c) Send(c, "OnGUI");
             Input.EndFrame();
             GUI.EndFrame();
+            DestroyPendingObjects();
             if (s_pendingLevel != null) LoadPendingLevel();
+        }
+
+        internal static readonly List<Object> PendingDestroys = new List<Object>();
+
+        static void DestroyPendingObjects()
+        {
+            // OnDestroy handlers may destroy more; those go in this frame too.
+            while (PendingDestroys.Count > 0)
+            {
+                var obj = PendingDestroys[0];
+                PendingDestroys.RemoveAt(0);
+                Object.DestroyPending(obj);
+            }
         }
 
         static List<MonoBehaviour> LiveBehaviours()
@@ -428,6 +445,7 @@ namespace UnityEngine
             for (int round = 0; Objects.Count > 0 && round < 10; round++)
                 foreach (var go in Objects.ToArray()) go.DestroyNow();
             Objects.Clear();
+            PendingDestroys.Clear();
             s_pendingLevel = null;
             QuitRequested = false;
             AndroidJavaObject.Reset();

@@ -251,13 +251,35 @@ namespace UnityEngine
         public Material material = new Material();
     }
 
+    /// <summary>
+    /// Plays nothing: a clip that starts to be heard prints "Audio: NAME"; a looping one muted or
+    /// unmuted while it plays prints "Audio: NAME muted" or "Audio: NAME" (a one-shot clip is over).
+    /// </summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool mute, loop, playOnAwake = true;
+        public bool loop, playOnAwake = true;
+        bool m_mute;
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
+
+        public bool mute
+        {
+            get { return m_mute; }
+            set
+            {
+                if (value == m_mute) return;
+                m_mute = value;
+                if (isPlaying && loop) Console.WriteLine("Audio: " + clip.name + (value ? " muted" : ""));
+            }
+        }
+
+        public void Play()
+        {
+            isPlaying = clip != null;
+            if (isPlaying && !m_mute) Console.WriteLine("Audio: " + clip.name);
+        }
+
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
     }
