@@ -80,6 +80,6 @@ public class ApiTests : IDisposable
         Frames.RunUntil(() => error != null);
 
         Assert.Null(reply);
-        Assert.StartsWith("500", error);
+        Assert.Contains("(500)", error);
     }
 }

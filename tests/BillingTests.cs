@@ -131,7 +131,11 @@ public class BillingTests : IDisposable
         AndroidJavaObject.Calls.Clear();
 
         var before = DateTime.Now;
-        resources.ChangeEnergy(-2);
+        var printed = new System.IO.StringWriter();
+        var console = Console.Out;
+        Console.SetOut(printed);
+        try { resources.ChangeEnergy(-2); }
+        finally { Console.SetOut(console); }
 
         // Scheduling cancels the scheduled notifications and schedules each one still to come.
         int cancelled = IndexOfCall("CancelScheduledNotifications");
@@ -139,6 +143,8 @@ public class BillingTests : IDisposable
         Assert.True(cancelled >= 0 && scheduled > cancelled, string.Join("\n", AndroidJavaObject.Calls));
         var call = AndroidJavaObject.Calls[scheduled];
         Assert.EndsWith(", Your energy is fully restored. Time to go fishing!)", call);
+        // The device shows each notification call.
+        Assert.Contains("Device: " + call + Environment.NewLine, printed.ToString());
         // Two points of energy restore in 300 seconds each.
         var at = DateTime.ParseExact(call.Substring((Activity + "ScheduleNotification(").Length, call.IndexOf(", ") - (Activity + "ScheduleNotification(").Length),
             UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture);

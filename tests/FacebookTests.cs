@@ -325,4 +325,38 @@ public class FacebookTests : IDisposable
         Frames.RunUntil(() => iGUIHost.Click("levelupShareButton"));
         Frames.RunUntil(() => (int?)Account("fbk:standin-token-100001")["profile"]["money"] == money + 1);
     }
+
+    /// <summary>A guest's device opened from a friend's app request: the game insists on Facebook and upgrades the guest.</summary>
+    [Fact]
+    public void StartedFromAFriendsAppRequestTheGuestIsUpgradedToFacebook()
+    {
+        StartGame("a", StandIn("100001", "Sam Angler"));
+        // A new run of the program: its clock is not set, so the login scene reads the start URL.
+        typeof(MainTimer).GetField("m_isInitialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+        AndroidJavaObject.StartupUrl = "http://example.com/?notif_t=app_request&app_request_type=user_to_user";
+        Host.SceneBuilder += Player.BuildScene;
+        Application.LoadLevel("startup");
+        Frames.RunUntil(() => Application.loadedLevelName == "login");
+        Frames.RunUntil(() => Application.loadedLevelName != "login", 20);
+        Assert.Equal(ServicesInteractionManager.SocialAuthorizationState.FBAuthorized, UserSessionManager.GetInstance().SocialAuthState);
+        Assert.NotNull(Account("fbk:standin-token-100001"));
+        Assert.True(m_server.Count("POST api/auth/login") >= 2);
+    }
+
+    /// <summary>
+    /// On the farm, a Facebook player's empty friend slot sends an app request: the stand-in's
+    /// user picks every offered friend, and the game sends each one the friend request.
+    /// </summary>
+    [Fact]
+    public void AnEmptyFriendSlotSendsTheAppRequestToTheFriends()
+    {
+        StartGame("b", StandIn("100002", "Kim Angler"));
+        LoginFacebook();
+        StartGame("a", StandIn("100001", "Sam Angler") + "friends=100002\n");
+        Host.SceneBuilder += Player.BuildScene;
+        Host.FieldInitializer = Player.SetDesignerValues;
+        PlayerTests.OnTheFarm("loginFacebookButton");
+        Assert.True(iGUIHost.Click("addFriendButton"));
+        Frames.RunUntil(() => Account("fbk:standin-token-100002")["events"].Any(e => (int)e["type"] == 1026 && (string)e["params"]["user_id"] == "fb_100001"));
+    }
 }

@@ -72,6 +72,23 @@ public class PlayerTests : IDisposable
         Frames.RunUntil(() => watch.Elapsed.TotalSeconds > seconds);
     }
 
+    /// <summary>A server restart loses the sessions: the farm's next save gets 401, logs in again and is saved.</summary>
+    [Fact]
+    public void ASaveAfterTheServerLostTheSessionLogsInAgain()
+    {
+        var state = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+        using (var first = new GameServerProcess(state))
+        {
+            api.Constants.API_URL = first.Url;
+            OnTheFarm();
+        }
+        using (var restarted = new GameServerProcess(state, api.Constants.API_URL))
+        {
+            UserProfileManager.GetInstance().UpdateProfile();
+            Frames.RunUntil(() => restarted.Received("POST api/auth/login") && restarted.Count("POST api/account/update") == 2);
+        }
+    }
+
     /// <summary>Closing the "New lake!" popup removes it and the farm goes on (Unity destroys at the frame's end; Dismiss reads the parent after).</summary>
     [Fact]
     public void ClosingTheNewLakePopupLeavesTheFarmRunning()
@@ -130,7 +147,7 @@ public class PlayerTests : IDisposable
             "click Sell", "click fishingResultItemContinueButton", "wait 1", "click questInfo3AcceptButton", "wait 1",
             "click continueButton", "wait 1", "click returnButton", "wait 5", "click continueButton", "wait 1", "click questInfo3AcceptButton", "wait 1",
             "click MOLakeSmallPond", "wait 1", "screen", "click lakeCrossButton", "wait 1",
-            "click shopButton", "wait 1", "click Baits&Lures", "click button 2", "wait 1", "screen", "quit" };
+            "click shopButton", "wait 1", "click Baits&Lures", "click button 13", "wait 1", "screen", "quit" };
         var info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Player.exe") + "\"")
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
         info.EnvironmentVariables["UNITY_PLAYERPREFS"] = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName, "PlayerPrefs.txt");

@@ -45,7 +45,6 @@ namespace GameServer
         readonly Dictionary<string, Account> accountsByLogin = new Dictionary<string, Account>(); // "gst:<deviceId>" or "fbk:<token>"
         readonly Dictionary<string, Account> accountsById = new Dictionary<string, Account>();
         readonly Dictionary<string, Account> sessions = new Dictionary<string, Account>();       // PLAY_SESSION value -> account
-        Account lastLoggedIn; // used when a request carries no cookie at all
         int nextUserId = 1, nextEventId = 1;
         readonly Random random = new Random();
 
@@ -118,7 +117,7 @@ namespace GameServer
                 var p = part.Trim();
                 if (p.StartsWith(CookieName + "=")) { sid = p.Substring(CookieName.Length + 1); break; }
             }
-            if (sid == null) return lastLoggedIn;
+            if (sid == null) return null;
             Account account;
             return sessions.TryGetValue(sid, out account) ? account : null;
         }
@@ -160,7 +159,6 @@ namespace GameServer
             });
             string sid = Guid.NewGuid().ToString("N");
             sessions[sid] = account;
-            lastLoggedIn = account;
             var reply = new JObject
             {
                 ["account"] = new JObject

@@ -1,7 +1,8 @@
 // Stand-in for the Unity player, the host's part and no more: it loads the first scene, "startup",
 // runs frames, and fills each scene that the game asks for with the game's components (there are no
 // scene files; the table below says what each scene holds). It is also the input device and the
-// screen: commands come on standard input, one a line:
+// screen: commands come on standard input, one a line. "--url URL" is the URL the app is started
+// with (a link that opened it); another argument names the first scene. The commands:
 //   click NAME    taps the shown GUI element (or immediate-mode button) of that name; "NAME N"
 //                 the Nth of that name on the screen; else the scene object of that path's end
 //                 (for example MOField/Slot3): a tk2d or collider button at or under it
@@ -102,18 +103,18 @@ public static class Player
         Host.SceneBuilder += BuildScene;
         Host.FieldInitializer = SetDesignerValues;
         new Thread(ReadCommands) { IsBackground = true }.Start();
-        Application.LoadLevel(args.Length > 0 ? args[0] : "startup");
+        var rest = args.ToList();
+        int url = rest.IndexOf("--url");
+        if (url >= 0 && url + 1 < rest.Count) { AndroidJavaObject.StartupUrl = rest[url + 1]; rest.RemoveRange(url, 2); }
+        Application.LoadLevel(rest.Count > 0 ? rest[0] : "startup");
         float waitUntil = 0;
         var clock = Stopwatch.StartNew();
         while (!Host.QuitRequested)
         {
             string command;
+            // One command a frame, as taps come: what a tap destroys is gone before the next.
             if (Gesture.Count > 0) Gesture.Dequeue()();
-            else while (Time.time >= waitUntil && Commands.TryTake(out command))
-            {
-                waitUntil = Run(command);
-                if (Host.QuitRequested || Gesture.Count > 0) break;
-            }
+            else if (Time.time >= waitUntil && Commands.TryTake(out command)) waitUntil = Run(command);
             Host.Frame(FrameSeconds);
             var ahead = Time.time - clock.Elapsed.TotalSeconds;
             if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));

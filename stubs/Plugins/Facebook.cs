@@ -3,7 +3,7 @@
 // FBRequestDialog, FriendsLogicHelper, AuthorizationLogicDirector, iGUICode_fbDialogs).
 // No sign-in service is rebuilt: there is ONE local user, described by the setting file
 // Resources/_Configs/facebook_standin (key=value lines: user_id, first_name, name,
-// login=succeed|fail, optional login_error). Results arrive as the plug-in's events on a later
+// login=succeed|fail, optional login_error, friends). Results arrive as the plug-in's events on a later
 // frame, fired from the Update of a FacebookManager object kept across scenes. The session is
 // kept, as the device keeps it, in FacebookSession.txt beside the PlayerPrefs file.
 using System;
@@ -16,18 +16,6 @@ using UnityEngine;
 /// <summary>The native binding: session, login and dialogs.</summary>
 public class FBAndroidBinding
 {
-    /// <summary>What a shown dialog does. Test hook; dialogs complete unless a test says otherwise.</summary>
-    public enum StandInDialogOutcome { Complete, Cancel, Fail }
-
-    public static StandInDialogOutcome StandInDialogResult = StandInDialogOutcome.Complete;
-
-    /// <summary>Test hook: whom an app request reaches when the dialog names nobody ("to"). None by default.</summary>
-    public static string[] StandInRequestRecipients = new string[0];
-
-    /// <summary>The last dialog shown and its parameters, for tests.</summary>
-    public static string StandInLastDialog;
-    public static Dictionary<string, string> StandInLastDialogParameters;
-
     /// <summary>
     /// Test hook: while set, read instead of the setting file (the same key=value lines), so a test
     /// can sign in as another local user or make the sign-in fail. Null by default.
@@ -54,18 +42,11 @@ public class FBAndroidBinding
     {
         s_shared = null;
         s_requestCount = 0;
-        StandInDialogResult = StandInDialogOutcome.Complete;
-        StandInRequestRecipients = new string[0];
-        StandInLastDialog = null;
-        StandInLastDialogParameters = null;
         StandInSettingsText = null;
     }
 
-    public string AppId { get; private set; }
-
     public void init(string appId)
     {
-        AppId = appId;
         RestoreSession();
     }
 
@@ -102,34 +83,23 @@ public class FBAndroidBinding
     /// <summary>
     /// Shows a dialog ("feed", "apprequests", ...). It completes on a later frame: an app request
     /// raises requestCompletedEvent (request id, recipients) and then dialogCompletedEvent, any
-    /// other dialog dialogCompletedEvent. Without a session it fails.
+    /// other dialog dialogCompletedEvent. Without a session it fails. The user picks every friend
+    /// the app request offers: the setting's friends not in exclude_ids.
     /// </summary>
     public void showDialog(string dialogType, Dictionary<string, string> parameters)
     {
-        StandInLastDialog = dialogType;
-        StandInLastDialogParameters = parameters == null ? new Dictionary<string, string>() : new Dictionary<string, string>(parameters);
         var manager = FacebookManager.CurrentSceneManager();
         if (!isSessionValid())
         {
             manager.Later(m => m.RaiseDialogFailed("The user is not logged in to Facebook."));
             return;
         }
-        switch (StandInDialogResult)
-        {
-            case StandInDialogOutcome.Cancel:
-                manager.Later(m => m.RaiseDialogDidNotComplete());
-                return;
-            case StandInDialogOutcome.Fail:
-                manager.Later(m => m.RaiseDialogFailed("The dialog failed (Facebook stand-in test setting)."));
-                return;
-        }
         if (dialogType == "apprequests")
         {
             string requestId = "standin-request-" + (++s_requestCount);
-            string to;
-            string[] recipients = StandInLastDialogParameters.TryGetValue("to", out to) && !string.IsNullOrEmpty(to)
-                ? to.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray()
-                : (string[])StandInRequestRecipients.Clone();
+            string excluded;
+            var exclude = parameters != null && parameters.TryGetValue("exclude_ids", out excluded) ? excluded.Split(',') : new string[0];
+            string[] recipients = FacebookStandInSettings.Load().Friends.Except(exclude).ToArray();
             manager.Later(m =>
             {
                 m.RaiseRequestCompleted(requestId, recipients);
@@ -294,6 +264,7 @@ public class Facebook
 internal class FacebookStandInSettings
 {
     public string UserId, FirstName, Name, Login, LoginErrorText;
+    public string[] Friends = new string[0];
     public bool Found;
 
     public static FacebookStandInSettings Load()
@@ -321,6 +292,7 @@ internal class FacebookStandInSettings
                 case "name": s.Name = value; break;
                 case "login": s.Login = value; break;
                 case "login_error": s.LoginErrorText = value; break;
+                case "friends": s.Friends = value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(f => f.Trim()).ToArray(); break;
             }
         }
         return s;

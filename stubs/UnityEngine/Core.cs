@@ -476,13 +476,13 @@ namespace UnityEngine
                 .Where(f => typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.GetValue(c) == null
                     && (f.IsDefined(typeof(HideInInspector), true) || IsKind(f.FieldType, "iGUIElement"))).ToList();
             // A scene's GUI layout lies in its root; a prefab's lies in the first element the GUI
-            // designer lists, when that is a container. Images listed before it (a backdrop) lie
-            // in it too. Panels listed first one after another are backdrops the script switches
+            // designer lists, when that is a container other than an image proxy (which holds only
+            // its loaded image). Images listed before it (a backdrop) lie in it too. Panels listed first one after another are backdrops the script switches
             // between (an item cell's colours), so the layout lies beside them.
             var listed = fields.SkipWhile(f => IsKind(f.FieldType, "iGUIImage")).Take(2).ToList();
             bool backdrops = listed.Count == 2 && listed.All(f => IsKind(f.FieldType, "iGUIPanel"));
             var top = fields.FirstOrDefault(f => IsKind(f.FieldType, "iGUIRoot"))
-                ?? (backdrops ? null : listed.Take(1).FirstOrDefault(f => IsKind(f.FieldType, "iGUIContainer")));
+                ?? (backdrops ? null : listed.Take(1).FirstOrDefault(f => IsKind(f.FieldType, "iGUIContainer") && !IsKind(f.FieldType, "iGUIImageProxy")));
             if (top != null) fields.Remove(top);
             Transform layoutTop = top == null ? null : Fill(c, top, c.transform);
             foreach (var f in fields) Fill(c, f, IsKind(f.FieldType, "iGUIRoot") ? c.transform : layoutTop ?? c.transform);

@@ -311,7 +311,7 @@ namespace UnityEngine
     /// Answers. The game activity's billing side answers as a device whose store supports billing,
     /// lists every asked product and is not paid: a purchase is reported cancelled, unless a test's
     /// own call sets PaysPurchases. It answers as the Java side does, by a message to the
-    /// AndroidStoreKitManager object on a later frame. Notifications are only recorded.
+    /// AndroidStoreKitManager object on a later frame. Notification calls are printed.
     /// </summary>
     public class AndroidJavaObject
     {
@@ -323,13 +323,17 @@ namespace UnityEngine
         /// <summary>The store's paid and not yet consumed purchases, as purchase JSON.</summary>
         public static readonly List<string> OwnedPurchases = new List<string>();
 
+        /// <summary>The URL the app was started with (none unless the user gives one).</summary>
+        public static string StartupUrl = "";
+
         /// <summary>
-        /// Answers to static calls, by method name: the app was started without a URL, and the
-        /// billing calls are answered as described above.
+        /// Answers to static calls, by method name: the app's start URL, the notifications printed,
+        /// and the billing calls answered as described above.
         /// </summary>
         public static readonly Dictionary<string, Func<object[], object>> Answers = new Dictionary<string, Func<object[], object>>
         {
-            { "getStartUpURL", args => "" },
+            { "getStartUpURL", args => StartupUrl },
+            { "ScheduleNotification", Notify }, { "CancelScheduledNotifications", Notify }, { "CancelShownNotifications", Notify },
             { "IsAndroidIAPSupported", args => Billing("IsAndroidIAPSupportedCallback", "true") },
             { "RequestPurchaseItemDescriptions", args => Billing("RequestPurchaseItemDescriptionsCallback",
                 "{\"Details\":[" + string.Join(",", Convert.ToString(args[0]).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
@@ -340,6 +344,12 @@ namespace UnityEngine
         };
 
         static readonly List<KeyValuePair<string, string>> s_messages = new List<KeyValuePair<string, string>>();
+
+        static object Notify(object[] args)
+        {
+            Debug.Log("Device: " + Calls[Calls.Count - 1]);
+            return null;
+        }
 
         readonly string m_className;
 
@@ -404,12 +414,13 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A fresh device: no queued messages, no owned purchases, unpaid.</summary>
+        /// <summary>A fresh device: no queued messages, no owned purchases, unpaid, started without a URL.</summary>
         internal static void Reset()
         {
             s_messages.Clear();
             OwnedPurchases.Clear();
             PaysPurchases = false;
+            StartupUrl = "";
         }
     }
 

@@ -115,7 +115,8 @@ namespace UnityEngine
             {
                 resp = e.Response as HttpWebResponse;
                 if (resp == null) throw;
-                m_error = (int)resp.StatusCode + " " + resp.StatusDescription;
+                // Worded as the framework's WebException, which the game reads.
+                m_error = "The remote server returned an error: (" + (int)resp.StatusCode + ") " + resp.StatusDescription + ".";
             }
             using (resp)
             {
