@@ -41,7 +41,11 @@ public class BugReportTests : IDisposable
             Assert.Equal("bugReport", result.Scene);
             Assert.Equal(result.CrashMessage, result.AlertText);
             Assert.NotNull(result.ReportFile);
-            Assert.StartsWith("Report from not_authorized at ", File.ReadAllText(result.ReportFile));
+            // The report names the logged-in player and holds the crash with its stack.
+            var report = File.ReadAllText(result.ReportFile);
+            Assert.StartsWith("Report from u1 at ", report);
+            Assert.Contains("InvalidOperationException: crash in Update", report);
+            Assert.Contains("at BugReportTests+Thrower.Update", report);
             File.Delete(result.ReportFile);
         }
         finally
@@ -56,19 +60,22 @@ public class BugReportTests : IDisposable
         public string Scene, AlertText, CrashMessage, ReportFile;
     }
 
-    /// <summary>Runs in the crash domain: a component of the running scene throws from Update.</summary>
+    /// <summary>Runs in the crash domain: a new guest plays from the start, and a component of the running scene throws from Update.</summary>
     public class Crash : MarshalByRefObject
     {
         public CrashResult Run()
         {
             Host.Reset();
             Host.SceneBuilder += Player.BuildScene;
+            Host.FieldInitializer = Player.SetDesignerValues;
+            var server = new GameServerProcess();
             try
             {
                 var reports = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Reports");
                 var before = Directory.Exists(reports) ? Directory.GetFiles(reports) : new string[0];
-                // As StartupLogicDirector does at startup.
-                ExceptionsHandlerInitializer.InitializeAssertsAndExceptionsHandler();
+                ServerAPIManager.GetInstance();
+                api.Constants.API_URL = server.Url;
+                PlayerTests.OnTheFarm();
                 new GameObject("Thrower").AddComponent<Thrower>();
 
                 Frames.RunUntil(() => Application.loadedLevelName == "bugReport" && Shown("warningTextLabel") != null);
@@ -85,6 +92,7 @@ public class BugReportTests : IDisposable
                 Application.RegisterLogCallback(null);
                 Host.SceneBuilder -= Player.BuildScene;
                 Host.Reset();
+                server.Dispose();
             }
         }
 
@@ -110,15 +118,22 @@ public class BugReportTests : IDisposable
         Frames.RunUntil(() => answered);
     }
 
-    [Fact]
-    public void CheatButtonsGiveTheNextLevelAndResetTheProfile()
+    /// <summary>A guest logged in against a new server stand-in, the session's profile set.</summary>
+    UPUser LoggedInGuest()
     {
         ZennoNix.Catalog.CatalogManager.Initialize("_Catalog/Catalog");
         m_server = new GameServerProcess();
         GameStart.SessionManager(m_server.Url);
         var user = GameStart.GuestLogin();
+        UserProfileManager.GetInstance().SetProfile(user);
+        return user;
+    }
+
+    [Fact]
+    public void CheatButtonsGiveTheNextLevelAndResetTheProfile()
+    {
+        var user = LoggedInGuest();
         var profiles = UserProfileManager.GetInstance();
-        profiles.SetProfile(user);
         user.Profile.Coins = 1234;
         int level = user.Profile.Level;
 
@@ -157,5 +172,35 @@ public class BugReportTests : IDisposable
         Assert.Equal("Guest", again.Profile.Name);
         Assert.Equal(1, again.Profile.Level);
         Assert.NotEqual(1234, again.Profile.Coins);
+    }
+
+    /// <summary>
+    /// The cheats' "Load profile" takes a profile typed into its text field (as the server keeps
+    /// it), saves it for the player's account and logs out, so the next login gets it.
+    /// </summary>
+    [Fact]
+    public void LoadProfileSavesTheTypedProfileAndLogsOut()
+    {
+        var user = LoggedInGuest();
+        new GameObject("DebugCheats").AddComponent<DebugCheats>();
+        Input.PressKey(KeyCode.F1);
+        Host.Frame(0.05f);
+        GUI.QueueClick("Load profile");
+        Host.Frame(0.05f);
+        var profile = Newtonsoft.Json.Linq.JObject.Parse(user.SerializeProfile2JSON());
+        profile["coins"] = 777;
+        GUI.QueueText(new Newtonsoft.Json.Linq.JObject { ["profile"] = profile }.ToString());
+        Host.Frame(0.05f);
+        GUI.QueueClick("Load");
+        Host.Frame(0.05f);
+        Frames.RunUntil(() => m_server.Received("POST api/auth/logout"));
+
+        Host.Reset();
+        GameStart.SessionManager(m_server.Url);
+        UPUser again = null;
+        UserSessionManager.GetInstance().LoginGuest(false, r => again = r.Profile, e => Assert.Fail(e.ErrorDescription));
+        Frames.RunUntil(() => again != null);
+        Assert.Equal(user.UserId, again.UserId);
+        Assert.Equal(777, again.Profile.Coins);
     }
 }

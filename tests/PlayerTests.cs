@@ -134,6 +134,41 @@ public class PlayerTests : IDisposable
         Assert.True(PrefsManager.IsMusicOn);
     }
 
+    /// <summary>Types the commands into the player program, a new player against the server stand-in at the shipped address; its output.</summary>
+    static string RunPlayer(params string[] commands)
+    {
+        var info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Player.exe") + "\"")
+            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+        info.EnvironmentVariables["UNITY_PLAYERPREFS"] = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName, "PlayerPrefs.txt");
+        using (new GameServerProcess(url: "http://127.0.0.1:9000/"))
+        using (var player = Process.Start(info))
+        {
+            player.StandardInput.Write(string.Join("\n", commands) + "\n");
+            player.StandardInput.Close();
+            var output = player.StandardOutput.ReadToEnd();
+            player.WaitForExit();
+            return output;
+        }
+    }
+
+    /// <summary>
+    /// The test scenes: a level that isn't in the build is not loaded; the game simulator's
+    /// fishing game runs in the tropico scene, whose chum button works; a tap on the popup test's
+    /// panel puts the pointer over it and opens the action sheet.
+    /// </summary>
+    [Fact]
+    public void TheTestScenesRunFromThePlayer()
+    {
+        var output = RunPlayer("wait 3", "click loginGuestButton", "wait 8", "load gameSimulatorScene", "wait 1", "click button4", "wait 1", "screen",
+            "click button1", "wait 4", "click button3", "wait 1", "screen", "load popupTest", "wait 1", "click panel1", "wait 1", "screen", "quit");
+        Assert.Contains("Level 'loginScene' can't be loaded", output);
+        Assert.Contains("--- screen: gameSimulatorScene", output);
+        Assert.Contains("--- screen: tropico", output);
+        Assert.Contains("featureNameLabel: Worm chum", output);
+        Assert.Contains("actionSheetPanel", output);
+        Assert.DoesNotContain("Exception", output);
+    }
+
     /// <summary>
     /// The README's first session, typed into the player program against the server stand-in at
     /// the shipped address: a new guest lands a catch and sells it (or keeps a found item), goes to
@@ -148,18 +183,7 @@ public class PlayerTests : IDisposable
             "click continueButton", "wait 1", "click returnButton", "wait 5", "click continueButton", "wait 1", "click questInfo3AcceptButton", "wait 1",
             "click MOLakeSmallPond", "wait 1", "screen", "click lakeCrossButton", "wait 1",
             "click shopButton", "wait 1", "click Baits&Lures", "click button 13", "wait 1", "screen", "quit" };
-        var info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Player.exe") + "\"")
-            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
-        info.EnvironmentVariables["UNITY_PLAYERPREFS"] = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName, "PlayerPrefs.txt");
-        string output;
-        using (new GameServerProcess(url: "http://127.0.0.1:9000/"))
-        using (var player = Process.Start(info))
-        {
-            player.StandardInput.Write(string.Join("\n", commands) + "\n");
-            player.StandardInput.Close();
-            output = player.StandardOutput.ReadToEnd();
-            player.WaitForExit();
-        }
+        var output = RunPlayer(commands);
 
         Assert.Matches("FishingResultFishPopup: Nice catch!|FishingResultItemPopup: You found something!", output);
         Assert.Contains("lakePopup: Small pond", output);

@@ -8,6 +8,7 @@
 //                 (for example MOField/Slot3): a tk2d or collider button at or under it
 //   spin NAME SECONDS  presses at the GUI element of that name and drags around its centre, two
 //                 turns a second, then lets go (the fishing reel)
+//   type TEXT     types the text into the text field shown in the next frame
 //   key NAME      presses a key (for example F1) for one frame
 //   wait SECONDS  lets the game run that long
 //   screen        prints the shown GUI elements with their label text, then the scene's buttons
@@ -27,6 +28,13 @@ public static class Player
 {
     const float FrameSeconds = 1f / 30f;
 
+    /// <summary>A fishing location's scene (the scene bundles' names).</summary>
+    static readonly string[][] FishingScene =
+    {
+        new[] { "Main Camera", "UnityEngine.Camera" }, new[] { "iGUI Root", "iGUICode_01_LohNess" }, new[] { "MiniGameLogicDirector", "MiniGameLogicDirector" },
+        new[] { "Ambient", "AmbientStarter track.source=Sounds/ambient_lake" },
+    };
+
     /// <summary>
     /// Scene name to its objects: an object's name ("Parent/Child" puts it under the object of
     /// that path), then its components. A component is its type, then the values a designer set on
@@ -40,6 +48,7 @@ public static class Player
         // login scene uses them; DontDestroyOnLoadObject keeps them.
         { "startup", new[] { new[] { "iGUI Root", "iGUICode_startup" }, new[] { "StartupLogicDirector", "StartupLogicDirector" },
             new[] { "UserSessionManager", "UserSessionManager", "DontDestroyOnLoadObject" }, new[] { "LogReport", "LogReport", "DontDestroyOnLoadObject" },
+            new[] { "ProfileManager", "UserProfileManager", "DontDestroyOnLoadObject" },
             new[] { "AudioManager", string.Join(" ", new[] { "AudioManager" }.Concat(EffectClips())), "DontDestroyOnLoadObject" } } },
         { "login", new[] { new[] { "iGUI Root", "iGUICode_login" }, new[] { "AuthorizationLogicDirector", "AuthorizationLogicDirector" } } },
         { "managementBootstrap", new[] { new[] { "iGUI Root", "iGUICode_managementBootstrap" }, new[] { "ManagementBootstraper", "ManagementBootstraper" } } },
@@ -56,6 +65,8 @@ public static class Player
             .ToArray() },
         { "minigameBootstrap", new[] { new[] { "iGUI Root", "iGUICode_minigameBootstrap" }, new[] { "MiniGameBootstraper", "MiniGameBootstraper" } } },
         { "bugReport", new[] { new[] { "iGUI Root", "iGUICode_bugReport" } } },
+        // A test scene: a fishing scene with the test's own screen.
+        { "tropico", FishingScene.Concat(new[] { new[] { "tropico Root", "iGUICode_tropico" } }).ToArray() },
     };
 
     /// <summary>A lake on the farm: its catalog id, the collider button it is clicked by, its centre and its slots.</summary>
@@ -77,12 +88,6 @@ public static class Player
         });
     }
 
-    /// <summary>A fishing location's scene (any other name).</summary>
-    static readonly string[][] FishingScene =
-    {
-        new[] { "Main Camera", "UnityEngine.Camera" }, new[] { "iGUI Root", "iGUICode_01_LohNess" }, new[] { "MiniGameLogicDirector", "MiniGameLogicDirector" },
-        new[] { "Ambient", "AmbientStarter track.source=Sounds/ambient_lake" },
-    };
 
     /// <summary>The audio manager's effect slots, each with a blank clip named after its slot (the art is not here).</summary>
     static IEnumerable<string> EffectClips()
@@ -101,6 +106,7 @@ public static class Player
     static int Main(string[] args)
     {
         Host.SceneBuilder += BuildScene;
+        Host.SceneExists = SceneExists;
         Host.FieldInitializer = SetDesignerValues;
         new Thread(ReadCommands) { IsBackground = true }.Start();
         var rest = args.ToList();
@@ -144,6 +150,9 @@ public static class Player
                 var spin = arg.Split(' ');
                 Spin(spin[0], float.Parse(spin[1], System.Globalization.CultureInfo.InvariantCulture));
                 break;
+            case "type":
+                GUI.QueueText(arg);
+                break;
             case "key":
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
                 break;
@@ -167,12 +176,27 @@ public static class Player
         return Time.time;
     }
 
+    /// <summary>
+    /// A GUI element of that name (the Nth shown) is tapped: the pointer goes over it, and its
+    /// click handler runs, or, with none, the mouse goes down and up at its centre.
+    /// </summary>
     static void Click(string arg)
     {
         int index = 0;
         var space = arg.LastIndexOf(' ');
         var name = space > 0 && int.TryParse(arg.Substring(space + 1), out index) ? arg.Substring(0, space) : arg;
-        if (!iGUI.iGUIHost.Click(name, index) && !TapSceneObject(name)) GUI.QueueClick(name, index);
+        var named = iGUI.iGUIHost.ShownElements().Where(e => e.name == name);
+        var element = index > 0 ? named.Skip(index - 1).FirstOrDefault() : named.LastOrDefault();
+        if (element != null) iGUI.iGUIRoot.mouseOverElement = element;
+        if (iGUI.iGUIHost.Click(name, index)) return;
+        if (element != null)
+        {
+            var centre = element.getAbsoluteRect().center;
+            var point = new Vector2(centre.x, Screen.height - centre.y);
+            Input.Mouse(EventType.MouseDown, point);
+            Gesture.Enqueue(() => Input.Mouse(EventType.MouseUp, point));
+        }
+        else if (!TapSceneObject(name)) GUI.QueueClick(name, index);
     }
 
     /// <summary>
@@ -242,6 +266,13 @@ public static class Player
         foreach (var button in SceneButtons(UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>()))
             Console.WriteLine("scene: " + PathOf(button.transform));
         Console.WriteLine("---");
+    }
+
+    /// <summary>The scenes of the build: the table's, the test scenes (a screen script of their name) and the fishing places' bundles.</summary>
+    public static bool SceneExists(string scene)
+    {
+        return Scenes.ContainsKey(scene) || FindType("iGUICode_" + scene) != null
+            || System.IO.File.Exists(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Bundles", "scene" + scene + ".unity3d"));
     }
 
     public static void BuildScene(string scene)

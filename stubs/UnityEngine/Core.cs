@@ -418,7 +418,14 @@ namespace UnityEngine
             return list.Where(b => b).ToList();
         }
 
-        internal static void RequestLevel(string name) { s_pendingLevel = name; }
+        /// <summary>Whether the build holds a scene of that name (the player says); Unity loads no other.</summary>
+        public static Func<string, bool> SceneExists = name => true;
+
+        internal static void RequestLevel(string name)
+        {
+            if (SceneExists(name)) s_pendingLevel = name;
+            else Debug.Write("Level '" + name + "' can't be loaded: it is not a scene of this build.", LogType.Error);
+        }
 
         static void LoadPendingLevel()
         {

@@ -178,6 +178,7 @@ namespace UnityEngine
         static readonly List<string> s_drawn = new List<string>();
         static readonly List<string> s_lastFrame = new List<string>();
         static string s_click;
+        internal static string s_typed;
         static int s_clickIndex, s_seen;
 
         public static GUISkin skin = new GUISkin();
@@ -185,6 +186,9 @@ namespace UnityEngine
 
         /// <summary>Host: the next button drawn with this text reports a click (index n from 1: the nth drawn in a frame).</summary>
         public static void QueueClick(string text, int index = 0) { s_click = text; s_clickIndex = index; }
+
+        /// <summary>Host: the text is typed into the next text field drawn.</summary>
+        public static void QueueText(string text) { s_typed = text; }
 
         /// <summary>Host: the labels and buttons drawn in the last frame.</summary>
         public static string[] DrawnLastFrame { get { return s_lastFrame.ToArray(); } }
@@ -225,6 +229,12 @@ namespace UnityEngine
         public static void FlexibleSpace() { }
         public static bool Button(string text) { return GUI.Button(s_none, text); }
         public static void Label(string text) { GUI.Label(s_none, text); }
-        public static string TextArea(string text) { GUI.Label(s_none, text); return text; }
+        public static string TextArea(string text)
+        {
+            text += GUI.s_typed;
+            GUI.s_typed = null;
+            GUI.Label(s_none, text);
+            return text;
+        }
     }
 }

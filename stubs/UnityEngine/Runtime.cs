@@ -73,7 +73,7 @@ namespace UnityEngine
             Application.Log(e.GetType().Name + ": " + e.Message, e.StackTrace, LogType.Exception);
         }
 
-        static void Write(object message, LogType type)
+        internal static void Write(object message, LogType type)
         {
             var text = message == null ? "Null" : message.ToString();
             Console.WriteLine(text);
