@@ -138,7 +138,7 @@ public class BugReportTests : IDisposable
         int level = user.Profile.Level;
 
         // F1 opens the cheats panel.
-        new GameObject("DebugCheats").AddComponent<DebugCheats>();
+        new GameObject("DebugCheats").AddComponent<DebugCheats>().enabledInRelease = true;
         Host.Frame(0.05f);
         Assert.Contains("[Show Cheats]", GUI.DrawnLastFrame);
         Input.PressKey(KeyCode.F1);
@@ -182,7 +182,7 @@ public class BugReportTests : IDisposable
     public void LoadProfileSavesTheTypedProfileAndLogsOut()
     {
         var user = LoggedInGuest();
-        new GameObject("DebugCheats").AddComponent<DebugCheats>();
+        new GameObject("DebugCheats").AddComponent<DebugCheats>().enabledInRelease = true;
         Input.PressKey(KeyCode.F1);
         Host.Frame(0.05f);
         GUI.QueueClick("Load profile");

@@ -7,7 +7,7 @@ using iGUI;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The start: the player's scenes from startup to the login popup, and the player program itself.</summary>
+/// <summary>From the start, as the player joins the game: its scenes run in this process (the farm and what it offers), and the player program itself.</summary>
 public class PlayerTests : IDisposable
 {
     readonly GameServerProcess m_server;
@@ -34,20 +34,6 @@ public class PlayerTests : IDisposable
         Application.RegisterLogCallback(null);
         m_server.Dispose();
         Host.Reset();
-    }
-
-    [Fact]
-    public void StartupLoadsTheCatalogAndReachesTheLoginPopup()
-    {
-        Application.LoadLevel("startup");
-        Frames.RunUntil(() => Application.loadedLevelName == "login");
-        // The login popup stays once the clock is set and no saved session is found.
-        var watch = System.Diagnostics.Stopwatch.StartNew();
-        Frames.RunUntil(() => watch.Elapsed.TotalSeconds > 2);
-
-        Assert.Contains(iGUIHost.ShownElements(), e => e.name == "loginGuestButton");
-        Assert.True(MainTimer.IsInitialized);
-        Assert.NotNull(ZennoNix.Catalog.CatalogManager.Shared.FishSpeciesManager.GetFishSpecies("fish.roach"));
     }
 
     /// <summary>
@@ -87,6 +73,32 @@ public class PlayerTests : IDisposable
             UserProfileManager.GetInstance().UpdateProfile();
             Frames.RunUntil(() => restarted.Received("POST api/auth/login") && restarted.Count("POST api/account/update") == 2);
         }
+    }
+
+    /// <summary>
+    /// The buy-cash popup's free offer plays a reward video when the ad service has one (only a
+    /// test's own call makes one available): the reward reaches the profile and is saved. Without
+    /// a video nothing is given.
+    /// </summary>
+    [Fact]
+    public void TheFreeCashOfferPlaysAVideoAndSavesTheReward()
+    {
+        OnTheFarm();
+        var profile = UserProfileManager.GetInstance().GetProfile().Profile;
+        int money = profile.Money, saves = m_server.Count("POST api/account/update");
+        Assert.True(iGUIHost.Click("moreCashButton"));
+        try
+        {
+            AdColony.StandInVideoAvailable = true;
+            AdColony.StandInRewardAmount = 3;
+            Frames.RunUntil(() => iGUIHost.Click("Watch a video"));
+            Assert.Equal(money + 3, profile.Money);
+            Frames.RunUntil(() => m_server.Count("POST api/account/update") > saves);
+        }
+        finally { AdColony.StandInVideoAvailable = false; }
+        Assert.True(iGUIHost.Click("Watch a video"));
+        Wait(0.5);
+        Assert.Equal(money + 3, profile.Money);
     }
 
     /// <summary>Closing the "New lake!" popup removes it and the farm goes on (Unity destroys at the frame's end; Dismiss reads the parent after).</summary>

@@ -150,9 +150,9 @@ public class DebugHelper
         user.Profile.EquippedItems.Lure = defaultLure;
         user.Profile.EquippedItems.FishFinder = fishFinder;
 
-        // Places the building into field slot 6 of the player site map (a new profile already has
-        // its bivvy place in slot 2); that slot must exist in the field map.
-        UPBuilding upBuilding = new UPBuilding(CatalogManager.Shared.BuildingManager.GetBuilding("building.lostAndFound"), CatalogManager.Shared.PlayerSiteManager.FieldMap.GetBuildingSlot(6), MainTimer.Now);
+        // Places the building into field slot 2 of the player site map; that slot must exist in
+        // the field map.
+        UPBuilding upBuilding = new UPBuilding(CatalogManager.Shared.BuildingManager.GetBuilding("building.lostAndFound"), CatalogManager.Shared.PlayerSiteManager.FieldMap.GetBuildingSlot(2), MainTimer.Now);
         user.Profile.Field.Buildings.AddObject(upBuilding);
 
         return user;

@@ -100,10 +100,6 @@ namespace GameServer
                 case "api/users": return FindUsers(query);
                 case "api/users/send": return SendEvent(Parse(body));
                 case "api/actions/execute": return WithAccount(cookieHeader, a => StartTournament(a, Parse(body)));
-                case "api/store/purchase":
-                case "api/users/create":
-                case "api/notifications/register":
-                    return new Reply("{}");
                 default: return new Reply(404, "{\"error\":\"unknown path\"}");
             }
         }

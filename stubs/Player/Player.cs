@@ -61,7 +61,7 @@ public static class Player
             .Concat(Slots("MOField", "MOFieldBuildingSlot", 11))
             .Concat(Lake("MOLakeSmallPond", "lake.smallPond", 2, "0,10,0"))
             .Concat(Lake("MOLakeTropicalLake", "lake.tropicalLake", 3, "12,10,0"))
-            .Concat(new[] { new[] { "iGUI Root", "iGUI.iGUIRoot", "iGUICode_management" }, new[] { "ManagementLogicDirector", "ZennoNix.ManagementLogicDirector" }, new[] { "DebugCheats", "DebugCheats", "DebugSendLogs" }, new[] { "iGUI Root/fps", "iGUI.iGUILabel", "HUDFPS" } })
+            .Concat(new[] { new[] { "iGUI Root", "iGUI.iGUIRoot", "iGUICode_management" }, new[] { "ManagementLogicDirector", "ZennoNix.ManagementLogicDirector" }, new[] { "DebugCheats", "DebugCheats enabledInRelease=true", "DebugSendLogs enabledInRelease=true" }, new[] { "iGUI Root/fps", "iGUI.iGUILabel", "HUDFPS" } })
             .ToArray() },
         { "minigameBootstrap", new[] { new[] { "iGUI Root", "iGUICode_minigameBootstrap" }, new[] { "MiniGameBootstraper", "MiniGameBootstraper" } } },
         { "bugReport", new[] { new[] { "iGUI Root", "iGUICode_bugReport" } } },

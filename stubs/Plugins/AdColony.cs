@@ -20,16 +20,8 @@ public static class AdColony
     /// <summary>Test hook: the reward a watched video gives.</summary>
     public static int StandInRewardAmount = 10;
 
-    public static string Version { get; private set; }
-    public static string AppId { get; private set; }
-    public static string[] ZoneIds { get; private set; }
-
-    public static void Configure(string version, string appId, params string[] zoneIds)
-    {
-        Version = version;
-        AppId = appId;
-        ZoneIds = zoneIds ?? new string[0];
-    }
+    /// <summary>No ad service is asked, so the settings are not kept.</summary>
+    public static void Configure(string version, string appId, params string[] zoneIds) { }
 
     public static bool IsV4VCAvailable(string zoneId) { return StandInVideoAvailable; }
 

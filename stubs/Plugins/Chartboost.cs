@@ -7,21 +7,10 @@ public static class ChartBoostAndroid
     /// <summary>Test hook: whether an interstitial is ready. False unless a test sets it.</summary>
     public static bool StandInInterstitialCached;
 
-    /// <summary>How many showInterstitial calls were made, and how many of them showed one.</summary>
-    public static int StandInShowRequests;
-    public static int StandInInterstitialsShown;
+    /// <summary>No ad service is asked, so the settings are not kept.</summary>
+    public static void init(string appId, string appSignature) { }
 
-    public static string AppId { get; private set; }
-    public static string AppSignature { get; private set; }
-    public static bool Started { get; private set; }
-
-    public static void init(string appId, string appSignature)
-    {
-        AppId = appId;
-        AppSignature = appSignature;
-    }
-
-    public static void onStart() { Started = true; }
+    public static void onStart() { }
 
     /// <summary>A null location is the default one; the stand-in has one cache for all locations.</summary>
     public static bool hasCachedInterstitial(string location) { return StandInInterstitialCached; }
@@ -29,12 +18,6 @@ public static class ChartBoostAndroid
     /// <summary>No ad network is asked, so nothing gets cached.</summary>
     public static void cacheInterstitial(string location) { }
 
-    /// <summary>Shows (counts) the cached interstitial, which uses it up; without one nothing happens.</summary>
-    public static void showInterstitial(string location)
-    {
-        StandInShowRequests++;
-        if (!StandInInterstitialCached) return;
-        StandInInterstitialCached = false;
-        StandInInterstitialsShown++;
-    }
+    /// <summary>Shows the cached interstitial, which uses it up; without one nothing happens.</summary>
+    public static void showInterstitial(string location) { StandInInterstitialCached = false; }
 }

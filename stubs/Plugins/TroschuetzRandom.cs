@@ -22,12 +22,6 @@ namespace Troschuetz.Random
             m_random = new System.Random(seed);
         }
 
-        /// <summary>Gamma(1, 1) with a fixed seed, for repeatable runs.</summary>
-        public GammaDistribution(int seed)
-        {
-            m_random = new System.Random(seed);
-        }
-
         /// <summary>The shape; must be a finite number above 0.</summary>
         public double Alpha
         {

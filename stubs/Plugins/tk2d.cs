@@ -23,12 +23,6 @@ public class tk2dSpriteCollectionData : Object
 
     public tk2dSpriteCollectionData() { }
 
-    /// <summary>A collection holding one definition per name, in order (null or "" gives an empty slot).</summary>
-    public tk2dSpriteCollectionData(params string[] spriteNames)
-    {
-        spriteDefinitions = spriteNames.Select(n => new tk2dSpriteDefinition(n)).ToArray();
-    }
-
     /// <summary>The index of the first valid definition, or -1 when there is none.</summary>
     public int FirstValidDefinitionIndex
     {
@@ -120,13 +114,5 @@ public class tk2dButton : MonoBehaviour
         var handler = ButtonPressedEvent;
         if (handler != null) handler(this);
         return true;
-    }
-
-    /// <summary>Host side: presses the first clickable button on an object of that name.</summary>
-    public static bool Press(string gameObjectName)
-    {
-        foreach (tk2dButton b in FindObjectsOfType(typeof(tk2dButton)))
-            if (b.gameObject.name == gameObjectName && b.Press()) return true;
-        return false;
     }
 }

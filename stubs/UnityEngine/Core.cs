@@ -374,8 +374,6 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
-        public static GameObject[] AllObjects { get { return Objects.ToArray(); } }
-
         /// <summary>Runs one frame of the given length in game seconds.</summary>
         public static void Frame(float deltaTime)
         {

@@ -15,14 +15,12 @@ namespace UnityEngine
     {
         public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public float deltaTime;
         public TouchPhase phase;
     }
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
         static readonly bool[] s_mouseDown = new bool[3], s_mouse = new bool[3], s_mouseUp = new bool[3];
 
@@ -31,7 +29,7 @@ namespace UnityEngine
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int index) { return touches[index]; }
 
-        public static bool GetKey(KeyCode key) { return s_held.Contains(key) || s_down.Contains(key); }
+        public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return s_mouseDown[button]; }
         public static bool GetMouseButton(int button) { return s_mouse[button]; }
@@ -40,9 +38,6 @@ namespace UnityEngine
 
         /// <summary>Host: the key goes down for the next frame.</summary>
         public static void PressKey(KeyCode key) { s_down.Add(key); }
-
-        /// <summary>Host: the key stays held until released.</summary>
-        public static void HoldKey(KeyCode key, bool held) { if (held) s_held.Add(key); else s_held.Remove(key); }
 
         static Event s_event;
 
@@ -146,7 +141,6 @@ namespace UnityEngine
     {
         public string text;
         public Texture image;
-        public string tooltip;
         public GUIContent() { }
         public GUIContent(string text) { this.text = text; }
         public GUIContent(string text, Texture image) { this.text = text; this.image = image; }

@@ -61,8 +61,8 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>The stand-in runs as a development player.</summary>
-        public static bool isDebugBuild { get { return true; } }
+        /// <summary>The stand-in runs as a release player.</summary>
+        public static bool isDebugBuild { get { return false; } }
 
         public static void Log(object message) { Write(message, LogType.Log); }
         public static void LogWarning(object message) { Write(message, LogType.Warning); }
@@ -233,7 +233,6 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public Shader shader;
-        public Texture mainTexture;
     }
 
     public class Font : Object { }

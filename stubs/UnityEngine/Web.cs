@@ -10,7 +10,7 @@ using System.Threading;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         readonly string m_url;
         volatile bool m_done;
@@ -48,7 +48,6 @@ namespace UnityEngine
 
         public void LoadImageIntoTexture(Texture2D tex) { }
 
-        public void Dispose() { }
 
         void Fetch(byte[] postData, Hashtable headers)
         {

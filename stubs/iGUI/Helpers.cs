@@ -1,5 +1,5 @@
-// Stand-in for the iGUI library, not the library: the loading indicator, the two empty
-// namespaces the game imports, and the host's view of the GUI (what is shown, and a click).
+// Stand-in for the iGUI library, not the library: the loading indicator and the host's view of the
+// GUI (what is shown, and a click).
 using System;
 using System.Reflection;
 using System.Collections.Generic;
