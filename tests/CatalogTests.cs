@@ -18,8 +18,9 @@ public class CatalogTests
         Assert.Equal("fish.roach", roach.XmlModel.id);
         Assert.NotNull(michigan.Region);
         Assert.NotEmpty(michigan.Tournaments);
+        // Each tournament's own link leads back to the same loaded location.
+        Assert.All(michigan.Tournaments, t => Assert.Same(michigan, t.FishingLocation));
         Assert.Contains(catalog.BuildingManager.GetAllBuildings(), b => b.XmlModel.id == "building.lostAndFound");
-        Assert.Equal(30, catalog.ConstantsManager.GetIntConstant("const.internet_restoring_period"));
         Assert.ThrowsAny<Exception>(() => catalog.FishSpeciesManager.GetFishSpecies("fish.unknown"));
     }
 

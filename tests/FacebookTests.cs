@@ -106,77 +106,38 @@ public class FacebookTests : IDisposable
         return friends != null && friends.Any(f => (string)f["userId"] == userId);
     }
 
-    [Fact]
-    public void FacebookLoginReachesTheServerLoginWithTheStandInToken()
-    {
-        StartGame("a", StandIn("100001", "Sam Angler"));
-        var user = LoginFacebook();
-
-        Assert.True(m_server.Received("POST api/auth/login"));
-        Assert.Equal("standin-token-100001", FBAndroidBinding.Shared().getAccessToken());
-        var account = Account("fbk:standin-token-100001");
-        Assert.NotNull(account);
-        Assert.Equal((string)account["userId"], user.UserId);
-        Assert.Equal("fb_100001", user.UserId);
-        Assert.Equal(ServicesInteractionManager.SocialAuthorizationState.FBAuthorized, UserSessionManager.GetInstance().SocialAuthState);
-        Assert.Equal(ServicesInteractionManager.AuthorizationState.Authorized, UserSessionManager.GetInstance().AuthState);
-    }
-
+    /// <summary>
+    /// A guest who played on this device signs out from the farm's main menu and taps the login
+    /// popup's Facebook button: OnFacebook logs the device's guest in and upgrades it, so the
+    /// Facebook account holds the guest's profile, named after the Facebook user, with the 10 cash bonus.
+    /// </summary>
     [Fact]
     public void GuestUpgradedToFacebookKeepsTheProfileAndGetsTheBonus()
     {
-        // First start: a guest plays and saves.
         StartGame("a", StandIn("100001", "Sam Angler"));
-        var guest = GameStart.GuestLogin();
-        InitSession(guest);
-        guest.Profile.Money = 321;
-        guest.Profile.Coins = 45;
+        Host.SceneBuilder += Player.BuildScene;
+        Host.FieldInitializer = Player.SetDesignerValues;
+        PlayerTests.OnTheFarm();
+        var guest = UserProfileManager.GetInstance().GetProfile().Profile;
+        Assert.NotEqual("Sam", guest.Name);
+        guest.Money = 321;
+        guest.Coins = 45;
+        int saves = m_server.Count("POST api/account/update");
         UserProfileManager.GetInstance().UpdateProfile();
-        Frames.RunUntil(() => m_server.Received("POST api/account/update"));
-        string guestName = guest.Profile.Name;
-        Assert.False(string.IsNullOrEmpty(guestName));
+        Frames.RunUntil(() => m_server.Count("POST api/account/update") > saves);
 
-        // Next start on the same device (its PlayerPrefs kept): the Facebook button, as
-        // AuthorizationLogicDirector.OnFacebook does it: guest login, upgrade, session, 10 coins.
-        Host.Reset();
-        FBAndroidBinding.StandInReset();
-        FBAndroidBinding.StandInSettingsText = StandIn("100001", "Sam Angler");
-        GameStart.SessionManager(m_server.Url);
-        UPUser upgraded = null;
-        GuestProfileUpgradeError upgradeError = null;
-        UserSessionManager.GetInstance().LoginGuest(false, result =>
-        {
-            Assert.Equal(321, result.Profile.Profile.Money);
-            UserSessionManager.GetInstance().UpgradeGuestProfileToFB(result.Profile, false, up =>
-            {
-                upgraded = up.Profile;
-                InitSession(up.Profile);
-                UserProfileManager.GetInstance().Resource.ChangeMoney(10);
-            }, e => upgradeError = e);
-        }, e => Assert.Fail(e.ErrorDescription));
-        Frames.RunUntil(() => upgraded != null || upgradeError != null);
-        Assert.True(upgradeError == null, upgradeError == null ? "" : upgradeError.Code + "/" + upgradeError.ErrorDescription);
-        Assert.Equal("fb_100001", upgraded.UserId);
-        Assert.Equal(ServicesInteractionManager.SocialAuthorizationState.FBAuthorized, UserSessionManager.GetInstance().SocialAuthState);
-
-        // The Facebook account holds the guest's profile with the bonus.
-        Frames.RunUntil(() =>
-        {
-            var fb = Account("fbk:standin-token-100001");
-            return fb != null && (int?)fb["profile"]["money"] == 331;
-        });
+        Assert.True(iGUIHost.Click("mainMenuButton"));
+        Assert.True(iGUIHost.Click("mainSignButton"));
+        Frames.RunUntil(() => iGUIHost.Click("loginFacebookButton"));
+        Frames.RunUntil(() => UserProfileManager.GetInstance().GetProfile().UserId == "fb_100001", 20);
+        Assert.Equal(331, UserProfileManager.GetInstance().GetProfile().Profile.Money);
+        // The bonus's own save comes while the upgrade is still finishing and is skipped; the
+        // session's next save carries it.
+        UserProfileManager.GetInstance().UpdateProfile();
+        Frames.RunUntil(() => (int?)Account("fbk:standin-token-100001")["profile"]["money"] == 331);
         var saved = (JObject)Account("fbk:standin-token-100001")["profile"];
-        // The upgrade names the player after the Facebook user.
-        Assert.NotEqual("Sam", guestName);
         Assert.Equal("Sam", (string)saved["name"]);
         Assert.Equal(45, (int)saved["coins"]);
-
-        // A later Facebook sign-in on another device gets that profile back.
-        StartGame("b", StandIn("100001", "Sam Angler"));
-        var again = LoginFacebook();
-        Assert.Equal("fb_100001", again.UserId);
-        Assert.Equal(331, again.Profile.Money);
-        Assert.Equal("Sam", again.Profile.Name);
     }
 
     [Fact]

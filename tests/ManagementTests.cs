@@ -7,13 +7,13 @@ using ZennoNix;
 using ZennoNix.Catalog;
 using FishSpeciesAmount = ZennoNix.Catalog.XMLModel.FishSpeciesAmount;
 using ZennoNix.Common;
-using ZennoNix.Management;
 using ZennoNix.UserProfile;
 
 /// <summary>
-/// The management scene (jobs 13, 14, 15, 22, 23): the shipped catalog on a guest's profile, through
-/// the profile managers, the scene's building objects and features, and the lottery and sponsor
-/// managers, as the management scene joins them. Time is moved by MainTimer, not waited for.
+/// The management scene (jobs 13, 14, 15, 22, 23): the shipped catalog on a guest's profile. Buildings
+/// are built and collected on the farm the player's scenes reach, through the shop and taps; lakes,
+/// clients, the lottery and sponsors through the profile managers and the scene's helpers, as the
+/// management scene joins them. Time is moved by MainTimer, not waited for.
 /// </summary>
 public class ManagementTests : IDisposable
 {
@@ -26,8 +26,12 @@ public class ManagementTests : IDisposable
 
     public void Dispose()
     {
-        // The lottery manager and the game events outlive scenes; unsubscribe as logout does.
+        Host.SceneBuilder -= Player.BuildScene;
+        Host.FieldInitializer = Host.FillDesignerFields;
+        // The lottery manager, the loaded levels and the game events outlive scenes; let go as logout does.
+        ZennoNix.Resources.ResourceManager.Instance.UnloadAllLevels();
         LotteryManager.SharedInstance.Reset();
+        Application.RegisterLogCallback(null);
         m_server.Dispose();
         Host.Reset();
     }
@@ -44,32 +48,50 @@ public class ManagementTests : IDisposable
         return user.Profile;
     }
 
-    /// <summary>A field building slot of the management scene: under the MOField, with its sprites.</summary>
-    static MOFieldBuildingSlot FieldSlot(int index)
+    /// <summary>
+    /// A guest on the farm, reached through the player's scenes as PlayerTests.OnTheFarm does, with
+    /// the profile changed by the test.
+    /// </summary>
+    UPProfile OnTheFarm(Action<UPProfile> setUp)
     {
-        var field = new GameObject("MOField").AddComponent<MOField>();
-        var slot = new GameObject("Slot" + index);
-        slot.transform.parent = field.transform;
-        var script = slot.AddComponent<MOFieldBuildingSlot>();
-        script.index = index;
-        script.background = new GameObject("background").AddComponent<tk2dSprite>();
-        script.selectionFrame = new GameObject("selectionFrame").AddComponent<tk2dSprite>();
-        return script;
+        Host.Reset();
+        ServerAPIManager.GetInstance();
+        api.Constants.API_URL = m_server.Url;
+        Host.SceneBuilder += Player.BuildScene;
+        Host.FieldInitializer = Player.SetDesignerValues;
+        PlayerTests.OnTheFarm();
+        var profile = Manager.GetProfile().Profile;
+        setUp(profile);
+        return profile;
     }
 
     /// <summary>
-    /// Builds in a slot as BuildingsController.CreateBuildingInSlot does: one energy and ten
-    /// experience in the same profile update as the purchase.
+    /// A tap on a scene object's button, as the player's "click" makes it: the mouse goes down over
+    /// the farm's view and up in the next frame, which presses a tk2d button.
     /// </summary>
-    static MOBuilding Build(MOBuildingSlot slot, Building building)
+    static void Tap(MonoBehaviour button)
     {
-        Assert.True(Manager.Resource.GetCurrentEnergy() >= 1);
-        Manager.BeginUpdate();
-        Manager.Resource.ChangeEnergy(-1);
-        Manager.Resource.AddExperience(10);
-        var placed = MOBuilding.BuyBuilding(slot, building);
-        Manager.EndUpdate();
-        return placed;
+        iGUIRoot.mouseOverElement = iGUIHost.ShownElements().First(e => e.name == "containerSiteView");
+        Vector2 point = Camera.main.WorldToScreenPoint(button.transform.position);
+        Input.Mouse(EventType.MouseDown, point);
+        Host.Frame(0.05f);
+        Input.Mouse(EventType.MouseUp, point);
+        if (button is tk2dButton) Assert.True(((tk2dButton)button).Press());
+        Host.Frame(0.05f);
+    }
+
+    /// <summary>
+    /// Builds as the player does: the shop's Buildings tab hands the building to the management
+    /// logic, which frames the free slots that suit it; a tap on the field slot's frame builds there.
+    /// </summary>
+    static MOBuildingSlot Build(Building building, int index)
+    {
+        Assert.True(iGUIHost.Click("shopButton"));
+        Assert.True(iGUIHost.Click("Buildings"));
+        Assert.True(iGUIHost.Click(building.XmlModel.Cost.Coins.ToString()));
+        var slot = GameObject.Find("MOField").transform.GetComponentsInChildren<MOFieldBuildingSlot>().Single(s => s.index == index);
+        Tap(slot.selectionFrame.GetComponent<tk2dButton>());
+        return slot;
     }
 
     int Saves { get { return m_server.Count("POST api/account/update"); } }
@@ -77,51 +99,45 @@ public class ManagementTests : IDisposable
     [Fact]
     public void BuildingInASlotCostsItsCatalogPriceAndOneEnergyAndGivesExperience()
     {
-        var profile = StartSession(p => { p.Level = 2; p.Coins = 1000; });
+        var profile = OnTheFarm(p => { p.Level = 2; p.Coins = 1000; });
         var cafe = Catalog.BuildingManager.GetBuilding("building.cafe");
-        var slot = FieldSlot(1);
         int energy = Manager.Resource.GetCurrentEnergy(), experience = profile.Experience, saves = Saves;
 
-        var placed = Build(slot, cafe);
+        var slot = Build(cafe, 1);
 
         Assert.Equal(1000 - cafe.XmlModel.Cost.Coins, profile.Coins);
         Assert.Equal(energy - 1, Manager.Resource.GetCurrentEnergy());
         Assert.Equal(experience + 10, profile.Experience);
-        Assert.Same(placed, slot.BuildingObject);
-        Assert.Same(placed.BuildingState, profile.Field.Buildings.Objects.Single(b => b.Slot == slot.GetSlotInfo()));
-        Assert.Equal(cafe, placed.BuildingState.Type);
+        Assert.Equal(cafe, slot.BuildingObject.BuildingState.Type);
+        Assert.Same(slot.BuildingObject.BuildingState, profile.Field.Buildings.Objects.Single(b => b.Slot == slot.GetSlotInfo()));
         Frames.RunUntil(() => Saves > saves);
     }
 
+    /// <summary>A tap on the built cafe collects its income once the catalog's period is over, and nothing before.</summary>
     [Fact]
     public void CoinsBuildingPaysWhenItsPeriodIsOverAndNotBefore()
     {
-        var profile = StartSession(p => { p.Level = 2; p.Coins = 1000; });
+        var profile = OnTheFarm(p => { p.Level = 2; p.Coins = 1000; });
         var cafe = Catalog.BuildingManager.GetBuilding("building.cafe");
         var income = cafe.Abilities.OfType<CoinsIncome>().Single();
-        DateTime built = MainTimer.Now;
-        var placed = Build(FieldSlot(1), cafe);
+        var period = TimeSpan.FromMinutes(income.CollectionPeriod);
+        var building = Build(cafe, 1).BuildingObject;
+        // The level-2 quest begins with the build's save and shows its popup; accepting it frees the farm's view.
+        Frames.RunUntil(() => !iGUIHost.Click("questInfo3AcceptButton"));
+        var button = building.GetComponentInChildren<ColliderButton>();
+        DateTime built = building.BuildingState.CoinsIncomeProperty.LastTime;
         int coins = profile.Coins;
 
-        // The feature the building object makes for its CoinsIncome ability, on the scene's site view.
-        new GameObject("Main Camera").AddComponent<Camera>();
-        var siteView = new SiteViewController(new GameObject("iGUI Root").AddComponent<iGUIRoot>().addElement<iGUIContainer>("siteViewContainer"));
-        var feature = new CoinsIncomeBuildingFeature(placed, siteView);
-        Assert.Equal(TimeSpan.FromMinutes(income.CollectionPeriod), feature.Timer.TimeTotal);
-
         // A minute before the period is over nothing is paid.
-        MainTimer.InitTimer(built + feature.Timer.TimeTotal - TimeSpan.FromMinutes(1));
-        Assert.False(feature.Timer.IsReady);
-        Assert.False(feature.GatherResources());
+        MainTimer.InitTimer(built + period - TimeSpan.FromMinutes(1));
+        Tap(button);
         Assert.Equal(coins, profile.Coins);
 
         // Once it is over the income is paid and the period starts again.
-        MainTimer.InitTimer(built + feature.Timer.TimeTotal + TimeSpan.FromSeconds(1));
-        Assert.True(feature.Timer.IsReady);
-        Assert.True(feature.GatherResources());
+        MainTimer.InitTimer(built + period + TimeSpan.FromSeconds(1));
+        Tap(button);
         Assert.Equal(coins + (int)income.IncomeAmount, profile.Coins);
-        Assert.False(feature.Timer.IsReady);
-        Assert.False(feature.GatherResources());
+        Tap(button);
         Assert.Equal(coins + (int)income.IncomeAmount, profile.Coins);
     }
 
