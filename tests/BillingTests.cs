@@ -66,6 +66,10 @@ public class BillingTests : IDisposable
     {
         var profile = StartSession();
         var pack = FirstPack();
+        // The stand-in's log is read as it comes: once a later request's line is in, so are the earlier saves'.
+        int pings = m_server.Count("POST api/ping/time");
+        UserSessionManager.GetInstance().GetServerTime(r => { }, e => { });
+        Frames.RunUntil(() => m_server.Count("POST api/ping/time") > pings);
         int money = profile.Money, saves = m_server.Count("POST api/account/update");
 
         string outcome = null;
