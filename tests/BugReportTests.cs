@@ -75,7 +75,7 @@ public class BugReportTests : IDisposable
                 var before = Directory.Exists(reports) ? Directory.GetFiles(reports) : new string[0];
                 ServerAPIManager.GetInstance();
                 api.Constants.API_URL = server.Url;
-                PlayerTests.OnTheFarm();
+                GameStart.OnTheFarm();
                 new GameObject("Thrower").AddComponent<Thrower>();
 
                 Frames.RunUntil(() => Application.loadedLevelName == "bugReport" && Shown("warningTextLabel") != null);

@@ -117,7 +117,7 @@ public class FacebookTests : IDisposable
         StartGame("a", StandIn("100001", "Sam Angler"));
         Host.SceneBuilder += Player.BuildScene;
         Host.FieldInitializer = Player.SetDesignerValues;
-        PlayerTests.OnTheFarm();
+        GameStart.OnTheFarm();
         var guest = UserProfileManager.GetInstance().GetProfile().Profile;
         Assert.NotEqual("Sam", guest.Name);
         guest.Money = 321;
@@ -278,7 +278,7 @@ public class FacebookTests : IDisposable
         StartGame("a", StandIn("100001", "Sam Angler"));
         Host.SceneBuilder += Player.BuildScene;
         Host.FieldInitializer = Player.SetDesignerValues;
-        PlayerTests.OnTheFarm("loginFacebookButton");
+        GameStart.OnTheFarm("loginFacebookButton");
         var profile = UserProfileManager.GetInstance().GetProfile().Profile;
         int money = profile.Money;
         profile.Level++;
@@ -316,7 +316,7 @@ public class FacebookTests : IDisposable
         StartGame("a", StandIn("100001", "Sam Angler") + "friends=100002\n");
         Host.SceneBuilder += Player.BuildScene;
         Host.FieldInitializer = Player.SetDesignerValues;
-        PlayerTests.OnTheFarm("loginFacebookButton");
+        GameStart.OnTheFarm("loginFacebookButton");
         Assert.True(iGUIHost.Click("addFriendButton"));
         Frames.RunUntil(() => Account("fbk:standin-token-100002")["events"].Any(e => (int)e["type"] == 1026 && (string)e["params"]["user_id"] == "fb_100001"));
     }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Diagnostics;
+using iGUI;
 using UnityEngine;
 using Xunit;
 using ZennoNix.UserProfile;
@@ -47,5 +49,28 @@ static class GameStart
         Frames.RunUntil(() => user != null || failure != null);
         Assert.Null(failure);
         return user;
+    }
+
+    /// <summary>
+    /// A new player from the startup scene, as the player's scenes join the game: the login popup's
+    /// button (the guest's by default), the fishing scene a level-1 player is sent to, its return to
+    /// the farm; the popups that greet a new player are closed.
+    /// </summary>
+    public static void OnTheFarm(string loginButton = "loginGuestButton")
+    {
+        Application.LoadLevel("startup");
+        Frames.RunUntil(() => iGUIHost.Click(loginButton));
+        Frames.RunUntil(() => Minigame.MiniGameGUIDirector.LogicDirector != null && Application.loadedLevelName != "minigameBootstrap", 20);
+        Minigame.MiniGameGUIDirector.LogicDirector.LoadManagementScene();
+        Frames.RunUntil(() => Application.loadedLevelName == "management", 20);
+        Wait(2);
+        Frames.RunUntil(() => !iGUIHost.Click("continueButton") & !iGUIHost.Click("questInfo3AcceptButton"));
+    }
+
+    /// <summary>Lets the game run that long, as the player's wait does.</summary>
+    public static void Wait(double seconds)
+    {
+        var watch = Stopwatch.StartNew();
+        Frames.RunUntil(() => watch.Elapsed.TotalSeconds > seconds);
     }
 }

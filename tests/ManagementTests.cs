@@ -49,7 +49,7 @@ public class ManagementTests : IDisposable
     }
 
     /// <summary>
-    /// A guest on the farm, reached through the player's scenes as PlayerTests.OnTheFarm does, with
+    /// A guest on the farm, reached through the player's scenes as GameStart.OnTheFarm does, with
     /// the profile changed by the test.
     /// </summary>
     UPProfile OnTheFarm(Action<UPProfile> setUp)
@@ -59,7 +59,7 @@ public class ManagementTests : IDisposable
         api.Constants.API_URL = m_server.Url;
         Host.SceneBuilder += Player.BuildScene;
         Host.FieldInitializer = Player.SetDesignerValues;
-        PlayerTests.OnTheFarm();
+        GameStart.OnTheFarm();
         var profile = Manager.GetProfile().Profile;
         setUp(profile);
         return profile;

@@ -36,28 +36,6 @@ public class PlayerTests : IDisposable
         Host.Reset();
     }
 
-    /// <summary>
-    /// A new player from the startup scene, as the player's scenes join the game: the login popup's
-    /// button (the guest's by default), the fishing scene a level-1 player is sent to, its return to
-    /// the farm; the popups that greet a new player are closed.
-    /// </summary>
-    public static void OnTheFarm(string loginButton = "loginGuestButton")
-    {
-        Application.LoadLevel("startup");
-        Frames.RunUntil(() => iGUIHost.Click(loginButton));
-        Frames.RunUntil(() => Minigame.MiniGameGUIDirector.LogicDirector != null && Application.loadedLevelName != "minigameBootstrap", 20);
-        Minigame.MiniGameGUIDirector.LogicDirector.LoadManagementScene();
-        Frames.RunUntil(() => Application.loadedLevelName == "management", 20);
-        Wait(2);
-        Frames.RunUntil(() => !iGUIHost.Click("continueButton") & !iGUIHost.Click("questInfo3AcceptButton"));
-    }
-
-    public static void Wait(double seconds)
-    {
-        var watch = Stopwatch.StartNew();
-        Frames.RunUntil(() => watch.Elapsed.TotalSeconds > seconds);
-    }
-
     /// <summary>A server restart loses the sessions: the farm's next save gets 401, logs in again and is saved.</summary>
     [Fact]
     public void ASaveAfterTheServerLostTheSessionLogsInAgain()
@@ -66,7 +44,7 @@ public class PlayerTests : IDisposable
         using (var first = new GameServerProcess(state))
         {
             api.Constants.API_URL = first.Url;
-            OnTheFarm();
+            GameStart.OnTheFarm();
         }
         using (var restarted = new GameServerProcess(state, api.Constants.API_URL))
         {
@@ -83,7 +61,7 @@ public class PlayerTests : IDisposable
     [Fact]
     public void TheFreeCashOfferPlaysAVideoAndSavesTheReward()
     {
-        OnTheFarm();
+        GameStart.OnTheFarm();
         var profile = UserProfileManager.GetInstance().GetProfile().Profile;
         int money = profile.Money, saves = m_server.Count("POST api/account/update");
         Assert.True(iGUIHost.Click("moreCashButton"));
@@ -97,7 +75,7 @@ public class PlayerTests : IDisposable
         }
         finally { AdColony.StandInVideoAvailable = false; }
         Assert.True(iGUIHost.Click("Watch a video"));
-        Wait(0.5);
+        GameStart.Wait(0.5);
         Assert.Equal(money + 3, profile.Money);
     }
 
@@ -105,13 +83,13 @@ public class PlayerTests : IDisposable
     [Fact]
     public void ClosingTheNewLakePopupLeavesTheFarmRunning()
     {
-        OnTheFarm();
+        GameStart.OnTheFarm();
         var manager = UserProfileManager.GetInstance();
         manager.GetProfile().Profile.Coins = 1000;
         manager.Lakes.BuyLake(ZennoNix.Catalog.CatalogManager.Shared.PlayerSiteManager.GetLake("lake.tropicalLake"));
         Frames.RunUntil(() => iGUIHost.ShownElements().Any(e => e.name == "newLakeBoughtPopup"));
         Assert.True(iGUIHost.Click("crossButton"));
-        Wait(1);
+        GameStart.Wait(1);
         Assert.Equal("management", Application.loadedLevelName);
         Assert.DoesNotContain(iGUIHost.ShownElements(), e => e.name == "newLakeBoughtPopup");
     }
@@ -128,17 +106,17 @@ public class PlayerTests : IDisposable
         Console.SetOut(output);
         try
         {
-            OnTheFarm();
+            GameStart.OnTheFarm();
             Assert.Contains("Audio: music_farm" + Environment.NewLine, output.ToString());
             Assert.True(iGUIHost.Click("mainMenuButton"));
             Assert.True(iGUIHost.Click("mainMusicButton"));
-            Wait(0.2);
+            GameStart.Wait(0.2);
             Assert.EndsWith("Audio: music_farm muted", output.ToString().Trim());
             Assert.True(iGUIHost.Click("mainSoundButton"));
-            Wait(0.2);
+            GameStart.Wait(0.2);
             var before = output.ToString().Length;
             Assert.True(iGUIHost.Click("mainMusicButton"));
-            Wait(0.2);
+            GameStart.Wait(0.2);
             Assert.Equal("Audio: music_farm", output.ToString().Substring(before).Trim());
         }
         finally { Console.SetOut(console); }
