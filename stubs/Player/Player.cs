@@ -88,7 +88,6 @@ public static class Player
         });
     }
 
-
     /// <summary>The audio manager's effect slots, each with a blank clip named after its slot (the art is not here).</summary>
     static IEnumerable<string> EffectClips()
     {
@@ -269,7 +268,7 @@ public static class Player
     }
 
     /// <summary>The scenes of the build: the table's, the test scenes (a screen script of their name) and the fishing places' bundles.</summary>
-    public static bool SceneExists(string scene)
+    static bool SceneExists(string scene)
     {
         return Scenes.ContainsKey(scene) || FindType("iGUICode_" + scene) != null
             || System.IO.File.Exists(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Bundles", "scene" + scene + ".unity3d"));

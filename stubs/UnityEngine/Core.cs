@@ -482,8 +482,9 @@ namespace UnityEngine
                     && (f.IsDefined(typeof(HideInInspector), true) || IsKind(f.FieldType, "iGUIElement"))).ToList();
             // A scene's GUI layout lies in its root; a prefab's lies in the first element the GUI
             // designer lists, when that is a container other than an image proxy (which holds only
-            // its loaded image). Images listed before it (a backdrop) lie in it too. Panels listed first one after another are backdrops the script switches
-            // between (an item cell's colours), so the layout lies beside them.
+            // its loaded image). Images listed before it (a backdrop) lie in it too. Panels listed
+            // first one after another are backdrops the script switches between (an item cell's
+            // colours), so the layout lies beside them.
             var listed = fields.SkipWhile(f => IsKind(f.FieldType, "iGUIImage")).Take(2).ToList();
             bool backdrops = listed.Count == 2 && listed.All(f => IsKind(f.FieldType, "iGUIPanel"));
             var top = fields.FirstOrDefault(f => IsKind(f.FieldType, "iGUIRoot"))
