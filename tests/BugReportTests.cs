@@ -66,8 +66,7 @@ public class BugReportTests : IDisposable
         public CrashResult Run()
         {
             Host.Reset();
-            Host.SceneBuilder += Player.BuildScene;
-            Host.FieldInitializer = Player.SetDesignerValues;
+            GameStart.PlayerScenes();
             var server = new GameServerProcess();
             try
             {
@@ -89,8 +88,7 @@ public class BugReportTests : IDisposable
             }
             finally
             {
-                Application.RegisterLogCallback(null);
-                Host.SceneBuilder -= Player.BuildScene;
+                GameStart.EndPlayerScenes();
                 Host.Reset();
                 server.Dispose();
             }

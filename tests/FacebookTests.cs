@@ -33,10 +33,7 @@ public class FacebookTests : IDisposable
 
     public void Dispose()
     {
-        Host.SceneBuilder -= Player.BuildScene;
-        Host.FieldInitializer = Host.FillDesignerFields;
-        ZennoNix.Resources.ResourceManager.Instance.UnloadAllLevels();
-        Application.RegisterLogCallback(null);
+        GameStart.EndPlayerScenes();
         FriendsManager.SharedInstance.Reset();
         FBAndroidBinding.StandInReset();
         m_server.Dispose();
@@ -115,8 +112,7 @@ public class FacebookTests : IDisposable
     public void GuestUpgradedToFacebookKeepsTheProfileAndGetsTheBonus()
     {
         StartGame("a", StandIn("100001", "Sam Angler"));
-        Host.SceneBuilder += Player.BuildScene;
-        Host.FieldInitializer = Player.SetDesignerValues;
+        GameStart.PlayerScenes();
         GameStart.OnTheFarm();
         var guest = UserProfileManager.GetInstance().GetProfile().Profile;
         Assert.NotEqual("Sam", guest.Name);
@@ -276,8 +272,7 @@ public class FacebookTests : IDisposable
     public void LevelUpShareOnTheFarmPaysTheRewardOnTheServer()
     {
         StartGame("a", StandIn("100001", "Sam Angler"));
-        Host.SceneBuilder += Player.BuildScene;
-        Host.FieldInitializer = Player.SetDesignerValues;
+        GameStart.PlayerScenes();
         GameStart.OnTheFarm("loginFacebookButton");
         var profile = UserProfileManager.GetInstance().GetProfile().Profile;
         int money = profile.Money;
@@ -314,8 +309,7 @@ public class FacebookTests : IDisposable
         StartGame("b", StandIn("100002", "Kim Angler"));
         LoginFacebook();
         StartGame("a", StandIn("100001", "Sam Angler") + "friends=100002\n");
-        Host.SceneBuilder += Player.BuildScene;
-        Host.FieldInitializer = Player.SetDesignerValues;
+        GameStart.PlayerScenes();
         GameStart.OnTheFarm("loginFacebookButton");
         Assert.True(iGUIHost.Click("addFriendButton"));
         Frames.RunUntil(() => Account("fbk:standin-token-100002")["events"].Any(e => (int)e["type"] == 1026 && (string)e["params"]["user_id"] == "fb_100001"));

@@ -51,6 +51,23 @@ static class GameStart
         return user;
     }
 
+    /// <summary>The scenes are built as the player builds them, with their designer values.</summary>
+    public static void PlayerScenes()
+    {
+        Host.SceneBuilder += Player.BuildScene;
+        Host.FieldInitializer = Player.SetDesignerValues;
+    }
+
+    /// <summary>Undoes PlayerScenes, and lets go of what outlives the scenes, as a logout does.</summary>
+    public static void EndPlayerScenes()
+    {
+        Host.SceneBuilder -= Player.BuildScene;
+        Host.FieldInitializer = Host.FillDesignerFields;
+        ZennoNix.Resources.ResourceManager.Instance.UnloadAllLevels();
+        ZennoNix.LotteryManager.SharedInstance.Reset();
+        Application.RegisterLogCallback(null);
+    }
+
     /// <summary>
     /// A new player from the startup scene, as the player's scenes join the game: the login popup's
     /// button (the guest's by default), the fishing scene a level-1 player is sent to, its return to

@@ -26,12 +26,7 @@ public class ManagementTests : IDisposable
 
     public void Dispose()
     {
-        Host.SceneBuilder -= Player.BuildScene;
-        Host.FieldInitializer = Host.FillDesignerFields;
-        // The lottery manager, the loaded levels and the game events outlive scenes; let go as logout does.
-        ZennoNix.Resources.ResourceManager.Instance.UnloadAllLevels();
-        LotteryManager.SharedInstance.Reset();
-        Application.RegisterLogCallback(null);
+        GameStart.EndPlayerScenes();
         m_server.Dispose();
         Host.Reset();
     }
@@ -57,8 +52,7 @@ public class ManagementTests : IDisposable
         Host.Reset();
         ServerAPIManager.GetInstance();
         api.Constants.API_URL = m_server.Url;
-        Host.SceneBuilder += Player.BuildScene;
-        Host.FieldInitializer = Player.SetDesignerValues;
+        GameStart.PlayerScenes();
         GameStart.OnTheFarm();
         var profile = Manager.GetProfile().Profile;
         setUp(profile);

@@ -20,18 +20,12 @@ public class PlayerTests : IDisposable
         m_server = new GameServerProcess();
         ServerAPIManager.GetInstance();
         api.Constants.API_URL = m_server.Url;
-        Host.SceneBuilder += Player.BuildScene;
-        Host.FieldInitializer = Player.SetDesignerValues;
+        GameStart.PlayerScenes();
     }
 
     public void Dispose()
     {
-        Host.SceneBuilder -= Player.BuildScene;
-        Host.FieldInitializer = Host.FillDesignerFields;
-        // What outlives scenes is let go as a logout does.
-        ZennoNix.Resources.ResourceManager.Instance.UnloadAllLevels();
-        ZennoNix.LotteryManager.SharedInstance.Reset();
-        Application.RegisterLogCallback(null);
+        GameStart.EndPlayerScenes();
         m_server.Dispose();
         Host.Reset();
     }
