@@ -51,9 +51,9 @@ namespace api
 		public void Find(ICollection<string> userIds, ResponseHandler handler, ErrorHandler errHandler) {
 			var action = new network.GetRequestAction (Constants.API_URL, "api/users");
 			// A null userIds throws from ToString; a set expands to userIds[0], userIds[1] and so
-			// on, and an empty one sends no parameters. Only IList values expand, so other
-			// collections send their type name.
-			action.AddParam ("userIds", userIds);
+			// on, and an empty one sends no parameters. Only IList values expand, so the ids
+			// are copied into a list first.
+			action.AddParam ("userIds", userIds == null ? null : new List<string> (userIds));
 			_scheduler.StartCoroutine(action.Execute(handler, errHandler));
 		}
 		/// <summary>
