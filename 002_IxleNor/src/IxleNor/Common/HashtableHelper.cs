@@ -135,7 +135,7 @@ namespace IxleNor.Common
 			// repeatable order.
 			Array.Sort(fields,
 			           delegate(FieldInfo first, FieldInfo second) {
-							return first.FieldHandle.Value.ToInt32().CompareTo(second.FieldHandle.Value.ToInt32());
+							return first.FieldHandle.Value.ToInt64().CompareTo(second.FieldHandle.Value.ToInt64());
 			}
 			);
 
