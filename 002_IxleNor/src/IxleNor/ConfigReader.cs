@@ -19,7 +19,7 @@ namespace IxleNor
       foreach (var line in lines)
       {
         if (line.StartsWith(";")) { continue; } // Line is a comment
-        if (line.Equals(string.Empty)) { continue; } // Line is an empty one
+        if (line.TrimEnd('\r').Equals(string.Empty)) { continue; } // Line is an empty one
         // The split is at the first '=', so a value may itself contain '='.
         int x = line.IndexOf('=');
         Debug.Assert(x != -1, "Config at path \"" + assetPath + "\" contains incorrect line: " + line);
