@@ -98,6 +98,11 @@ public class Bot : MonoBehaviour
 
 	public void StartFishing()
 	{
+		if (m_state == BotState.RESTING)
+		{
+			m_catchFishAt = new DateTime(0);
+			m_fishToCatch = null;
+		}
 		m_state = BotState.FISHING;
 	}
 
