@@ -20,15 +20,11 @@ public class CameraMouseTouchPan : BaseController
     }
 
     /// <summary>
-    /// Flips y because pixelRect is bottom-left based while the check here uses a top-down y.
+    /// Screen positions and pixelRect are both bottom-left based, so no flip of y is needed.
     /// </summary>
     private bool IsMouseInsideField(Vector3 mousePosition)
     {
-        // It's inversion in mouse position
-        Vector3 invertedMousePosition = new Vector3(mousePosition.x,
-            m_cameraPan.selectedCamera.pixelRect.height - mousePosition.y,
-            mousePosition.z);
-        return m_cameraPan.selectedCamera.pixelRect.Contains(invertedMousePosition);
+        return m_cameraPan.selectedCamera.pixelRect.Contains(mousePosition);
     }
 
     protected override void OnEnabledChanged()
