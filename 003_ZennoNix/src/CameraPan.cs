@@ -105,8 +105,8 @@ public class CameraPan : BaseController
         float borderRight = panBoundaries.x + panBoundaries.width - cameraHorizontalExtend;
         // Top lies below bottom in value when height is positive; the comparison and Clamp order
         // below rely on this ordering.
-        float borderTop = panBoundaries.y + panBoundaries.height + cameraVerticalExtend;
-        float borderBottom = panBoundaries.y - cameraVerticalExtend;
+        float borderTop = panBoundaries.y + cameraVerticalExtend;
+        float borderBottom = panBoundaries.y + panBoundaries.height - cameraVerticalExtend;
 
         if (borderLeft > borderRight)
         {

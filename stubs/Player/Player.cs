@@ -54,9 +54,9 @@ public static class Player
         { "managementBootstrap", new[] { new[] { "iGUI Root", "iGUICode_managementBootstrap" }, new[] { "ManagementBootstraper", "ManagementBootstraper" } } },
         // The fish farm: the camera with its pan and zoom behaviours, the field and the lakes with
         // the building slots the catalog's FieldMap and lakes number: the field's row of slots, the
-        // lakes above it with their slots, all within the camera's bounds (top -5,20; 32 by 24).
+        // lakes above it with their slots, all within the camera's bounds (-5,-4 to 27,20).
         { "management", new[] {
-            new[] { "Main Camera", "UnityEngine.Camera", "CameraPan panBoundaries=-5,20,32,-24", "CameraZoom", "CameraMouseTouchPan", "CameraPinchZoom", "CameraMouseZoom", "CameraSetup" },
+            new[] { "Main Camera", "UnityEngine.Camera", "CameraPan panBoundaries=-5,-4,32,24", "CameraZoom", "CameraMouseTouchPan", "CameraPinchZoom", "CameraMouseZoom", "CameraSetup" },
             new[] { "MOField", "MOField" }, new[] { "Music", "MusicStarter track.source=Sounds/music_farm" } }
             .Concat(Slots("MOField", "MOFieldBuildingSlot", 11))
             .Concat(Lake("MOLakeSmallPond", "lake.smallPond", 2, "0,10,0"))
