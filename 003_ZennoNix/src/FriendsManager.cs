@@ -101,6 +101,7 @@ public class FriendsManager
 						m_processingFriendRequestEvents = null;
 					}, 
 					(requestError) => {
+						m_processingFriendRequestEvents = null;
 						IxleNor.Debug.Assert(false, "Can't request accepted friend profile: " + requestError.Code + "/" + requestError.ErrorDescription);
 					});
 			 },
@@ -148,6 +149,7 @@ public class FriendsManager
 					m_processingFriendResponseEvents = null;
 				}, 
 				(requestError) => {
+					m_processingFriendResponseEvents = null;
 					IxleNor.Debug.Assert(false, "Can't request accepting friend profile: " + requestError.Code + "/" + requestError.ErrorDescription);
 				});
 		}
