@@ -612,10 +612,10 @@ public class MiniGameLogicDirector : MonoBehaviour {
 	public void OnTakeFish() {
 		SwitchToGameState(GameState.ReadyToCast);
 
-		// This assumes the catch is a fish; Roe is always set to true here, whatever the fish
+		// This assumes the catch is a fish; Roe is taken from the hard-roe state the fish
 		// instance reports.
 		UPFish fish = new UPFish ( ( (Minigame.FishInstance)m_toCatch ).SpecieOfFish );
-		fish.Roe = true;
+		fish.Roe = ((Minigame.FishInstance)m_toCatch).HasHardRoe;
 		fish.Weight = ((Minigame.FishInstance)m_toCatch).Weight;
 		m_profileManager.AddFishToInventory ( fish );
 		m_profileManager.Resource.AddExperience( CatchableExperience );
