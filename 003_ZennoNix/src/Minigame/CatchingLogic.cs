@@ -126,13 +126,17 @@ namespace Minigame
             }
             else
             {
-                // Reeling in gives a negative delta, so the cap below only limits positive deltas.
+                // Reeling in gives a negative delta; the cap below limits both directions.
                 lineDelta = -(CatchingConstants.LineRetrive) *m_reelDegreeDelta / 360;
                 //Reel speed limit
                 float maxLineDelta = CatchingConstants.MaxReelingSpeed * Time.deltaTime;
                 if (lineDelta > maxLineDelta)
                 {
                     lineDelta = maxLineDelta;
+                }
+                else if (lineDelta < -maxLineDelta)
+                {
+                    lineDelta = -maxLineDelta;
                 }
                 m_reelDegreeDelta = 0;
             }
@@ -205,6 +209,10 @@ namespace Minigame
                 if (lineDelta > maxLineDelta)
                 {
                     lineDelta = maxLineDelta;
+                }
+                else if (lineDelta < -maxLineDelta)
+                {
+                    lineDelta = -maxLineDelta;
                 }
                 m_reelDegreeDelta = 0;
             }
