@@ -179,12 +179,20 @@ public class ServerEventsManager : GameObjectGameSingleton<ServerEventsManager> 
         LOG.DebugFormat("ParseEvents");
         IxleNor.Debug.Assert(context != null && context.ContainsKey("eventsJSON") && (context["eventsJSON"] is string));
         Hashtable contextNew = new Hashtable();
-        // Any exception thrown here leaves ExecutedCommand at ParseEvents, which stops all further
-        // polling.
-        UPEvent[] events = UPEvent.DeserializeFromJSON((string)context["eventsJSON"]);
-        LOG.DebugFormat("Parsed {0} events from the server.", events.Length);
-        contextNew.Add("events", events);
-        CompleteEventHandler(contextNew);
+        // Any exception thrown here or later in the chain is logged and the chain returns to Idle,
+        // so polling continues.
+        try
+        {
+            UPEvent[] events = UPEvent.DeserializeFromJSON((string)context["eventsJSON"]);
+            LOG.DebugFormat("Parsed {0} events from the server.", events.Length);
+            contextNew.Add("events", events);
+            CompleteEventHandler(contextNew);
+        }
+        catch (Exception e)
+        {
+            LOG.ErrorFormat("ParseEvents chain failed: {0}", e);
+            FailedEventHandler(null);
+        }
     }
 
     /// <summary>
