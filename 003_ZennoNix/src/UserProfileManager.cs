@@ -663,8 +663,7 @@ public class UserProfileManager : GameObjectGameSingleton<UserProfileManager>
 		foreach(UPBaseItem baseChum in chums)
 		{
 			UPFishFood chum = (UPFishFood)baseChum;
-			// Takes one unit from every stack of this type that has amount left, not from only one
-			// stack.
+			// Takes one unit from the first stack of this type that has amount left.
 			if(chum.Amount > 0 && chumToUse.BaseItemType.ID.Equals(chum.BaseItemType.ID))
 			{
 				chum.Amount--;
@@ -673,6 +672,7 @@ public class UserProfileManager : GameObjectGameSingleton<UserProfileManager>
 				{
 					m_profile.Profile.Items.RemoveObject(chum);
 				}
+				break;
 			}
 		}
 
@@ -866,10 +866,22 @@ public class UserProfileManager : GameObjectGameSingleton<UserProfileManager>
 		}
 		else if(curr.Ticks / TimeSpan.TicksPerDay == lastVisited.Ticks / TimeSpan.TicksPerDay + 1) //it's 1 day increased difference
 		{
-			// Both times must fall after the day start, otherwise the change is not counted here.
+			// Both times on the same side of the day start mean one game day passed; last visit
+			// before and now after the day start means a game day was skipped.
 			if(lastVisited.TimeOfDay > m_dayStartSpan && curr.TimeOfDay > m_dayStartSpan)
 			{
 				ReactOnNewDay();
+			}
+			else if(lastVisited.TimeOfDay < m_dayStartSpan && curr.TimeOfDay < m_dayStartSpan)
+			{
+				ReactOnNewDay();
+			}
+			else if(lastVisited.TimeOfDay < m_dayStartSpan && curr.TimeOfDay > m_dayStartSpan)
+			{
+				changed = true;
+				GetProfile().Profile.LastVisited = curr;
+				GetProfile().Profile.VisitedDaysInRow = 1;
+				ZennoNix.GameEventsManager.SharedInstance.OnNewGameDayBecame();
 			}
 		}
 		else //last visit date to long. just change dates
