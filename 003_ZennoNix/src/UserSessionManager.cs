@@ -312,8 +312,8 @@ public class UserSessionManager : GameObjectGameSingleton<UserSessionManager>
         {
             LOG.Debug("UpdateProfileWithReconnect Failed: " + error.Code);
 
-            // Only NotAuthorized starts a re-login; any other error code is dropped here and
-            // failedCallback is never called for it.
+            // Only NotAuthorized starts a re-login; any other error code is passed on to
+            // failedCallback.
             if (error.Code.Equals(UpdateProfileError.ErrorCode.NotAuthorized))
             {
                 Action<UPUser> sessionRestoreSuccess = (newProfile) =>
@@ -372,6 +372,10 @@ public class UserSessionManager : GameObjectGameSingleton<UserSessionManager>
                 {
                     IxleNor.Debug.Assert(false, "Unexpected session type at update profile error processing.");
                 }
+            }
+            else if (failedCallback != null)
+            {
+                failedCallback.Invoke(error);
             }
         });
     }
