@@ -140,6 +140,8 @@ namespace ZennoNix.Common
 			if(m_facebookRequired == null)
 				m_facebookRequired = new AlertController<iGUISmartPrefab_InformationPopup>(m_dialogDisplay);
 
+			// The controller builds a new dialog on a show after a hide, and reuses a shown one.
+			bool isNewDialog = m_facebookRequired.Dialog == null;
 			m_facebookRequired.Show();
 			m_facebookRequired.Dialog.SetTitle(Localization.Translate("IDS_FB_FORCE_LOGIN_SCREEN_TITLE"));
 			m_facebookRequired.Dialog.SetDescription(Localization.Translate("IDS_FB_FORCE_LOGIN_SCREEN_DESCRIPTION"));
@@ -147,8 +149,9 @@ namespace ZennoNix.Common
 			m_facebookRequired.Dialog.SetIcon("PicturesQuestDialogs/quest_motivate");
 			m_facebookRequired.Dialog.SetStyle(true, 10);
 			
-			// A new handler is added on each call, so showing this dialog again adds another
-			// handler. One click then starts one upgrade per handler.
+			// The handler is added only to a new dialog, so showing this dialog again while it is
+			// shown adds none. One click then starts one upgrade.
+			if(isNewDialog)
 			m_facebookRequired.Dialog.ButtonClicked += (iGUI.IDismissableDialog dialog) => 
 			{
 				ShowThrobber();
