@@ -23,33 +23,39 @@ namespace ZennoNix.Common
 			{
 				if(m_www.isDone)
 				{
-					LOG.Debug("RequestUrl completed: " + m_www.text);
-					if(m_www.error != null && !m_www.error.Equals(String.Empty))
-					{
-						LOG.Error("Network error during RequestUrl: " + m_www.error);
-						m_errorHandler("Network error during RequestUrl: " + m_www.error);
-					}
-					else
-					{
-						LOG.Debug("RequestUrl successed: " + m_www.text);
-						m_successHandler(m_www.text);
-					}
+					WWW www = m_www;
+					System.Action<string> successHandler = m_successHandler;
+					System.Action<string> errorHandler = m_errorHandler;
 
 					// Clearing all three fields ends the request, so the finished WWW is never
 					// reported twice and the next RequestUrl passes its assertion.
 					m_www = null;
 					m_successHandler = null;
 					m_errorHandler = null;
+
+					LOG.Debug("RequestUrl completed: " + www.text);
+					if(www.error != null && !www.error.Equals(String.Empty))
+					{
+						LOG.Error("Network error during RequestUrl: " + www.error);
+						errorHandler("Network error during RequestUrl: " + www.error);
+					}
+					else
+					{
+						LOG.Debug("RequestUrl successed: " + www.text);
+						successHandler(www.text);
+					}
 				}
 				else if(m_www.error != null && !m_www.error.Equals(String.Empty))
 				{
 					LOG.Debug("RequestUrl failed: " + m_www.error);
 					// Errors can surface before isDone. They are reported here and the request is
 					// dropped without waiting for completion.
-					m_errorHandler(m_www.error);
+					string error = m_www.error;
+					System.Action<string> errorHandler = m_errorHandler;
 					m_www = null;
 					m_successHandler = null;
 					m_errorHandler = null;
+					errorHandler(error);
 				}
 			}
 		}
