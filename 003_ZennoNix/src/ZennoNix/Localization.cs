@@ -74,7 +74,7 @@ namespace ZennoNix
 				
 				// The config file shares the folder with the string files and is recognised only
 				// by its exact asset name; any other asset is parsed as strings.
-				if(translationAsset.name == LOCALIZATION_CONFIG_FILE)
+				if(translationAsset.name == Path.GetFileName(LOCALIZATION_CONFIG_FILE))
 				{
 					ParseConfigText(text, translationAsset.name);
 				}
