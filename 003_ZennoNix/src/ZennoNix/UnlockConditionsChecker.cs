@@ -127,10 +127,12 @@ namespace ZennoNix
 
 		//check compex Unlock conditions, using condition from profile
 		public static UnlockConditionCheckingResult[] CheckUnlockCondition (Catalog.UnlockConditionVariants variants, UserProfile.UPProfile profile) {
-			// Only the first variant is checked; an empty variant list throws
-			// IndexOutOfRangeException.
-			var res = new UnlockConditionCheckingResult[] {new UnlockConditionCheckingResult (variants.ConditionVariants[0], profile)};
-			return res;
+			// Every variant is checked, one result per variant in order.
+			var res = new List<UnlockConditionCheckingResult> ();
+			foreach (var variant in variants.ConditionVariants) {
+				res.Add (new UnlockConditionCheckingResult (variant, profile));
+			}
+			return res.ToArray ();
 		}
 	}
 
