@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using IxleNor;
 using ZennoNix.Catalog.XMLModel;
 
@@ -73,7 +74,7 @@ namespace ZennoNix.UserProfile
 
 				// When val is null and there is no fallback, ParseExact throws once the assert
 				// passes.
-				m_cachedValue = DateTime.ParseExact(val, UPConstants.ISODateFormatter, null);
+				m_cachedValue = DateTime.ParseExact(val, UPConstants.ISODateFormatter, CultureInfo.InvariantCulture);
 			}
 
 			return m_cachedValue.Value;
@@ -85,7 +86,7 @@ namespace ZennoNix.UserProfile
 			// The cache is cleared rather than set, so the next read parses the stored string
 			// again and matches its precision.
 			m_cachedValue = null;
-			m_setter(value.ToString(UPConstants.ISODateFormatter));
+			m_setter(value.ToString(UPConstants.ISODateFormatter, CultureInfo.InvariantCulture));
 		}
 	}
 }
