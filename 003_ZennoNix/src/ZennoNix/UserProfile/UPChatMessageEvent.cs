@@ -16,7 +16,7 @@ namespace ZennoNix.UserProfile
 			Message = eventRaw.@params.message;
 			// Throws FormatException when the time does not match UPConstants.ISODateFormatter
 			// exactly; ParseEvent checks only for null.
-			Time = DateTime.ParseExact(eventRaw.@params.time, UPConstants.ISODateFormatter, null);
+			Time = DateTime.ParseExact(eventRaw.@params.time, UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
