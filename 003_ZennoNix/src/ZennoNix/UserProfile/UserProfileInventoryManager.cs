@@ -233,13 +233,13 @@ namespace ZennoNix.UserProfile
 			Debug.Assert(countableItem != null, "Item is not IUPCountableItem", "Item: {0}", item);
 
 			// Buying must be in whole packs; the cost below is charged once per pack.
-			float packs = countableItem.Amount / countableItem.CountableType.PackSize;
+			float packs = (float) countableItem.Amount / (float) countableItem.CountableType.PackSize;
 
 			LOG.DebugFormat("Buying countable item: {0}, {1}x{2} packs", item, packs, countableItem.CountableType.PackSize);
 
 			Debug.Assert((int) packs == packs, "Trying to buy not full pack of items");
 
-			UserProfileResourcesHelper.AssertHaveEnoughMoneyOrCoins(Profile, item.BaseItemType.Cost.XmlModel, (int) packs);
+			UserProfileResourcesHelper.AssertHaveEnoughMoneyOrCoins(Profile, item.BaseItemType.Cost.XmlModel, Mathf.CeilToInt(packs));
 
 			// This batches the add and the deduction into one profile update. The nested
 			// UpdateProfile call inside AddBaseCountableItem falls inside this batch.
@@ -247,7 +247,7 @@ namespace ZennoNix.UserProfile
 
 			AddBaseCountableItem(item);
 
-			UserProfileResourcesHelper.DeductCost(Profile, item.BaseItemType.Cost.XmlModel, (int) packs);
+			UserProfileResourcesHelper.DeductCost(Profile, item.BaseItemType.Cost.XmlModel, Mathf.CeilToInt(packs));
 
 			GameEventsManager.SharedInstance.OnInventoryWasBought(item);
 
