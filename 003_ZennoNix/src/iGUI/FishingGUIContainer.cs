@@ -285,6 +285,7 @@ namespace iGUI
             // Assumes tournament mode was turned on, since fishingTournamentPanel is used without
             // a null check.
             m_fishingScreen.removeElement(fishingTournamentPanel.GuiElement);
+            fishingTournamentPanel = null;
             
             return dialog;
         }
