@@ -229,7 +229,7 @@ public class iGUIImageProxy : iGUICustomContainer {
                 {
                     // Unlike the other anchors this x is a pixel offset, the width left over after
                     // the image, not a fraction.
-                    anchor = new Vector2(this.rect.width - m_image.rect.width, 0.5f);
+                    anchor = new Vector2(this.rect.width - texture.width, 0.5f);
                 }
                 else if (m_anchor == AnchorPosition.TopLeft)
                 {
