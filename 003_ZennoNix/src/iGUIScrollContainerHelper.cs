@@ -95,9 +95,9 @@ public class iGUIScrollContainerHelper<TObjectModel, TObjectGuiView> {
         Debug.Assert(index != -1, "object is not found to scroll");
         // Targets near the end are clamped so the last page stays full; e.g. 10 models, 4 views,
         // index 8 gives position 6.
-        if (m_objects.Count >= m_objectViews.Length && index > m_objects.Count - m_objectViews.Length)
+        if (index > m_objects.Count - m_objectViews.Length)
         {
-            SetScrollPositionAndUpdateViews(m_objects.Count - m_objectViews.Length);
+            SetScrollPositionAndUpdateViews(Math.Max(0, m_objects.Count - m_objectViews.Length));
         }
         else
         {
