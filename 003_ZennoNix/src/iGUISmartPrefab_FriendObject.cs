@@ -188,6 +188,13 @@ public class iGUISmartPrefab_FriendObject : SmartObjectBase
 		requestedObject.enabled = false;
 		addFriendButtonContainer.enabled = false;
 		
+		attractionLevelIconImage.enabled = true;
+		attractionLevelLabel.enabled = true;
+		attractionLevelLabel.label.text = attraction.ToString();
+		levelIconImage.enabled = true;
+		levelLabel.enabled = true;
+		levelLabel.label.text = level.ToString();
+		
 		SetName(name);
 	}
 	
