@@ -612,7 +612,7 @@ public abstract class iGUISmartPrefab_LakePopupBase : SmartObjectBase, IDialog, 
 		if (!m_profileManager.Resource.HaveEnoughMoneyOrCoins(species.XmlModel.BuyingPrice.Cost)) return false;
 
 		UnlockConditionCheckingResult checkingResult = ShopAndInventoryHelper.CheckUnlockConditionVariantsNullable(species.UnlockConditionVariants);
-		if (!checkingResult.Result) return false;
+		if (checkingResult != null && !checkingResult.Result) return false;
 		
 		return true;
 	}
