@@ -197,9 +197,9 @@ public class iGUISmartPrefab_PanelTournamentDescrObject : SmartObjectBase
 											  "icon_medal_silver_big",
 											  "icon_medal_bronze_big" };
 		
-		// m_medalImage is never assigned here, so the first branch runs on every call.
+		// The medal proxy is created on the first call and reused afterwards.
 		if(m_medalImage == null)
-			iGUIImageProxy.CreateImageProxyFromResources(medalImages[m_place], containerMedalImage);
+			m_medalImage = iGUIImageProxy.CreateImageProxyFromResources(medalImages[m_place], containerMedalImage);
 		else
 			m_medalImage.LoadImageFromResources(medalImages[m_place]);
 		
