@@ -68,15 +68,18 @@ public class iGUISmartPrefab_ReelKnobObject : SmartObjectBase
 		FixKnobAngles();
 		m_lastReelValue = fisheryReelKnob.value;
 
-		// A jump between 180 and 360 degrees is treated as a wrap-around artifact and dropped, so
-		// listeners never see a sudden near-full turn.
-		if (knobValueDelta > 180 && knobValueDelta < 360) {
+		// A jump between 180 and 360 degrees in either direction is treated as a wrap-around
+		// artifact and dropped, so listeners never see a sudden near-full turn.
+		if ((knobValueDelta > 180 && knobValueDelta < 360) || (knobValueDelta < -180 && knobValueDelta > -360)) {
 			knobValueDelta = 0;
 		}
 
 		// Folds whole turns away, e.g. a delta of 725 becomes 5.
 		while (knobValueDelta >= 360) {
 			knobValueDelta -= 360;
+		}
+		while (knobValueDelta <= -360) {
+			knobValueDelta += 360;
 		}
 
 		if (ReelChangedDelegate != null)
