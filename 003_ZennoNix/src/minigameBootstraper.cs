@@ -70,9 +70,9 @@ public class MiniGameBootstraper : MonoBehaviour
                 GameObjectGameSingleton<UserProfileManager>.GetInstance().GetProfile(),
                 (obj) =>
                 {
-                    // Copies at most Profiles.Length - 1 entries, so the last returned profile is
-                    // never used.
-                    for (; i < Mathf.Min(miniGameParams.Tournament.XmlModel.PlayersNumber - 1, obj.Profiles.Length - 1); i++)
+                    // Copies at most Profiles.Length entries, limited to the number of opponent
+                    // slots.
+                    for (; i < Mathf.Min(miniGameParams.Tournament.XmlModel.PlayersNumber - 1, obj.Profiles.Length); i++)
                     {
                         competitors[i] = obj.Profiles[i].Profile;
                     }
