@@ -13,13 +13,12 @@ public class CameraMouseZoom : BaseController
         m_cameraZoom = GetComponent<CameraZoom>();
     }
 
+    /// <summary>
+    /// Screen positions and pixelRect are both bottom-left based, so no flip of y is needed.
+    /// </summary>
     private bool IsMouseInsideScreen()
     {
-        // It's inversion in mouse position
-        Vector3 invertedMousePosition = new Vector3(Input.mousePosition.x,
-           m_cameraZoom.selectedCamera.pixelRect.height - Input.mousePosition.y,
-           Input.mousePosition.z);
-        return m_cameraZoom.selectedCamera.pixelRect.Contains(invertedMousePosition);
+        return m_cameraZoom.selectedCamera.pixelRect.Contains(Input.mousePosition);
     }
 
     protected override void Update()
