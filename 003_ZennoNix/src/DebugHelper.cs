@@ -24,15 +24,15 @@ public class DebugHelper
         user.Profile.Name = "Bob";
         // Dates are parsed with UPConstants.ISODateFormatter, so every literal must match that
         // format exactly or ParseExact throws a FormatException.
-        user.Profile.LastPlant = DateTime.ParseExact("2008-12-28T01:02:03", UPConstants.ISODateFormatter, null);
-        user.Profile.LastClient = DateTime.ParseExact("2009-02-08T11:12:13", UPConstants.ISODateFormatter, null);
+        user.Profile.LastPlant = DateTime.ParseExact("2008-12-28T01:02:03", UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture);
+        user.Profile.LastClient = DateTime.ParseExact("2009-02-08T11:12:13", UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture);
         user.Profile.LastFriendActionTime = MainTimer.Now;
         user.Profile.Coins = 1;
         user.Profile.Experience = 2;
         user.Profile.Level = 1;        
         user.Profile.Money = 4;
         user.Profile.Energy.Current = 10;
-        user.Profile.Energy.LastTime = DateTime.ParseExact("2008-12-28T01:02:03", UPConstants.ISODateFormatter, null);
+        user.Profile.Energy.LastTime = DateTime.ParseExact("2008-12-28T01:02:03", UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture);
         user.Profile.Stamina.Current = 5;
         user.Profile.Stamina.LastTime = MainTimer.Now;
         

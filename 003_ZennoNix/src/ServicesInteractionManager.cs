@@ -1055,7 +1055,7 @@ public class ServicesInteractionManager
             {
                 m_logger.Debug("GetServerTime has succeded.");
                 // "2014-09-27T10:14:04.748Z"
-                DateTime serverTime = DateTime.ParseExact(time, UPConstants.ISODateFormatter, null);
+                DateTime serverTime = DateTime.ParseExact(time, UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture);
                 // Add throws if a retried context already holds a parsed time.
                 context.Add(_contextKeyServerTime, serverTime);
                 CompleteEventHandler(context);

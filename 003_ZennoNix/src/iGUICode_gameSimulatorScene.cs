@@ -52,8 +52,8 @@ public class iGUICode_gameSimulatorScene : MonoBehaviour
 		sfUser.Profile.Name = "Test Name";
 		// The fixed past dates are parsed with the ISO format, so they must keep the exact form
 		// yyyy-MM-ddTHH:mm:ss.
-		sfUser.Profile.LastPlant = System.DateTime.ParseExact("2008-12-28T01:02:03", UPConstants.ISODateFormatter, null);
-		sfUser.Profile.LastClient = System.DateTime.ParseExact("2009-02-08T11:12:13", UPConstants.ISODateFormatter, null);
+		sfUser.Profile.LastPlant = System.DateTime.ParseExact("2008-12-28T01:02:03", UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture);
+		sfUser.Profile.LastClient = System.DateTime.ParseExact("2009-02-08T11:12:13", UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture);
 		sfUser.Profile.LastFriendActionTime = MainTimer.Now;
 
 		sfUser.Profile.Coins = 1;
@@ -62,7 +62,7 @@ public class iGUICode_gameSimulatorScene : MonoBehaviour
 		sfUser.Profile.Money = 4;
 
 		sfUser.Profile.Energy.Current = 10;
-		sfUser.Profile.Energy.LastTime = System.DateTime.ParseExact("2008-12-28T01:02:03", UPConstants.ISODateFormatter, null);
+		sfUser.Profile.Energy.LastTime = System.DateTime.ParseExact("2008-12-28T01:02:03", UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture);
 
 		sfUser.Profile.Stamina.Current = 5;
 		sfUser.Profile.Stamina.LastTime = MainTimer.Now;

@@ -37,7 +37,7 @@ namespace ZennoNix.Notifications
         {
             // The time is sent as text in the ISO format, so the Java side must parse that exact
             // format.
-            m_javaProxy.CallStatic("ScheduleNotification",at.ToString(UPConstants.ISODateFormatter), withText);
+            m_javaProxy.CallStatic("ScheduleNotification",at.ToString(UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture), withText);
         }
 
         public void ClearBadge()

@@ -43,8 +43,8 @@ namespace ZennoNix.UserProfile
         {
             // Parses with the same format string the setter writes; a stored value in any other
             // format makes ParseExact throw.
-            get { return DateTime.ParseExact(FishPopulationRaw.growth_time, UPConstants.ISODateFormatter, null); }
-            set { FishPopulationRaw.growth_time = value.ToString(UPConstants.ISODateFormatter); }
+            get { return DateTime.ParseExact(FishPopulationRaw.growth_time, UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture); }
+            set { FishPopulationRaw.growth_time = value.ToString(UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture); }
         }
 
         public FishSpeciesAmount Amount

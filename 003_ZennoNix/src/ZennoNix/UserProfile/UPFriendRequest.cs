@@ -24,7 +24,7 @@ namespace ZennoNix.UserProfile {
 		/// Stores the time as an ISO string, so RequestTime later reads back the same moment.
 		/// </summary>
 		public UPFriendRequest(string userId, string name, string request_id, DateTime now) : this() {
-			FriendRequestRaw = new JMFriendRequest(userId, name, now.ToString(UPConstants.ISODateFormatter), request_id);
+			FriendRequestRaw = new JMFriendRequest(userId, name, now.ToString(UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture), request_id);
 		}
 
 

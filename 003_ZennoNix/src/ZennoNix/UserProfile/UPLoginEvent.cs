@@ -16,7 +16,7 @@ namespace ZennoNix.UserProfile
 			UUID = eventRaw.@params.uuid;
 			// Throws FormatException when the time does not exactly match
 			// UPConstants.ISODateFormatter.
-			Time = DateTime.ParseExact(eventRaw.@params.time, UPConstants.ISODateFormatter, null);
+			Time = DateTime.ParseExact(eventRaw.@params.time, UPConstants.ISODateFormatter, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
