@@ -193,6 +193,22 @@ public class FishingTests : IDisposable
     }
 
     [Fact]
+    public void ReelingFasterThanTheTopSpeedBringsTheLineInAtThatSpeed()
+    {
+        StartSession(p => { });
+        GoFishing("location.lakeMichigan");
+        Cast();
+        RunWhile(() => m_director.LineTension == 0);
+
+        // Five turns a second on the fight's first frame would bring 50 a second in on the old reel.
+        m_director.OnReelTap();
+        float line = m_director.LineLength;
+        m_director.OnReelTurn(Turn * 3);
+        Host.Frame(Step);
+        Assert.InRange(line - m_director.LineLength, 0, CatchingConstants.MaxReelingSpeed * Step + 0.01f);
+    }
+
+    [Fact]
     public void CastWithTooLittleStaminaIsRefusedWithAnAlert()
     {
         var profile = StartSession(p => p.Stamina.Current = 1);

@@ -237,6 +237,20 @@ public class ManagementTests : IDisposable
     }
 
     [Fact]
+    public void VisitYesterdayBeforeTheDayStartEndsAGameDay()
+    {
+        // Before today's start only yesterday's start has passed since, one day in a row; after
+        // it, a whole game day was missed and the row starts again.
+        var dayStart = TimeSpan.Parse(Catalog.ConstantsManager.GetStringConstant("const.game_day_start"));
+        var lastVisited = DateTime.Now.Date.AddDays(-1) + dayStart - TimeSpan.FromMinutes(1);
+        var profile = StartSession(p => { p.VisitedDaysInRow = 5; p.LastVisited = lastVisited; });
+
+        Host.Frame(0.05f);
+        Assert.NotEqual(lastVisited, profile.LastVisited);
+        Assert.Equal(DateTime.Now.TimeOfDay < dayStart ? 6 : 1, profile.VisitedDaysInRow);
+    }
+
+    [Fact]
     public void EnoughReputationBringsASponsor()
     {
         var profile = StartSession(p => { p.Reputation = 0; });

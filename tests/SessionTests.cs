@@ -43,6 +43,23 @@ public class SessionTests : IDisposable
     }
 
     [Fact]
+    public void GuestLoginOnAThaiDeviceSetsTheClockToTheServersTime()
+    {
+        // The Thai culture counts years in the Buddhist era; the server's ISO time is Gregorian.
+        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+        try
+        {
+            GameStart.GuestLogin();
+            Assert.InRange((MainTimer.Now - DateTime.Now).TotalSeconds, -5, 5);
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
     public void ServerThatDoesNotAnswerLeadsToTheLostConnectionPath()
     {
         api.Constants.API_URL = GameServerProcess.FreeUrl();
