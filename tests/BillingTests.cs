@@ -10,7 +10,7 @@ using ZennoNix.UserProfile;
 using ZennoNix.UserSession;
 
 /// <summary>
-/// Billing and notifications on the Android device (jobs 26 and 27): money packs bought through
+/// Billing and notifications on the Android device: money packs bought through
 /// Buy4MoneyManager on the device stand-in's store, which is not paid unless a test says so, and
 /// the notification that energy spending schedules for when it is restored.
 /// </summary>

@@ -10,7 +10,7 @@ using ZennoNix.UserProfile;
 using ZennoNix.UserSession;
 
 /// <summary>
-/// Facebook sign-in, guest upgrade and friends (jobs 4, 11, 25): the game's session, profile, events
+/// Facebook sign-in, guest upgrade and friends: the game's session, profile, events
 /// and friends classes against the game server stand-in and the Facebook plug-in stand-in. Two
 /// players share the process one after the other: each session is a new start (Host.Reset, a new
 /// UserSessionManager) on its own device (PlayerPrefs and Facebook session file in its own folder).

@@ -10,7 +10,7 @@ using ZennoNix.Common;
 using ZennoNix.UserProfile;
 
 /// <summary>
-/// The management scene (jobs 13, 14, 15, 22, 23): the shipped catalog on a guest's profile. Buildings
+/// The management scene: the shipped catalog on a guest's profile. Buildings
 /// are built and collected on the farm the player's scenes reach, through the shop and taps; lakes,
 /// clients, the lottery and sponsors through the profile managers and the scene's helpers, as the
 /// management scene joins them. Time is moved by MainTimer, not waited for.

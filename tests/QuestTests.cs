@@ -12,7 +12,7 @@ using ZennoNix.UserProfile;
 using ZennoNix.UserSession;
 
 /// <summary>
-/// Quests (job 21): the shipped catalog's quests on a guest's profile, through QuestsManager and a
+/// Quests: the shipped catalog's quests on a guest's profile, through QuestsManager and a
 /// scene's QuestLogicHelper with its QuestGUIDirector, as the management and fishing scenes join them.
 /// </summary>
 public class QuestTests : IDisposable

@@ -11,7 +11,7 @@ using ZennoNix.UserProfile;
 using ZennoNix.UserSession;
 
 /// <summary>
-/// Shop and inventory (jobs 16 and 17): a guest's profile changed through the shop and inventory
+/// Shop and inventory: a guest's profile changed through the shop and inventory
 /// cell controllers, set up on item cells and driven by their buttons as the shop and inventory
 /// popups do.
 /// </summary>

@@ -1,5 +1,5 @@
 // GameServer: a stand-in for the game's server, NOT the real server. It answers the HTTP paths the
-// client in 001_api calls (shared/survey/server.md, section 3) so that the client can run. All data
+// client in 001_api calls so that the client can run. All data
 // (accounts, profiles, sessions, queued events) is kept in memory; when a state file is given, the
 // accounts are also written to it after each request and read back at the next start.
 //
