@@ -251,8 +251,8 @@ public class FriendsLogicHelper
 
 
     /// <summary>
-    /// Posts one request event per recipient; the full recipient list is stored again on each
-    /// success.
+    /// Posts one request event per recipient; the first success stores the whole recipient list,
+    /// and later ones add nothing, since stored requests are skipped.
     /// </summary>
     private void AddRequestedFriends(string requestId, string[] fbUserIDs)
     {
@@ -266,8 +266,8 @@ public class FriendsLogicHelper
             UPFriendRequestEvent requestEvent = GameObjectGameSingleton<UserProfileManager>.GetInstance().Friends.CreateFriendRequestEvent();
             GameObjectGameSingleton<ServerEventsManager>.GetInstance().PostCustomEvent(userID, requestEvent, delegate()
             {
-                // Runs on every successful post, so with several recipients the whole set is added
-                // to the panel more than once.
+                // Runs on every successful post; only requests not stored yet are returned, so the
+                // panel gets each recipient once.
                 UPFriendRequest[] requestHTs = GameObjectGameSingleton<UserProfileManager>.GetInstance().Friends.PutNewRequestedNeighbours(requestId, fbUserIDs);
                 iGUISmartPrefab_FriendsPanel.FriendDescription[] neighbours = Array.ConvertAll<UPFriendRequest, iGUISmartPrefab_FriendsPanel.FriendDescription>(requestHTs, delegate(UPFriendRequest friendHT)
                 {
