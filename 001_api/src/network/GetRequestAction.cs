@@ -23,10 +23,9 @@ namespace api.network
                 var array = (IList)val;
                 
                 for (int i = 0; i < array.Count; i++) {
-                    var _n = string.Format ("{0}[{1}]", name, i);
                     // Elements and values are inserted unescaped, so reserved URL characters pass
                     // through as written; a null element throws.
-                    _urlParams.Add (_n, array[i].ToString ());
+                    _urlParams.Add (string.Format ("{0}[{1}]", name, i), array[i].ToString ());
                 }
             } else {
                 _urlParams.Add (name, val.ToString ());

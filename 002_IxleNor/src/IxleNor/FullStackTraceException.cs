@@ -9,7 +9,7 @@ namespace IxleNor
     public FullStackTraceException(string message) : base(message)
     {
       // The trace is captured when the exception is built, so it shows the whole call chain.
-      m_stackTrace = Environment.StackTrace.ToString();
+      m_stackTrace = Environment.StackTrace;
     }
 
     public override string ToString()
