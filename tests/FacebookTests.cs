@@ -312,6 +312,6 @@ public class FacebookTests : IDisposable
         GameStart.PlayerScenes();
         GameStart.OnTheFarm("loginFacebookButton");
         Assert.True(iGUIHost.Click("addFriendButton"));
-        Frames.RunUntil(() => Account("fbk:standin-token-100002")["events"].Any(e => (int)e["type"] == 1026 && (string)e["params"]["user_id"] == "fb_100001"));
+        Frames.RunUntil(() => Account("fbk:standin-token-100002")["events"].Any(e => (int)e["type"] == (int)UPEvent.EventType.FriendRequestEvent && (string)e["params"]["user_id"] == "fb_100001"));
     }
 }

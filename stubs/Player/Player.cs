@@ -109,8 +109,8 @@ public static class Player
         Host.FieldInitializer = SetDesignerValues;
         new Thread(ReadCommands) { IsBackground = true }.Start();
         var rest = args.ToList();
-        int url = rest.IndexOf("--url");
-        if (url >= 0 && url + 1 < rest.Count) { AndroidJavaObject.StartupUrl = rest[url + 1]; rest.RemoveRange(url, 2); }
+        int urlFlag = rest.IndexOf("--url");
+        if (urlFlag >= 0 && urlFlag + 1 < rest.Count) { AndroidJavaObject.StartupUrl = rest[urlFlag + 1]; rest.RemoveRange(urlFlag, 2); }
         Application.LoadLevel(rest.Count > 0 ? rest[0] : "startup");
         float waitUntil = 0;
         var clock = Stopwatch.StartNew();
