@@ -46,38 +46,37 @@ public class FriendsLogicHelper
 
     public void ShowFBFriends()
     {
-        List<iGUISmartPrefab_FriendsPanel.FriendDescription> friends = new List<iGUISmartPrefab_FriendsPanel.FriendDescription>();
-        List<iGUISmartPrefab_FriendsPanel.FriendDescription> friendRequests = new List<iGUISmartPrefab_FriendsPanel.FriendDescription>();
+        List<iGUISmartPrefab_FriendsPanel.FriendDescription> requestedFriends = new List<iGUISmartPrefab_FriendsPanel.FriendDescription>();
+        List<iGUISmartPrefab_FriendsPanel.FriendDescription> neighbours = new List<iGUISmartPrefab_FriendsPanel.FriendDescription>();
 
-        // Existing friends go to friendRequests, which is passed as the neighbours argument of
-        // SetPanelObjects below.
-        friendRequests.AddRange
+        // Existing friends go to neighbours, the second argument of SetPanelObjects below.
+        neighbours.AddRange
         (
-            Array.ConvertAll<UPFriend, iGUISmartPrefab_FriendsPanel.FriendDescription>(GameObjectGameSingleton<UserProfileManager>.GetInstance().GetProfile().Profile.Friends.Objects, delegate(UPFriend friendHT)
+            Array.ConvertAll<UPFriend, iGUISmartPrefab_FriendsPanel.FriendDescription>(GameObjectGameSingleton<UserProfileManager>.GetInstance().GetProfile().Profile.Friends.Objects, delegate(UPFriend friend)
             {
                 // The standard friend gets an empty avatar instead of a social-network avatar URL.
                 return new iGUISmartPrefab_FriendsPanel.FriendDescription(
-                                                                            !friendHT.UserId.Equals(CatalogManager.Shared.ConstantsManager.GetStringConstant("const.standard_friend")) ?
-                                                                            Facebook.GetUserAvatarUrl(friendHT.FacebookID, _avatarWidth, _avatarHeight) : string.Empty,
-                                                                            friendHT.UserId,
-                                                                            friendHT.Name,
-                                                                            friendHT.Attraction,
-                                                                            friendHT.Level);
+                                                                            !friend.UserId.Equals(CatalogManager.Shared.ConstantsManager.GetStringConstant("const.standard_friend")) ?
+                                                                            Facebook.GetUserAvatarUrl(friend.FacebookID, _avatarWidth, _avatarHeight) : string.Empty,
+                                                                            friend.UserId,
+                                                                            friend.Name,
+                                                                            friend.Attraction,
+                                                                            friend.Level);
 
             })
         );
 
-        // Pending requests go to friends, which becomes the first argument of SetPanelObjects.
-        friends.AddRange
+        // Pending requests go to requestedFriends, the first argument of SetPanelObjects.
+        requestedFriends.AddRange
         (
-            Array.ConvertAll<UPFriendRequest, iGUISmartPrefab_FriendsPanel.FriendDescription>(GameObjectGameSingleton<UserProfileManager>.GetInstance().GetProfile().Profile.FriendRequests.Objects, delegate(UPFriendRequest friendHT)
+            Array.ConvertAll<UPFriendRequest, iGUISmartPrefab_FriendsPanel.FriendDescription>(GameObjectGameSingleton<UserProfileManager>.GetInstance().GetProfile().Profile.FriendRequests.Objects, delegate(UPFriendRequest request)
             {
-                return new iGUISmartPrefab_FriendsPanel.FriendDescription(Facebook.GetUserAvatarUrl(friendHT.FacebookID, _avatarWidth, _avatarHeight), friendHT.UserId);
+                return new iGUISmartPrefab_FriendsPanel.FriendDescription(Facebook.GetUserAvatarUrl(request.FacebookID, _avatarWidth, _avatarHeight), request.UserId);
 
             })
         );
 
-        m_guiDirector.SetPanelObjects(friends.ToArray(), friendRequests.ToArray());
+        m_guiDirector.SetPanelObjects(requestedFriends.ToArray(), neighbours.ToArray());
     }
     public void AddNewNeighbours()
     {
@@ -138,9 +137,9 @@ public class FriendsLogicHelper
         LOG.Debug("PendingFriendClicked: " + userId);
         // The panel passes the user ID, which is used to look up the pending request for its
         // avatar.
-        var requestHT = GameObjectGameSingleton<UserProfileManager>.GetInstance().Friends.Profile.FriendRequests.GetObjectByIdentifier(userId);
+        var request = GameObjectGameSingleton<UserProfileManager>.GetInstance().Friends.Profile.FriendRequests.GetObjectByIdentifier(userId);
 
-        m_guiDirector.ShowRepeatFriendRequest(Facebook.GetUserAvatarUrl(requestHT.FacebookID, _avatarWidth, _avatarHeight),
+        m_guiDirector.ShowRepeatFriendRequest(Facebook.GetUserAvatarUrl(request.FacebookID, _avatarWidth, _avatarHeight),
             delegate(iGUI.IDialog screen)
             {
                 LOG.Debug("ShowRepeatFriendRequest accepted: " + userId);
@@ -268,13 +267,13 @@ public class FriendsLogicHelper
             {
                 // Runs on every successful post; only requests not stored yet are returned, so the
                 // panel gets each recipient once.
-                UPFriendRequest[] requestHTs = GameObjectGameSingleton<UserProfileManager>.GetInstance().Friends.PutNewRequestedNeighbours(requestId, fbUserIDs);
-                iGUISmartPrefab_FriendsPanel.FriendDescription[] neighbours = Array.ConvertAll<UPFriendRequest, iGUISmartPrefab_FriendsPanel.FriendDescription>(requestHTs, delegate(UPFriendRequest friendHT)
+                UPFriendRequest[] requests = GameObjectGameSingleton<UserProfileManager>.GetInstance().Friends.PutNewRequestedNeighbours(requestId, fbUserIDs);
+                iGUISmartPrefab_FriendsPanel.FriendDescription[] requestedFriends = Array.ConvertAll<UPFriendRequest, iGUISmartPrefab_FriendsPanel.FriendDescription>(requests, delegate(UPFriendRequest request)
                 {
-                    return new iGUISmartPrefab_FriendsPanel.FriendDescription(Facebook.GetUserAvatarUrl(friendHT.FacebookID, _avatarWidth, _avatarHeight), friendHT.UserId);
+                    return new iGUISmartPrefab_FriendsPanel.FriendDescription(Facebook.GetUserAvatarUrl(request.FacebookID, _avatarWidth, _avatarHeight), request.UserId);
                 });
 
-                m_guiDirector.AddRequestedFriends(neighbours);
+                m_guiDirector.AddRequestedFriends(requestedFriends);
 
             }, delegate(ServerAPIManager.ErrorCode error)
             {
