@@ -47,8 +47,8 @@ public class ClientsLogicHelper
             // One panel entry per client of this type; a count of 3 adds three entries.
             for (int i = 0; i < client.Count; i++)
             {
-                m_guiDirector.SetNewClient(client.ClientType, (type, clientIndex) => {
-                    ShowServedClientScreen(type, clientIndex);
+                m_guiDirector.SetNewClient(client.ClientType, (type, clientObject) => {
+                    ShowServedClientScreen(type, clientObject);
                 });
             }
 

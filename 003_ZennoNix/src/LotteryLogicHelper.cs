@@ -35,17 +35,17 @@ public class LotteryLogicHelper
 		IxleNor.Debug.Assert(m_guiDirector != null);
 
 		LOG.Debug("LotteryLogicHelper(" + m_id + "):ShowLotteryPrize");
-		DateTime now = DateTime.Now;
+		DateTime notificationTime = DateTime.Now;
 		TimeSpan gameDayStartTimeSpan = TimeSpan.Parse(CatalogManager.Shared.ConstantsManager.GetStringConstant("const.game_day_start"));
 		TimeSpan gameDayNotificationTimeSpan = TimeSpan.Parse(CatalogManager.Shared.ConstantsManager.GetStringConstant("const.game_day_start_notification"));
 
-		now = now.Date + gameDayStartTimeSpan;
-		if (now.CompareTo(DateTime.Now) <= 0)
+		notificationTime = notificationTime.Date + gameDayStartTimeSpan;
+		if (notificationTime.CompareTo(DateTime.Now) <= 0)
 		{
-			now = now.AddDays(1.0);
+			notificationTime = notificationTime.AddDays(1.0);
 		}
-		now = now.Date + gameDayNotificationTimeSpan;
-		GameObjectGameSingleton<NotificationsManager>.GetInstance().ScheduleEventAt(NotificationsManager.NotificationEvent.LOTTERY_READY, now);
+		notificationTime = notificationTime.Date + gameDayNotificationTimeSpan;
+		GameObjectGameSingleton<NotificationsManager>.GetInstance().ScheduleEventAt(NotificationsManager.NotificationEvent.LOTTERY_READY, notificationTime);
 
 		var daysInRow = LotteryManager.SharedInstance.GetCurrentDayInRow();
 		var allPrizes = CatalogManager.Shared.LotteryPrizesManager.GetLotteryPrizeForDaysInRow(daysInRow);

@@ -133,7 +133,7 @@ namespace iGUI
 		{
 			if (Dismissed != null)
 			{
-				Dismissed((global::SmartObjectBase)this);
+				Dismissed(this);
 			}
 		}
 	
@@ -251,15 +251,15 @@ namespace iGUI
 			// Score = visible share of the panel scaled to 0..1000, plus up to 40 for slots
 			// nearest the centre, plus a side bonus. Example: fully visible at i = 4 on the right
 			// gives 1000 + 40 + 4 = 1044.
-			float maxRelativeArea = Single.MinValue;
+			float maxScore = Single.MinValue;
 			var targetRect = new Rect (0, 0, 0, 0);
 			positionType = PositionType.Right;
 
-			float curMultiple;
+			float sideBonus;
 
 			// Side bonuses 4, 3, 2, 1 break ties in the order right, left, top, bottom; with
 			// strict >, an equal score from a later side never replaces an earlier one.
-			curMultiple = 4;
+			sideBonus = 4;
 			for (var i = 0; i < 9; i++) {
 				var curX =  
                         anchorRect.xMax + leftRightArrowWidth;
@@ -269,30 +269,30 @@ namespace iGUI
 				var curRect = new Rect (curX, curY, panelRect.width, panelRect.height);
 				var visibleArea = 1000 * MathHelper.GetIntersectionArea (curRect, screenRect) / totalArea;
 				var distanceScore = 10 * (4 - Math.Abs (i - 4));
-				var actualScore = visibleArea + distanceScore + curMultiple;
-				if (actualScore > maxRelativeArea) {
-					maxRelativeArea = actualScore;
+				var actualScore = visibleArea + distanceScore + sideBonus;
+				if (actualScore > maxScore) {
+					maxScore = actualScore;
 					targetRect = curRect;
 					positionType = PositionType.Right;
 				}
 			}
 
-			curMultiple = 3;
+			sideBonus = 3;
 			for (var i = 0; i < 9; i++) {
 				var curX = anchorRect.xMin - leftRightArrowWidth - panelRect.width;
 				var curY = minPanelY + i * (maxPanelY - minPanelY) / 8;
 				var curRect = new Rect (curX, curY, panelRect.width, panelRect.height);
 				var visibleArea = 1000 * MathHelper.GetIntersectionArea (curRect, screenRect) / totalArea;
 				var distanceScore = 10 * (4 - Math.Abs (i - 4));
-				var actualScore = visibleArea + distanceScore + curMultiple;
-				if (actualScore > maxRelativeArea) {
-					maxRelativeArea = actualScore;
+				var actualScore = visibleArea + distanceScore + sideBonus;
+				if (actualScore > maxScore) {
+					maxScore = actualScore;
 					targetRect = curRect;
 					positionType = PositionType.Left;
 				}
 			}
 
-			curMultiple = 2;
+			sideBonus = 2;
 			for (var i = 0; i < 9; i++) {
 				var curX = minPanelX + i * (maxPanelX - minPanelX) / 8;
 				var curY =  
@@ -300,15 +300,15 @@ namespace iGUI
 				var curRect = new Rect (curX, curY, panelRect.width, panelRect.height);
 				var visibleArea = 1000 * MathHelper.GetIntersectionArea (curRect, screenRect) / totalArea;
 				var distanceScore = 10 * (4 - Math.Abs (i - 4));
-				var actualScore = visibleArea + distanceScore + curMultiple;
-				if (actualScore > maxRelativeArea) {
-					maxRelativeArea = actualScore;
+				var actualScore = visibleArea + distanceScore + sideBonus;
+				if (actualScore > maxScore) {
+					maxScore = actualScore;
 					targetRect = curRect;
 					positionType = PositionType.Top;
 				}
 			}
 
-			curMultiple = 1;
+			sideBonus = 1;
 			for (var i = 0; i < 9; i++) {
 				var curX = minPanelX + i * (maxPanelX - minPanelX) / 8;
 				var curY = 
@@ -316,9 +316,9 @@ namespace iGUI
 				var curRect = new Rect (curX, curY, panelRect.width, panelRect.height);
 				var visibleArea = 1000 * MathHelper.GetIntersectionArea (curRect, screenRect) / totalArea;
 				var distanceScore = 10 * (4 - Math.Abs (i - 4));
-				var actualScore = visibleArea + distanceScore + curMultiple;
-				if (actualScore > maxRelativeArea) {
-					maxRelativeArea = actualScore;
+				var actualScore = visibleArea + distanceScore + sideBonus;
+				if (actualScore > maxScore) {
+					maxScore = actualScore;
 					targetRect = curRect;
 					positionType = PositionType.Bottom;
 				}
