@@ -32,8 +32,7 @@ public class Bot : MonoBehaviour
 	/// </summary>
 	public static Bot CreateBot(ZennoNix.UserProfile.UPProfile profile, ZennoNix.Catalog.Tournament tournament, TournamentBag bag)
 	{
-		string name = profile.Name;
-		GameObject go = new GameObject("Bot_" + name);
+		GameObject go = new GameObject("Bot_" + profile.Name);
 		Bot bot = go.AddComponent<Bot>();
 
 		bot.Initialize(profile, tournament, bag);

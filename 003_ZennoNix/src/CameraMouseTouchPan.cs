@@ -69,8 +69,7 @@ public class CameraMouseTouchPan : BaseController
                 {
                     m_oldMousePosition = newMousePosition;
                 }
-                Vector3 delta = (newMousePosition - m_oldMousePosition);
-                delta = new Vector3(delta.x, delta.y, delta.z);
+                Vector3 delta = newMousePosition - m_oldMousePosition;
 
                 // Movement of 3 pixels or less is ignored and keeps the old start point, so small
                 // moves add up until they pass the threshold.

@@ -76,9 +76,7 @@ namespace iGUI
             
             // For example, Money with Big gives "icon_resource_fish_medium", since money maps Big
             // to "medium".
-            string retResourceName = String.Format("icon_resource_{0}_{1}", currencyName, sizeName);
-
-            return retResourceName;
+            return String.Format("icon_resource_{0}_{1}", currencyName, sizeName);
         }
 
         /// <summary>
