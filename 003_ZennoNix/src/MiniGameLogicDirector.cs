@@ -307,7 +307,7 @@ public class MiniGameLogicDirector : MonoBehaviour {
 		if (m_profile.Inventory.FishFinder != null) {
 			// The sonar target is re-rolled at most once every three seconds, and only while the
 			// player is ready to cast, because UpdateFishfinder is only called from there.
-			if (MainTimer.Now.CompareTo (m_lastSonarFishChange + TimeSpan.FromSeconds(3)) > 0) {
+			if (MainTimer.Now.CompareTo (m_lastSonarFishChange + TimeSpan.FromSeconds(Minigame.CatchableGenerationConstants.FishFinderChangePeriod)) > 0) {
 				m_lastSonarFishChange = MainTimer.Now;
 				m_sonarCatchable = Minigame.CatchableGenerationLogic.GenerateCatchableToCatch (m_location, m_profile.Inventory, GetWorkingChums (), m_profile.Level, null, false);
 				// Crap is never shown on the sonar, so the display is cleared instead.

@@ -57,7 +57,7 @@ namespace Minigame
             CaclulateWaitForBityTime();
             m_currentFishStrength = m_catchable.Strenght;
             //Casting logic
-            float castRandom = 0.2f;
+            float castRandom = CatchingConstants.CastRandomValue;
             // Initial line is ten times the rod length, varied by up to ±20%.
             m_currentLineLength = m_inventory.Rod.Length*10f * UnityEngine.Random.Range(1f- castRandom, 1f+castRandom);
             m_isLineReleased = true;

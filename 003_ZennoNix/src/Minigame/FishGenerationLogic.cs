@@ -39,7 +39,7 @@ namespace Minigame
 
         private static bool CalculateHardRoe(float weight, FishSpecies selectedSpec, int playerLevel)
         {
-            if (playerLevel < 7)
+            if (playerLevel < CatchableGenerationConstants.DoNotGenerateHardRoeUntil)
                 return false;
             // Shape times Scale is the gamma mean, so hard roe is only possible for fish heavier
             // than their species average.
@@ -52,10 +52,10 @@ namespace Minigame
         {
             // Strength scales with weight and a random factor in [0.5, 1); a strong-fish location
             // multiplies the result by 1.5.
-            float bonus = weight * selectedSpec.XmlModel.Strength * Random.Range(0.5f, 1f);
+            float bonus = weight * selectedSpec.XmlModel.Strength * Random.Range(CatchableGenerationConstants.FishStrenghtMinCoef, CatchableGenerationConstants.FishStrenghtMaxCoef);
             if (location.IsStrongFish)
             {
-                bonus *= 1.5f;
+                bonus *= CatchableGenerationConstants.StrongFishMult;
             }
             return bonus;
         }
@@ -101,7 +101,7 @@ namespace Minigame
                 {
                     // Species the bait does not list keep a tenth of their weight, and so does
                     // every species when there is no bait.
-                    probWeight *= 0.1f;
+                    probWeight *= CatchableGenerationConstants.DefaultBaitWeightCoef;
                 }
                 if (workingChums != null)
                 {
@@ -113,7 +113,7 @@ namespace Minigame
                         }
                         else
                         {
-                            probWeight *= 1f;
+                            probWeight *= CatchableGenerationConstants.DefaultChumWeightCoef;
                         }
                     }
                 }
@@ -122,10 +122,10 @@ namespace Minigame
             }
             // Above level 1 a junk entry with fixed weight 50 competes with the fish; at level 1 a
             // species is always chosen.
-            if (playerLevel > 1)
+            if (playerLevel > CatchableGenerationConstants.DoNotGenerateCrapUntil)
             {
                 FishSpecies crapSpec = new FishSpecies(null);
-                calculatedProbabilityWeight.Add(crapSpec, 50);
+                calculatedProbabilityWeight.Add(crapSpec, CatchableGenerationConstants.CrapWeight);
             }
             return SelectFromDictionary<FishSpecies>.SelectRandomKey(calculatedProbabilityWeight);
         }
@@ -149,8 +149,8 @@ namespace Minigame
                 relWeight = (float)sortedList.IndexOf(spec) / (sortedList.Count-1);
             // Example: a rod of length 9 gives 0.5, and a species ranked exactly mid-list then
             // gets coef 1, while the lightest species gets exp(-5*0.25) ≈ 0.29.
-            float rodLength = (rod.Length - 4) / 10; // max length equals 14, min length equals 4.
-            float coef = 5;
+            float rodLength = (rod.Length - CatchableGenerationConstants.MinRodLength) / (CatchableGenerationConstants.MaxRodLength - CatchableGenerationConstants.MinRodLength);
+            float coef = CatchableGenerationConstants.RodCoefWeightSFactor;
             float k = Mathf.Exp(-coef * Mathf.Pow(relWeight - rodLength, 2));
             return k;
         }

@@ -89,7 +89,7 @@ namespace Minigame
 			get
 			{
 				// 20% of Experience rounded up: 7 gives 2.
-				return (int)Mathf.Ceil(Experience * 0.2f);
+				return (int)Mathf.Ceil(Experience * CatchableGenerationConstants.FishExpBonusOnRelease);
 			}
 		}
 
@@ -108,7 +108,7 @@ namespace Minigame
 			get
 			{
 				// Trophy when heavier than 1.8 times Shape times Scale of the weight distribution.
-				return m_weight > 1.8f * m_specie.XmlModel.WeightDistribution.Scale * m_specie.XmlModel.WeightDistribution.Shape;
+				return m_weight > CatchableGenerationConstants.TrothyFishMult * m_specie.XmlModel.WeightDistribution.Scale * m_specie.XmlModel.WeightDistribution.Shape;
 			}
 		}
 

@@ -34,7 +34,7 @@ namespace Minigame
 
             // The empty collection always carries weight 1000, so loot is rare unless collection
             // weights are large.
-            calculatedProbabilitiesDic.Add(new LootsCollection(null),1000);
+            calculatedProbabilitiesDic.Add(new LootsCollection(null), CatchableGenerationConstants.NoLootWeight);
             LootsCollection chosenLootCollection = SelectFromDictionary<LootsCollection>.SelectRandomKey(calculatedProbabilitiesDic);
             return SelectLootInstanceForCollection(chosenLootCollection);
         }
@@ -52,7 +52,7 @@ namespace Minigame
             return new LootInstance(chosenLoot,
                                     lootsCollection.XmlModel.Weight,
                                     lootsCollection.XmlModel.Aggressiveness,
-                                    1,
+                                    CatchableGenerationConstants.LootStrenght,
                                     (int)(lootsCollection.XmlModel.ExperienceValue));
         }
     }
