@@ -61,8 +61,7 @@ public class MOBuilding : MonoBehaviour
     {
         var profile = GameObjectGameSingleton<UserProfileManager>.GetInstance();
         var buildingState = profile.Buildings.BuyBuilding(buildingInfo, slotObject.GetSlotInfo());
-        var building = InstantiateBuilding(slotObject, buildingState);
-        return building;
+        return InstantiateBuilding(slotObject, buildingState);
     }
 
     public static MOBuilding InstantiateBuilding(MOBuildingSlot slotObject, UPBuilding buildingState)

@@ -707,8 +707,7 @@ public class MiniGameLogicDirector : MonoBehaviour {
     #endregion
 
 	public void LoadManagementScene() {
-        var p = new SceneLoader.ManagementSceneParams();
-        SceneLoader.LoadManagementScene(p);
+        SceneLoader.LoadManagementScene(new SceneLoader.ManagementSceneParams());
 	}
 
     #region Here we have getters for the directors_info_demanders (otherwise known as GUI classes)

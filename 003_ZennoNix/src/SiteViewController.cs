@@ -68,8 +68,7 @@ public class SiteViewController
 
     public GuiImage3d CreateIcon(Vector3 position, Texture icon)
     {
-        GuiImage3d script = GuiImage3d.Create(m_siteViewContainer, position, icon);
-        return script;
+        return GuiImage3d.Create(m_siteViewContainer, position, icon);
     }
 
     public TimerLabel3d CreateTimerLabel(Vector3 position, TimeSpan currentTime, TimeSpan totalTime, bool displayTimeElapsed)

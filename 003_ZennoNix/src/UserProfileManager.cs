@@ -252,9 +252,8 @@ public class UserProfileManager : GameObjectGameSingleton<UserProfileManager>
 
 	public FishingLocationFeature GetSupportItemFeature(Support item)
 	{
-		FishingLocationFeature result = CatalogManager.Shared.FishingLocationFeaturesManager
+		return CatalogManager.Shared.FishingLocationFeaturesManager
 			.GetFishingLocationFeatures().Where(feature => feature.Supports.Contains(item)).FirstOrDefault();
-		return result;
 	}
 
 

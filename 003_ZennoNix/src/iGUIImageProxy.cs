@@ -30,8 +30,7 @@ public class iGUIImageProxy : iGUICustomContainer {
 
     public static iGUIImageProxy CreateImageProxy(iGUIContainer container)
     {
-        iGUIImageProxy imageProxy = container.addElement<iGUIImageProxy>(new Rect(0, 0, 1, 1));
-        return imageProxy;
+        return container.addElement<iGUIImageProxy>(new Rect(0, 0, 1, 1));
     }
 
     public static iGUIImageProxy CreateImageProxyFromAsset(Asset asset, iGUIContainer container)

@@ -310,9 +310,9 @@ public class iGUISmartPrefab_InventoryPopup : SmartObjectBase, IDialog, IDismiss
             var collection = items.Key;
             // Colours alternate per collection: the first is Blue, the second Yellow, and so on.
             // This lets adjacent collections be told apart.
-            var color = (iGUISmartPrefab_ItemObject.BackColor) (collectionCount % 2 == 0
+            var color = collectionCount % 2 == 0
                 ? iGUISmartPrefab_ItemObject.BackColor.Blue
-                : iGUISmartPrefab_ItemObject.BackColor.Yellow);
+                : iGUISmartPrefab_ItemObject.BackColor.Yellow;
             // Iterates the collection's full loot list rather than the owned loots, so every
             // collection item gets a cell.
             foreach (var itemType in collection.Loots)
@@ -436,7 +436,7 @@ public class iGUISmartPrefab_InventoryPopup : SmartObjectBase, IDialog, IDismiss
             }
             else
             {
-                ((SmartPrefab)m_itemCells[i]).GuiElement.setEnabled(false);
+                m_itemCells[i].GuiElement.setEnabled(false);
             }
         }
         containerRow1.refreshRect();

@@ -62,8 +62,7 @@ public class iGUISmartPrefab_LotteryPopup : SmartObjectBase, IDialog
 		// A digit image named icon_0 to icon_9 must exist in Resources; if it is missing, the
 		// texture is null.
 		IxleNor.Debug.Assert(digit < 10 && digit >= 0);
-		var texture = Resources.Load(String.Format("icon_{0}", digit), typeof (Texture2D)) as Texture2D;
-		imageDigit.image = texture;
+		imageDigit.image = Resources.Load(String.Format("icon_{0}", digit), typeof (Texture2D)) as Texture2D;
 		imageDigit.enabled = true;
 	}
 

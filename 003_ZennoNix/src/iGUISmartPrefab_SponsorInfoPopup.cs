@@ -265,8 +265,7 @@ public class iGUISmartPrefab_SponsorInfoPopup : SmartObjectBase, IDialog
 		sponsorInfoPopup.label.text = _screenShareTitle;
 
 		// Returns null if the texture resource is missing, which would leave the image empty.
-		Texture2D l_image = Resources.Load("label_unlocked", typeof (Texture2D)) as Texture2D;
-		ImageUnlocked.image = l_image;
+		ImageUnlocked.image = Resources.Load("label_unlocked", typeof (Texture2D)) as Texture2D;
 	}
 
 	#endregion

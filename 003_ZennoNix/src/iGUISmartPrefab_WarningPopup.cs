@@ -47,7 +47,7 @@ public class iGUISmartPrefab_WarningPopup:
 
     public iGUI.iGUIElement GetRootElement()
     {
-        return (iGUI.iGUIElement) warningPopup;
+        return warningPopup;
     }
 
     protected override void Init()

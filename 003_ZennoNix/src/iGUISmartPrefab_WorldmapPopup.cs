@@ -30,7 +30,7 @@ public class iGUISmartPrefab_WorldmapPopup:
 
     public iGUI.iGUIElement GetRootElement()
     {
-        return (iGUI.iGUIElement) worldmapPopup;
+        return worldmapPopup;
     }
 
     public void OnShow()

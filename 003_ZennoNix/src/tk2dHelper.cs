@@ -8,7 +8,6 @@ public static class tk2dHelper
     /// </summary>
     public static int FindSpriteId(this tk2dSpriteCollectionData collection, string spriteName)
     {
-        int index = Array.FindIndex(collection.spriteDefinitions, (tk2dSpriteDefinition def) => def.Valid && def.name == spriteName);
-        return index;
+        return Array.FindIndex(collection.spriteDefinitions, (tk2dSpriteDefinition def) => def.Valid && def.name == spriteName);
     }
 }

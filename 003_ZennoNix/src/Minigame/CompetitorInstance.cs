@@ -107,7 +107,7 @@ namespace Minigame
 		private float CalculatePointsForHigherSpeciesWeight(FishSpecies target)
 		{
 			float startValue = 0.0f;
-			var points = m_bag.Fishes.Where(fish => fish.SpecieOfFish.XmlModel.id.Equals(target.XmlModel.id)).Aggregate(startValue, (runningPoints, nextFish) => Mathf.Max(runningPoints, (float)nextFish.Weight));
+			var points = m_bag.Fishes.Where(fish => fish.SpecieOfFish.XmlModel.id.Equals(target.XmlModel.id)).Aggregate(startValue, (runningPoints, nextFish) => Mathf.Max(runningPoints, nextFish.Weight));
 
 			return points;
 		}
@@ -115,9 +115,7 @@ namespace Minigame
 		private float CalculatePointsForHigherWeight()
 		{
 			float startValue = 0.0f;
-			var points = startValue;
-
-			points = m_bag.Fishes.Aggregate(points, (runningPoints, nextFish) => Mathf.Max(runningPoints, (float)nextFish.Weight));
+			var points = m_bag.Fishes.Aggregate(startValue, (runningPoints, nextFish) => Mathf.Max(runningPoints, nextFish.Weight));
 
 			return points;
 		}
@@ -128,9 +126,7 @@ namespace Minigame
 		private float CalculatePointsForSpeciesCount()
 		{
 			var speciesList = m_bag.Fishes.GroupBy(fish => fish.SpecieOfFish.XmlModel.id);
-			var count = speciesList.Count();
-
-			return count;
+			return speciesList.Count();
 		}
 
 		/// <summary>

@@ -33,8 +33,7 @@ namespace Minigame
             float strenght = CalculateFishStrenght(weight, selectedSpec, location);
             bool hardRoe = CalculateHardRoe(weight, selectedSpec, playerLevel);
 
-            FishInstance instance = new FishInstance(selectedSpec, weight, strenght, hardRoe);
-            return instance;
+            return new FishInstance(selectedSpec, weight, strenght, hardRoe);
         }
 
         private static bool CalculateHardRoe(float weight, FishSpecies selectedSpec, int playerLevel)
@@ -151,8 +150,7 @@ namespace Minigame
             // gets coef 1, while the lightest species gets exp(-5*0.25) ≈ 0.29.
             float rodLength = (rod.Length - CatchableGenerationConstants.MinRodLength) / (CatchableGenerationConstants.MaxRodLength - CatchableGenerationConstants.MinRodLength);
             float coef = CatchableGenerationConstants.RodCoefWeightSFactor;
-            float k = Mathf.Exp(-coef * Mathf.Pow(relWeight - rodLength, 2));
-            return k;
+            return Mathf.Exp(-coef * Mathf.Pow(relWeight - rodLength, 2));
         }
     }
 }

@@ -653,9 +653,7 @@ namespace Minigame
         public static iGUISmartPrefab_InventoryPopup ShowInventory()
         {
             
-            iGUISmartPrefab_InventoryPopup invPopup = m_GUIContainer.ShowInventory();
-
-            return invPopup;
+            return m_GUIContainer.ShowInventory();
         }
 
         public static iGUISmartPrefab_ShopPopup ShowShop()
