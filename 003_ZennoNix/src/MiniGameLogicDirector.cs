@@ -165,9 +165,9 @@ public class MiniGameLogicDirector : MonoBehaviour {
 			m_questLogicHelper.ShowUserCurrentQuestsOnPanel ();
 
 			MiniGameGUIDirector.GUIContainer.questsPanel.Script.VisibilityButtonClicked += () => {
-                bool isVisible = true;
+                bool flip = true;
 				// XOR with true flips the panel's visibility on each button click.
-				MiniGameGUIDirector.GUIContainer.questsPanel.Script.Visibility ^= isVisible ;
+				MiniGameGUIDirector.GUIContainer.questsPanel.Script.Visibility ^= flip ;
 			};
 
 			m_questLogicHelper.QuestsPanelChanged += () => {
@@ -878,13 +878,13 @@ public class MiniGameLogicDirector : MonoBehaviour {
 			if (m_toCatch is Minigame.LootInstance) {
 				// All collections are scanned in order, and the first one that contains this loot
 				// id gives the title.
-				LootsCollection[] loots = ZennoNix.Catalog.CatalogManager.Shared.LootsCollectionsManager.GetAllLootsCollections();
-				foreach (var loot in loots) {
-					var allLootsOfCollection = loot.Loots;
+				LootsCollection[] collections = ZennoNix.Catalog.CatalogManager.Shared.LootsCollectionsManager.GetAllLootsCollections();
+				foreach (var collection in collections) {
+					var allLootsOfCollection = collection.Loots;
 
-					foreach (var ipm in allLootsOfCollection) {
-						if (ipm.XmlModel.id.Equals(((Minigame.LootInstance)m_toCatch).LootItem.XmlModel.id)) {
-							return loot.XmlModel.Title;
+					foreach (var loot in allLootsOfCollection) {
+						if (loot.XmlModel.id.Equals(((Minigame.LootInstance)m_toCatch).LootItem.XmlModel.id)) {
+							return collection.XmlModel.Title;
 						}
 					}
 				}

@@ -27,15 +27,15 @@ public partial class TextSmartButtonBase : SmartButtonBase, iGUI.IDisplaysLabel
 
 		// The first overflow replaces the last character with "..."; each later pass removes the
 		// character just before the ellipsis, so the three dots stay at the end.
-		bool shouldCutFirstChar = true;
+		bool isFirstCut = true;
 		string newText = text;
 		while (textLabel.style.CalcSize(new GUIContent(newText)).x > width - pad)
 		{
-			if (shouldCutFirstChar)
+			if (isFirstCut)
 			{
 				newText = newText.Remove(newText.Length - 1, 1);
 				newText += "...";
-				shouldCutFirstChar = false;
+				isFirstCut = false;
 			}
 			else
 			{

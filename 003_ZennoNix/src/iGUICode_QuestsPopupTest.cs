@@ -79,11 +79,11 @@ public class iGUICode_QuestsPopupTest : MonoBehaviour
         // button: 10, 50, 90, 130, 170.
         int posx = 800;
         int posy = 10;
-        int hdh = 200;
-        int hdh2 = 30;
-        int offsetw = 10;
+        int buttonWidth = 200;
+        int buttonHeight = 30;
+        int rowGap = 10;
 
-        if (GUI.Button(new Rect(posx, posy, hdh, hdh2), "QuestCompletePopup"))
+        if (GUI.Button(new Rect(posx, posy, buttonWidth, buttonHeight), "QuestCompletePopup"))
         {
             var quest = CatalogManager.Shared.QuestsCatalogManager.GetQuest("quest.qFishingRareSpecies");
             // Every press builds a new popup with no show flag, so repeated presses stack several
@@ -117,9 +117,9 @@ public class iGUICode_QuestsPopupTest : MonoBehaviour
                     );
             };
         }
-        posy += (hdh2 + offsetw);
+        posy += (buttonHeight + rowGap);
 
-        if (GUI.Button(new Rect(posx, posy, hdh, hdh2), "QuestCellObjectPrefab"))
+        if (GUI.Button(new Rect(posx, posy, buttonWidth, buttonHeight), "QuestCellObjectPrefab"))
         {
             // The flag records whether the cell is shown, so each press alternates between create
             // and remove.
@@ -174,10 +174,10 @@ public class iGUICode_QuestsPopupTest : MonoBehaviour
 
             cellShowFlag = !cellShowFlag;
         }
-        posy += (hdh2 + offsetw);
+        posy += (buttonHeight + rowGap);
 
         //quest info form
-        if (GUI.Button(new Rect(posx, posy, hdh, hdh2), "QuestInfo3PopupPrefab"))
+        if (GUI.Button(new Rect(posx, posy, buttonWidth, buttonHeight), "QuestInfo3PopupPrefab"))
         {
             if (!questInfoShowFlag)
             {
@@ -238,10 +238,10 @@ public class iGUICode_QuestsPopupTest : MonoBehaviour
             // the popup closes itself.
             questInfoShowFlag = !questInfoShowFlag;
         }
-        posy += (hdh2 + offsetw);
+        posy += (buttonHeight + rowGap);
 
         //quest panel
-        if (GUI.Button(new Rect(posx, posy, hdh, hdh2), "iGUISmartPrefab_QuestsPanel"))
+        if (GUI.Button(new Rect(posx, posy, buttonWidth, buttonHeight), "iGUISmartPrefab_QuestsPanel"))
         {
             if (!panelShowFlag)
             {
@@ -328,10 +328,10 @@ public class iGUICode_QuestsPopupTest : MonoBehaviour
             }
             panelShowFlag = !panelShowFlag;
         }
-        posy += (hdh2 + offsetw);
+        posy += (buttonHeight + rowGap);
 
         //quest question image
-        if (GUI.Button(new Rect(posx, posy, hdh, hdh2), "iGUISmartPrefab_QuestObject"))
+        if (GUI.Button(new Rect(posx, posy, buttonWidth, buttonHeight), "iGUISmartPrefab_QuestObject"))
         {
             if (!panelObjectShowFlag)
             {
@@ -366,6 +366,6 @@ public class iGUICode_QuestsPopupTest : MonoBehaviour
             }
             panelObjectShowFlag = !panelObjectShowFlag;
         }
-        posy += (hdh2 + offsetw);
+        posy += (buttonHeight + rowGap);
     }
 }

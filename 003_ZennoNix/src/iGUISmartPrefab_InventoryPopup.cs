@@ -265,13 +265,13 @@ public class iGUISmartPrefab_InventoryPopup : SmartObjectBase, IDialog, IDismiss
         var foodItems =
             userProfile.FoodItems.Select(food => CreateCellController(food))
                        .ToArray();
-        var resultItems =
+        var tournamentInvitationItems =
             userProfile.TournamentInvitationItems.Select(tournamentInvitation => CreateCellController(tournamentInvitation))
                        .ToArray();
 
         // Display order: fish finders, fish food, food, drinks, then tournament invitations.
         var consumablesItems =
-            fishFinderItems.Concat(fishFoodItems).Concat(foodItems).Concat(drinkItems).Concat(resultItems).ToArray();
+            fishFinderItems.Concat(fishFoodItems).Concat(foodItems).Concat(drinkItems).Concat(tournamentInvitationItems).ToArray();
         ShowItems(consumablesItems);
     }
 
@@ -520,8 +520,8 @@ public class iGUISmartPrefab_InventoryPopup : SmartObjectBase, IDialog, IDismiss
     {
         inventoryItemCC.ManipulateClicked += () =>
         {
-            var picturePopup = PopupBase.Create<iGUISmartPrefab_ActionSheet>();
-            inventoryItemCC.SetupActionSheet(picturePopup);
+            var actionSheet = PopupBase.Create<iGUISmartPrefab_ActionSheet>();
+            inventoryItemCC.SetupActionSheet(actionSheet);
         };
 
         inventoryItemCC.NotEnoughMoney += OnNotEnoughMoney;

@@ -266,10 +266,10 @@ public class iGUISmartPrefab_ItemObject : SmartObjectBase
 			{
 				text = parameters[i].Text;
 
-				Currency? nameTexture = parameters[i].Icon;
-				if (nameTexture != null && nameTexture.HasValue)
+				Currency? currency = parameters[i].Icon;
+				if (currency != null && currency.HasValue)
 				{
-					icon = CurrencyIconResourceLoader.GetTextureForCurrency(nameTexture.Value, CurrencyResourceSize.Small);
+					icon = CurrencyIconResourceLoader.GetTextureForCurrency(currency.Value, CurrencyResourceSize.Small);
 				}
 			}
 

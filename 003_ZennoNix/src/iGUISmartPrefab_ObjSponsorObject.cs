@@ -73,8 +73,8 @@ public class iGUISmartPrefab_ObjSponsorObject : SmartObjectBase, IDialog
 		ReputationNeeded = reputationNeeded;
 		labelName.label.text = name;
 		// A new image proxy is created on each call to SetInfo.
-		iGUIImageProxy iGUIImageProxy2 = iGUIImageProxy.CreateImageProxy(imagePortrait);
-		iGUIImageProxy2.LoadImageFromAsset(picture, iGUIImageProxy.AnchorPosition.Center, iGUIImageProxy.ScaleMode.NoScale);
+		iGUIImageProxy portraitImageProxy = iGUIImageProxy.CreateImageProxy(imagePortrait);
+		portraitImageProxy.LoadImageFromAsset(picture, iGUIImageProxy.AnchorPosition.Center, iGUIImageProxy.ScaleMode.NoScale);
 	}
 
 	/// <summary>

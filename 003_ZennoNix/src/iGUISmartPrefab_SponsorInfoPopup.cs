@@ -171,7 +171,7 @@ public class iGUISmartPrefab_SponsorInfoPopup : SmartObjectBase, IDialog
 	/// <summary>
 	/// The parameter is ignored; the state depends only on m_scrollPosition and the item count.
 	/// </summary>
-	void UpdateScrollButtonsVisibility (float y)
+	void UpdateScrollButtonsVisibility (float x)
 	{
 		// Three or fewer items fit on one page, so both arrows are hidden.
 		if ((m_itemObjects.Count) < 4) {

@@ -144,7 +144,7 @@ public class iGUISmartPrefab_SponsorsListPopup : SmartObjectBase, IDialog
 		UpdateScrollButtonsVisibility (sponsorsSV.scrollPosition.x);
 	}
 
-	void UpdateScrollButtonsVisibility (float y)
+	void UpdateScrollButtonsVisibility (float x)
 	{
 		if ((m_sponsorObjects.Count) < 4) {
 			prevButton.enabled = false;

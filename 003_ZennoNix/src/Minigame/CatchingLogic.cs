@@ -180,7 +180,7 @@ namespace Minigame
         private void UpdatePlayingWithFish(float deltaTime)
         {
             // XOR with true flips the aggressive flag.
-            const bool go = true;
+            const bool flip = true;
             // Reel friction (drag) is a tenth of the line strength.
             float friction = m_inventory.ReelAndLine.Strenght * CatchingConstants.ReelDragToLineStrenghtCoef;
             
@@ -246,7 +246,7 @@ namespace Minigame
             // Treats the rate as a per-second probability of flipping state this frame.
             if (UnityEngine.Random.value < newAggressivenessState * deltaTime)
             {
-                m_isFishAgressive ^= go;
+                m_isFishAgressive ^= flip;
             }
 
             //Fish fatigue

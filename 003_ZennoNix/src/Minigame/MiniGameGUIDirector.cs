@@ -677,27 +677,27 @@ namespace Minigame
         {
             // The popup is held in a local captured by all three handlers. Each path hides it and
             // clears the capture, so later events from the same popup would find null.
-            SmartPrefab<iGUISmartPrefab_MainMenuPopup> m_menuPopup = m_GUIContainer.ShowMainMenu();
+            SmartPrefab<iGUISmartPrefab_MainMenuPopup> menuPopup = m_GUIContainer.ShowMainMenu();
 
-            m_menuPopup.Script.Dismissed += (iGUI.IDismissableDialog a)=>
+            menuPopup.Script.Dismissed += (iGUI.IDismissableDialog a)=>
             {                  
-                m_GUIContainer.HideDialog(m_menuPopup.Script);
-                m_menuPopup = null;
+                m_GUIContainer.HideDialog(menuPopup.Script);
+                menuPopup = null;
             };
 
-            m_menuPopup.Script.BuyClicked += () =>
+            menuPopup.Script.BuyClicked += () =>
             {                
                 // Null means no completion callback is wanted here, unlike ShowAddMoreCash.
                 m_logicDirector.OnBuyMoney(null);
-                m_GUIContainer.HideDialog(m_menuPopup.Script);
-                m_menuPopup = null;
+                m_GUIContainer.HideDialog(menuPopup.Script);
+                menuPopup = null;
             };
 
-            m_menuPopup.Script.HelpClicked += () =>
+            menuPopup.Script.HelpClicked += () =>
             {                
                 m_logicDirector.OnHelp();
-                m_GUIContainer.HideDialog(m_menuPopup.Script);
-                m_menuPopup = null;
+                m_GUIContainer.HideDialog(menuPopup.Script);
+                menuPopup = null;
             };
         }
 
