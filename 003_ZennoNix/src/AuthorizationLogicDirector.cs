@@ -177,7 +177,7 @@ public class AuthorizationLogicDirector : MonoBehaviour
                 StartSession(upgradeResult.Profile);
                 // The 10-coin upgrade bonus is granted after StartSession, because InitSession is
                 // what installs the upgraded profile in UserProfileManager.
-                GameObjectGameSingleton<UserProfileManager>.GetInstance().Resource.ChangeMoney(10);
+                GameObjectGameSingleton<UserProfileManager>.GetInstance().Resource.ChangeMoney(ZennoNix.ProfileManagerConstants.ProfileUpgradeBonus);
             }, upgradeError =>
             {
                 // Cancel and an already existing profile are expected outcomes, so they are logged
@@ -425,7 +425,7 @@ public class AuthorizationLogicDirector : MonoBehaviour
                     LOG.Debug("Guest profile has been upgraded to FB");
                     AuthorizationGUIDirector.HideThrobber();
                     StartSession(upgradeResult.Profile);
-                    GameObjectGameSingleton<UserProfileManager>.GetInstance().Resource.ChangeMoney(10);
+                    GameObjectGameSingleton<UserProfileManager>.GetInstance().Resource.ChangeMoney(ZennoNix.ProfileManagerConstants.ProfileUpgradeBonus);
                 }, upgradeError =>
                 {
                     if (upgradeError.Code == GuestProfileUpgradeError.ErrorCode.FBAuthCancelled || upgradeError.Code == GuestProfileUpgradeError.ErrorCode.FBProfileAlreadyExist)

@@ -165,7 +165,7 @@ namespace ZennoNix.Common
 					{
 						GameObjectGameSingleton<UserProfileManager>.GetInstance().SetProfile(result.Profile);
 						// A successful upgrade credits 10 money.
-						GameObjectGameSingleton<UserProfileManager>.GetInstance().Resource.ChangeMoney(10);
+						GameObjectGameSingleton<UserProfileManager>.GetInstance().Resource.ChangeMoney(ProfileManagerConstants.ProfileUpgradeBonus);
 						HideThrobber();
 						m_facebookRequired.Dialog.GetRootElement().passive = false;
 						m_facebookRequired.Hide();
@@ -194,7 +194,7 @@ namespace ZennoNix.Common
 										(GuestProfileUpgradeResult result2) =>
 										{
 											GameObjectGameSingleton<UserProfileManager>.GetInstance().SetProfile(result2.Profile);
-											GameObjectGameSingleton<UserProfileManager>.GetInstance().Resource.ChangeMoney(10);
+											GameObjectGameSingleton<UserProfileManager>.GetInstance().Resource.ChangeMoney(ProfileManagerConstants.ProfileUpgradeBonus);
 											HideThrobber();
 											m_facebookRequired.Dialog.GetRootElement().passive = false;
 											m_facebookRequired.Hide();

@@ -421,10 +421,10 @@ namespace ZennoNix.ShopAndInventory
         {
             List<ItemParameterGUI> list = new List<ItemParameterGUI>();
             IEnumerable<KeyValuePair<FishSpecies, float>> enumerable = from x in weights.Multipliers
-                                                                       where !x.Key.XmlModel.IsMonster && (x.Value >= 5f)
+                                                                       where !x.Key.XmlModel.IsMonster && (x.Value >= ProfileManagerConstants.BestForFishSpecieMultiplier)
                                                                        select x;
             IEnumerable<KeyValuePair<FishSpecies, float>> enumerable2 = from x in weights.Multipliers
-                                                                        where !x.Key.XmlModel.IsMonster && ((x.Value >= 3f) && (x.Value < 5f))
+                                                                        where !x.Key.XmlModel.IsMonster && ((x.Value >= ProfileManagerConstants.UsedForFishSpecieMultiplier) && (x.Value < ProfileManagerConstants.BestForFishSpecieMultiplier))
                                                                         select x;
             if (enumerable.Count<KeyValuePair<FishSpecies, float>>() > 0)
             {

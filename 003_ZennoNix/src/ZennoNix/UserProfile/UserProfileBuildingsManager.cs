@@ -159,7 +159,7 @@ namespace ZennoNix.UserProfile
         /// </summary>
         public void GetBuildingSellPrice(Building building, out int price, out Currency currency)
         {
-            float sellCoef = 0.5f;
+            float sellCoef = ProfileManagerConstants.SellBuildingCostRate;
             Catalog.XMLModel.Cost cost = building.XmlModel.Cost;
             if (cost.Coins > 0)
             {
@@ -170,7 +170,7 @@ namespace ZennoNix.UserProfile
             {
                 // Money cost is converted to coins at 250 coins per unit before halving, and Floor
                 // drops any fraction.
-                price = (int)Math.Floor(cost.Money * 250 * sellCoef);
+                price = (int)Math.Floor(cost.Money * ProfileManagerConstants.MoneyToCoinsConversionRate * sellCoef);
                 currency = Currency.Coins;
             }
             else

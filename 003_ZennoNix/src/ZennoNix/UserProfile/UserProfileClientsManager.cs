@@ -148,7 +148,7 @@ namespace ZennoNix.UserProfile
             }
             m_manager.Inventory.ReceiveReward(reward);
             // Each served client costs one energy.
-            GameObjectGameSingleton<UserProfileManager>.GetInstance().Resource.ChangeEnergy(-1);
+            GameObjectGameSingleton<UserProfileManager>.GetInstance().Resource.ChangeEnergy(-ProfileManagerConstants.EnergyCostForServeClient);
 
             // Only serving from a full house, which leaves exactly one free place, restarts the
             // timer from now; otherwise the current schedule is kept.

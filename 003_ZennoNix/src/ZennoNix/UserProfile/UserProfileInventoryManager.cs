@@ -55,12 +55,12 @@ namespace ZennoNix.UserProfile
 			// Coins take precedence, so when both fields are set, Money is ignored.
 			if(cost.Coins > 0)
 			{
-				price = Mathf.CeilToInt(cost.Coins * 0.2f);
+				price = Mathf.CeilToInt(cost.Coins * ProfileManagerConstants.FixItemCostRate);
 				currency = Currency.Coins;
 			}
 			else if(cost.Money > 0)
 			{
-				price = Mathf.CeilToInt(cost.Money * 250.0f * 0.2f);
+				price = Mathf.CeilToInt(cost.Money * ProfileManagerConstants.MoneyToCoinsConversionRate * ProfileManagerConstants.FixItemCostRate);
 				currency = Currency.Coins;
 			}
 			else
@@ -78,12 +78,12 @@ namespace ZennoNix.UserProfile
 		/// </summary>
 		public void GetSellPrice(UPBaseItem item, int count, out int price, out Currency currency) 
 		{
-			float brokenItemCostMultiplier = 0.5f;
+			float brokenItemCostMultiplier = ProfileManagerConstants.SellItemCostRate;
 
 			IUPBrokenableItem brokenableItem = item as IUPBrokenableItem;
 			if (brokenableItem != null && brokenableItem.Broken)
 			{
-				brokenItemCostMultiplier = 0.2f;
+				brokenItemCostMultiplier = ProfileManagerConstants.SellBrokenItemCostRate;
 			}
 
 			float countableItemCoefficient = 1.0f;
@@ -114,7 +114,7 @@ namespace ZennoNix.UserProfile
 			else if(cost.Money > 0)
 			{
 				// This uses the same 250 coins per unit of Money as GetFixPrice.
-				price = (int) Math.Floor(cost.Money * 250.0f * brokenItemCostMultiplier * countableItemCoefficient * chargableItemCoefficient);
+				price = (int) Math.Floor(cost.Money * ProfileManagerConstants.MoneyToCoinsConversionRate * brokenItemCostMultiplier * countableItemCoefficient * chargableItemCoefficient);
 				currency = Currency.Coins;
 			}
 			else 

@@ -345,7 +345,7 @@ namespace ZennoNix.UserProfile
                     UserProfileResourcesHelper.ExtractCost(population.Species.XmlModel.BreedCost.Cost, out amount, out currency);
                     if (currency == Currency.Money)
                     {
-                        amount = Mathf.CeilToInt(amount * 250f);
+                        amount = Mathf.CeilToInt(amount * ProfileManagerConstants.MoneyToCoinsConversionRate);
                         currency = Currency.Coins;
                     }
                     break;
@@ -402,7 +402,7 @@ namespace ZennoNix.UserProfile
                     timeLeft = TimeSpan.Zero;
                 }
 
-                amount = UserProfileResourcesHelper.GetMoneyToFinishTimedAction(timeLeft, 3);
+                amount = UserProfileResourcesHelper.GetMoneyToFinishTimedAction(timeLeft, ProfileManagerConstants.MoneyToFinishBreedingOrRemovingBase);
                 currency = Currency.Money;
             }
             else
@@ -426,7 +426,7 @@ namespace ZennoNix.UserProfile
                     timeLeft = TimeSpan.Zero;
                 }
 
-                amount = UserProfileResourcesHelper.GetMoneyToFinishTimedAction(timeLeft, 3);
+                amount = UserProfileResourcesHelper.GetMoneyToFinishTimedAction(timeLeft, ProfileManagerConstants.MoneyToFinishBreedingOrRemovingBase);
                 currency = Currency.Money;
             }
             else

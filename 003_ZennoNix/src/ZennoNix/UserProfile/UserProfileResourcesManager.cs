@@ -157,7 +157,7 @@ namespace ZennoNix.UserProfile
         /// </summary>
         public int GetExperienceToNextLevel()
         {
-            return (int)Math.Round(10.0d*Math.Pow(Profile.Level, 2) + 100);
+            return (int)Math.Round(ProfileManagerConstants.LevelMult*Math.Pow(Profile.Level, ProfileManagerConstants.LevelPower) + ProfileManagerConstants.LevelAdd);
         }
 
         /// <summary>
@@ -246,7 +246,7 @@ namespace ZennoNix.UserProfile
             // give 1200 seconds.
             GameObjectGameSingleton<NotificationsManager>.GetInstance().ScheduleEventAt(
                 NotificationsManager.NotificationEvent.STAMINA_RESTORED,
-                (DateTime.Now+TimeSpan.FromSeconds(300*(GetMaxStamina()-Profile.Stamina.Current))));
+                (DateTime.Now+TimeSpan.FromSeconds(ProfileManagerConstants.StaminaRegenerationPeriodBase*(GetMaxStamina()-Profile.Stamina.Current))));
         }
 
         public bool IsStaminaAtMax()
@@ -260,7 +260,7 @@ namespace ZennoNix.UserProfile
         /// </summary>
         public int GetMaxStamina()
         {
-            var maxStamina = 10;
+            var maxStamina = ProfileManagerConstants.MaximumStaminaBase;
             maxStamina += Profile.ClothItems.Aggregate(0, (sum, clothes) => 
                         sum + (int)((clothes.BaseItemType as Cloth).XmlModel.MaximumStaminaBonus));
             return maxStamina;
@@ -287,7 +287,7 @@ namespace ZennoNix.UserProfile
         /// </summary>
         public int GetStaminaRegenerationPeriod()
         {
-            int staminaRegenerationPeriod = 300;
+            int staminaRegenerationPeriod = ProfileManagerConstants.StaminaRegenerationPeriodBase;
             if (m_manager.IsInLocation())
             {
                 staminaRegenerationPeriod = m_manager.GetStaminaIncreasePeriodInLocation();
@@ -348,7 +348,7 @@ namespace ZennoNix.UserProfile
             GameObjectGameSingleton<UserProfileManager>.GetInstance().UpdateProfile();
             GameObjectGameSingleton<NotificationsManager>.GetInstance().ScheduleEventAt(
                 NotificationsManager.NotificationEvent.FIRST_EVENT,
-                (DateTime.Now + TimeSpan.FromSeconds(300 * (GetMaxEnergy() - Profile.Energy.Current))));
+                (DateTime.Now + TimeSpan.FromSeconds(ProfileManagerConstants.EnergyRegenerationPeriodBase * (GetMaxEnergy() - Profile.Energy.Current))));
         }
 
         public bool IsEnergyAtMax()
@@ -382,7 +382,7 @@ namespace ZennoNix.UserProfile
         /// </summary>
         public int GetMaxEnergy()
         {
-            int maxEnergy = 10;
+            int maxEnergy = ProfileManagerConstants.MaximumEnergyBase;
             maxEnergy += GetTotalMaxEnergyBonus(Profile.Field.Buildings.Objects);
 
             maxEnergy += Profile.Lakes.Objects.Aggregate(0, (sum, lake) => 
@@ -394,7 +394,7 @@ namespace ZennoNix.UserProfile
         public int GetSecondsTillEnergyIncrease()
         {
             return GetSecondsTillNextEvent((int)Profile.Energy.Current, 
-                                           GetMaxEnergy(), Profile.Energy.LastTime,300);
+                                           GetMaxEnergy(), Profile.Energy.LastTime,ProfileManagerConstants.EnergyRegenerationPeriodBase);
         }
 
         /// <summary>
@@ -411,7 +411,7 @@ namespace ZennoNix.UserProfile
             while (GetSecondsTillEnergyIncrease() == 0)
             {
                 Profile.Energy.Current++;
-                Profile.Energy.LastTime += TimeSpan.FromSeconds(300);
+                Profile.Energy.LastTime += TimeSpan.FromSeconds(ProfileManagerConstants.EnergyRegenerationPeriodBase);
                 profileUpdated = true;
             }
 

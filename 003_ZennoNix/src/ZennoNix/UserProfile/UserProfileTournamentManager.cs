@@ -100,7 +100,7 @@ namespace ZennoNix.UserProfile
             var maxDelayTime = TimeSpan.FromMinutes(tournament.XmlModel.TimePeriod);
             var timeToMaxDilayEnd = (ts.LastTime + maxDelayTime) - MainTimer.Now;
 
-            var result = UserProfileResourcesHelper.GetMoneyToFinishTimedAction(timeToMaxDilayEnd, 3.0f);
+            var result = UserProfileResourcesHelper.GetMoneyToFinishTimedAction(timeToMaxDilayEnd, ProfileManagerConstants.MoneyToSpeedUpTournamentTimeToStartBase);
 
             return result;
         }
