@@ -58,16 +58,16 @@ namespace ZennoNix.ShopAndInventory
             }
             // The query is deferred, so FirstOrDefault and Count each evaluate it again against
             // the same terms.
-            IOrderedEnumerable<IUCTerm> enumerable = from term in checkResult.Terms
+            IOrderedEnumerable<IUCTerm> failedTerms = from term in checkResult.Terms
                                                      where !term.Result
                                                      orderby term.Type
                                                      select term;
             string str = string.Empty;
-            IUCTerm term2 = enumerable.FirstOrDefault<IUCTerm>();
-            if (term2 != null)
+            IUCTerm firstFailedTerm = failedTerms.FirstOrDefault<IUCTerm>();
+            if (firstFailedTerm != null)
             {
-                str = GetShortTextForTerm(term2);
-                if (enumerable.Count<IUCTerm>() > 1)
+                str = GetShortTextForTerm(firstFailedTerm);
+                if (failedTerms.Count<IUCTerm>() > 1)
                 {
                     str += "...";
                 }
@@ -213,14 +213,14 @@ namespace ZennoNix.ShopAndInventory
             {
                 return;
             }
-            IOrderedEnumerable<IUCTerm> enumerable = from term in checkResult.Terms
+            IOrderedEnumerable<IUCTerm> failedTerms = from term in checkResult.Terms
                                                      where !term.Result
                                                      orderby term.Type
                                                      select term;
-            foreach (IUCTerm term3 in enumerable)
+            foreach (IUCTerm failedTerm in failedTerms)
             {
-                string[] strArray = GetLongTextForTerm(term3);
-                foreach (string str in strArray)
+                string[] lines = GetLongTextForTerm(failedTerm);
+                foreach (string str in lines)
                 {
                     sheet.AddLabel(str);
                 }
@@ -403,9 +403,9 @@ namespace ZennoNix.ShopAndInventory
                 // Clears rows from an earlier use before adding new ones, and sizes the sheet
                 // before positioning it at the button.
                 sheet.SetElementsCount(0);
-                foreach (ItemParameterGUI tgui in details)
+                foreach (ItemParameterGUI detail in details)
                 {
-                    sheet.AddLabel(tgui.Text);
+                    sheet.AddLabel(detail.Text);
                 }
                 sheet.AutoSize();
                 sheet.SetPosition(buttonRect);
@@ -420,28 +420,28 @@ namespace ZennoNix.ShopAndInventory
         public static ItemParameterGUI[] GetFishDetailsForBaitsOrLures(FishSpeciesProbabilityWeights weights)
         {
             List<ItemParameterGUI> list = new List<ItemParameterGUI>();
-            IEnumerable<KeyValuePair<FishSpecies, float>> enumerable = from x in weights.Multipliers
+            IEnumerable<KeyValuePair<FishSpecies, float>> bestFor = from x in weights.Multipliers
                                                                        where !x.Key.XmlModel.IsMonster && (x.Value >= ProfileManagerConstants.BestForFishSpecieMultiplier)
                                                                        select x;
-            IEnumerable<KeyValuePair<FishSpecies, float>> enumerable2 = from x in weights.Multipliers
+            IEnumerable<KeyValuePair<FishSpecies, float>> usedFor = from x in weights.Multipliers
                                                                         where !x.Key.XmlModel.IsMonster && ((x.Value >= ProfileManagerConstants.UsedForFishSpecieMultiplier) && (x.Value < ProfileManagerConstants.BestForFishSpecieMultiplier))
                                                                         select x;
-            if (enumerable.Count<KeyValuePair<FishSpecies, float>>() > 0)
+            if (bestFor.Count<KeyValuePair<FishSpecies, float>>() > 0)
             {
                 list.Add(new ItemParameterGUI(Localization.Translate("IDS_ITEM_DETAILS_BAITS_LURES_BEST_FOR")));
-                foreach (KeyValuePair<FishSpecies, float> pair in enumerable)
+                foreach (KeyValuePair<FishSpecies, float> pair in bestFor)
                 {
                     FishSpecies key = pair.Key;
                     list.Add(new ItemParameterGUI(key.XmlModel.Name));
                 }
             }
-            if (enumerable2.Count<KeyValuePair<FishSpecies, float>>() > 0)
+            if (usedFor.Count<KeyValuePair<FishSpecies, float>>() > 0)
             {
                 list.Add(new ItemParameterGUI(Localization.Translate("IDS_ITEM_DETAILS_BAITS_LURES_USED_FOR")));
-                foreach (KeyValuePair<FishSpecies, float> pair2 in enumerable2)
+                foreach (KeyValuePair<FishSpecies, float> pair in usedFor)
                 {
-                    FishSpecies local2 = pair2.Key;
-                    list.Add(new ItemParameterGUI(local2.XmlModel.Name));
+                    FishSpecies key = pair.Key;
+                    list.Add(new ItemParameterGUI(key.XmlModel.Name));
                 }
             }
             return list.ToArray();
