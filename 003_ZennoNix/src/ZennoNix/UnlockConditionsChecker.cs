@@ -4,7 +4,7 @@ using IxleNor;
 
 namespace ZennoNix
 {
-	//traits, which used to check unlock condition (as UCTermLevel, UCTermSpeakersNumber)
+	//traits, which used to check unlock condition (as UCTermLevel, UCTermNeighboursNumber)
 	abstract public class UCNativeTerm: IUCCountableTerm {
 		/// <summary>
 		/// CurrentValue is clamped to RequiredValue, so progress never reads above the target; e.g.

@@ -81,8 +81,8 @@ namespace ZennoNix
         public static string FormatWeightString(float weight)
         {
             var fullpart = (int) weight;
-            int lbsPart = Mathf.FloorToInt((weight-fullpart)*16.0f);
-            return string.Format(Localization.Translate("IDS_FISH_WEIGHT", fullpart, lbsPart));
+            int ozPart = Mathf.FloorToInt((weight-fullpart)*16.0f);
+            return string.Format(Localization.Translate("IDS_FISH_WEIGHT", fullpart, ozPart));
         }
     }
 }

@@ -27,12 +27,12 @@ namespace ZennoNix.Catalog
         }
 
         /// <summary>
-        /// The parameter is a loot id despite its name; a missing id asserts and then throws.
+        /// A missing loot id asserts and then throws.
         /// </summary>
-        public Loot GetLoot(string fishingLocationID)
+        public Loot GetLoot(string lootID)
         {
-            Debug.Assert(m_lootsMap.ContainsKey(fishingLocationID), "Collection of [Loot] must contain requested object with ID: '" + fishingLocationID + "'");
-            return m_lootsMap[fishingLocationID];
+            Debug.Assert(m_lootsMap.ContainsKey(lootID), "Collection of [Loot] must contain requested object with ID: '" + lootID + "'");
+            return m_lootsMap[lootID];
         }
 
         public Loot[] GetAllLoots()

@@ -16,7 +16,7 @@ namespace ZennoNix.Catalog
         {
             m_catalog = catalog;
             // ToDictionary throws on a duplicate plant id, so ids must be unique.
-            m_buildingsMap = (from item in new List<Plant>(Array.ConvertAll(m_catalog.PlantsCatalog.Plant, item => new Plant(item))) select item).ToDictionary(item => item.XmlModel.id);
+            m_plantsMap = (from item in new List<Plant>(Array.ConvertAll(m_catalog.PlantsCatalog.Plant, item => new Plant(item))) select item).ToDictionary(item => item.XmlModel.id);
         }
 
         /// <summary>
@@ -34,16 +34,16 @@ namespace ZennoNix.Catalog
         public Plant GetPlant(string id)
         {
             // A missing id asserts and then throws at the indexer.
-            Debug.Assert(m_buildingsMap.ContainsKey(id), "Collection of [Plant] must contain requested object with ID: '" + id + "'");
-            return m_buildingsMap[id];
+            Debug.Assert(m_plantsMap.ContainsKey(id), "Collection of [Plant] must contain requested object with ID: '" + id + "'");
+            return m_plantsMap[id];
         }
 
         public Plant[] GetAllPlants()
         {
-            return m_buildingsMap.Values.ToArray();
+            return m_plantsMap.Values.ToArray();
         }
 
-        private readonly Dictionary<string, Plant> m_buildingsMap;
+        private readonly Dictionary<string, Plant> m_plantsMap;
         private readonly ZennoNix.Catalog.XMLModel.Catalog m_catalog;
     }
 }

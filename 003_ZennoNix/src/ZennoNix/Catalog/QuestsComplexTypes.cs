@@ -68,11 +68,11 @@ namespace ZennoNix.Catalog
 
     public class InventoryQT
     {
-        public InventoryQT(XMLModel.InventoryQT completedQuestQT)
+        public InventoryQT(XMLModel.InventoryQT inventoryQT)
         {
             // Items come from InventoryManager by id as BaseInventoryItem, so ToString can print
             // only the shared Title.
-            InventoryItems = System.Array.ConvertAll(completedQuestQT.InventoryItemLink,
+            InventoryItems = System.Array.ConvertAll(inventoryQT.InventoryItemLink,
                 item => CatalogManager.Shared.InventoryManager.GetItem(item.id));
         }
 

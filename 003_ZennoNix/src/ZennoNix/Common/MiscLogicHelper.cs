@@ -93,8 +93,8 @@ namespace ZennoNix.Common
             }
             else if (tournament.VictoryTerm is HighestFishSpeciesWeight)
             {
-                HighestFishSpeciesWeight totalFishSpeciesesWeight = (HighestFishSpeciesWeight)tournament.VictoryTerm;
-                victoryConditionText = String.Format(Localization.Translate("IDS_HIGHEST_WEIGHT_OF"), totalFishSpeciesesWeight.FishSpecies.XmlModel.Name);
+                HighestFishSpeciesWeight highestFishSpeciesWeight = (HighestFishSpeciesWeight)tournament.VictoryTerm;
+                victoryConditionText = String.Format(Localization.Translate("IDS_HIGHEST_WEIGHT_OF"), highestFishSpeciesWeight.FishSpecies.XmlModel.Name);
             }
             return victoryConditionText;
         }

@@ -36,9 +36,9 @@ namespace ZennoNix.Common
 			}
 			if (reward.XmlModel.Expirience > 0)
 			{
-				SmartPrefab<iGUISmartPrefab_PrizeBigObject> bonuseExplore = SmartPrefab<iGUISmartPrefab_PrizeBigObject>.Create (rewardContainer); 
-				bonuseExplore.Script.SetExpirience (reward.XmlModel.Expirience);
-				rewards.Add (bonuseExplore);
+				SmartPrefab<iGUISmartPrefab_PrizeBigObject> bonuseExperience = SmartPrefab<iGUISmartPrefab_PrizeBigObject>.Create (rewardContainer); 
+				bonuseExperience.Script.SetExpirience (reward.XmlModel.Expirience);
+				rewards.Add (bonuseExperience);
 			}
 			if (reward.XmlModel.Reputation > 0)
 			{

@@ -28,15 +28,15 @@ namespace ZennoNix.Resources
         /// later or, on a cache hit, before this call returns.
         /// </summary>
         public static GameObjectProxy CreateGameObjectFromAsset(Asset asset, Action<GameObjectProxy> loadedHandler) {
-            var goo = new GameObject(asset.Path + "Proxy");
+            var proxyObject = new GameObject(asset.Path + "Proxy");
 
-            var goo_proxy = goo.AddComponent<GameObjectProxy>();
+            var proxy = proxyObject.AddComponent<GameObjectProxy>();
             // The handler must be set before the load starts, because a cached asset calls back
             // synchronously.
-            goo_proxy.m_loadedHandler = loadedHandler;
+            proxy.m_loadedHandler = loadedHandler;
 
-            ResourceManager.Instance.LoadObjectAsyncFromAsset(asset, goo_proxy.ObjectLoadedEventHandler); 
-            return goo_proxy;
+            ResourceManager.Instance.LoadObjectAsyncFromAsset(asset, proxy.ObjectLoadedEventHandler); 
+            return proxy;
         }
 
         private void ObjectLoadedEventHandler(string asset, UnityEngine.Object obj)

@@ -35,17 +35,17 @@ namespace ZennoNix.ShopAndInventory
 			List<ItemParameterGUI> parameterList = new List<ItemParameterGUI>();
 			// The description names the title of the feature that the profile manager returns for
 			// this support item.
-			var location = GameObjectGameSingleton<UserProfileManager>.GetInstance().GetSupportItemFeature(m_support);
+			var feature = GameObjectGameSingleton<UserProfileManager>.GetInstance().GetSupportItemFeature(m_support);
 			string description;
 			// Only an Efficienty of exactly 1 picks the full text. Any other value, such as 0.99,
 			// picks the partial one.
 			if (m_support.XmlModel.Efficienty == 1f)
 			{
-				description = Localization.Translate("IDS_ITEM_DESC_SUPPORT_FULL", location.XmlModel.Title);
+				description = Localization.Translate("IDS_ITEM_DESC_SUPPORT_FULL", feature.XmlModel.Title);
 			}
 			else
 			{
-				description = Localization.Translate("IDS_ITEM_DESC_SUPPORT_PART", location.XmlModel.Title);
+				description = Localization.Translate("IDS_ITEM_DESC_SUPPORT_PART", feature.XmlModel.Title);
 			}
 			parameterList.Add(new ItemParameterGUI(description));
 			return parameterList.ToArray();

@@ -177,17 +177,17 @@ namespace ZennoNix.UserProfile
 
             // Every new player gets one default friend; its user id comes from a catalog constant,
             // so changing that constant changes which id is used.
-            UPFriend secondSpecial = new UPFriend();
-            secondSpecial.UserId = CatalogManager.Shared.ConstantsManager.GetStringConstant("const.standard_friend");
+            UPFriend standardFriend = new UPFriend();
+            standardFriend.UserId = CatalogManager.Shared.ConstantsManager.GetStringConstant("const.standard_friend");
 
-            secondSpecial.Name = "Doug";
-            secondSpecial.Level = 1;
-            secondSpecial.Attraction = 1;
-            secondSpecial.GiftActions = 1;
-            secondSpecial.HelpActions = 2;
-            secondSpecial.VisitorActions = 3;
+            standardFriend.Name = "Doug";
+            standardFriend.Level = 1;
+            standardFriend.Attraction = 1;
+            standardFriend.GiftActions = 1;
+            standardFriend.HelpActions = 2;
+            standardFriend.VisitorActions = 3;
 
-            Friends.AddObject(secondSpecial);
+            Friends.AddObject(standardFriend);
         }
 
         public static UPProfile CreateNewProfile(JMProfile profileRaw, DateTime currentTime)

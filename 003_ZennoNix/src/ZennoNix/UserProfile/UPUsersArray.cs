@@ -46,15 +46,13 @@ namespace ZennoNix.UserProfile
                     // userId, so one bad account does not drop the others.
                     try
                     {
-                        UPUser sUP = new UPUser(raw);
-                        UserProfiles[i] = sUP;
+                        UserProfiles[i] = new UPUser(raw);
                     }
                     catch (Exception)
                     {
                         LOG.Debug("Profile has been parsed with error, so it has been created newly.");
 
-                        UPUser sUP = new UPUser(raw.userId);
-                        UserProfiles[i] = sUP;
+                        UserProfiles[i] = new UPUser(raw.userId);
                     }
                 }
             }

@@ -361,11 +361,11 @@ namespace ZennoNix.UserProfile
         /// </summary>
         private int GetBuildingMaxEnergyBonus(UPBuilding building)
         {
-            foreach (object bag in building.Type.Abilities)
+            foreach (object ability in building.Type.Abilities)
             {
-                if (bag is MaximumEnergyBonus)
+                if (ability is MaximumEnergyBonus)
                 {
-                    return (bag as MaximumEnergyBonus).Value;
+                    return (ability as MaximumEnergyBonus).Value;
                 }
             }
             return 0;
