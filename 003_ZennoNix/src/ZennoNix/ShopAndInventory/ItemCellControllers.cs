@@ -176,7 +176,7 @@ namespace ZennoNix.ShopAndInventory
         {
             if (m_data is IUPBrokenableItem)
             {
-                UserProfileManager.GetInstance().Inventory.FixItem(m_data as UPBaseItem);
+                UserProfileManager.GetInstance().Inventory.FixItem(m_data);
                 AudioManager.GetInstance().PlaySound(AudioManager.Effects.ButtonFixItem);
             }
             else
@@ -185,7 +185,7 @@ namespace ZennoNix.ShopAndInventory
 
         protected virtual void Sell()
         {
-            UserProfileManager.GetInstance().Inventory.SellItem(m_data as UPBaseItem);
+            UserProfileManager.GetInstance().Inventory.SellItem(m_data);
             AudioManager.GetInstance().PlaySound(AudioManager.Effects.ButtonSell);
         }
 
@@ -195,7 +195,7 @@ namespace ZennoNix.ShopAndInventory
         /// </summary>
         protected virtual void SellAll()
         {
-            UserProfileManager.GetInstance().Inventory.SellAll(m_data as UPBaseItem);
+            UserProfileManager.GetInstance().Inventory.SellAll(m_data);
             AudioManager.GetInstance().PlaySound(AudioManager.Effects.ButtonSell);
         }
 
@@ -247,7 +247,7 @@ namespace ZennoNix.ShopAndInventory
 
                 int fixPrice;
                 Currency fixCurrency;
-                userProfileManager.Inventory.GetFixPrice(m_data as UPBaseItem, out fixPrice, out fixCurrency);
+                userProfileManager.Inventory.GetFixPrice(m_data, out fixPrice, out fixCurrency);
                 // The fix button stays on the sheet even when it is unaffordable, and gets the
                 // flag to mark that. A "get more money or coins" entry is added next to it and
                 // routed to the events for the matching currency.
@@ -333,7 +333,7 @@ namespace ZennoNix.ShopAndInventory
             {
                 string sellButton = Localization.Translate("IDS_BUTTON_SELL");
                 // Sell is always enabled. The "+" prefix marks money gained.
-                userProfileManager.Inventory.GetSellPrice(m_data as UPBaseItem, 1, out sellPrice, out sellPriceCurrency);
+                userProfileManager.Inventory.GetSellPrice(m_data, 1, out sellPrice, out sellPriceCurrency);
                 popup.AddButton(sellButton, "+" + sellPrice, sellPriceCurrency, true, () =>
                 {
                     popup.Dismiss();
@@ -343,14 +343,14 @@ namespace ZennoNix.ShopAndInventory
             else
             {
                 string sellButton = Localization.Translate("IDS_BUTTON_SELL_ONE");
-                userProfileManager.Inventory.GetSellPrice(m_data as UPBaseItem, 1, out sellPrice, out sellPriceCurrency);
+                userProfileManager.Inventory.GetSellPrice(m_data, 1, out sellPrice, out sellPriceCurrency);
                 popup.AddButton(sellButton, "+" + sellPrice, sellPriceCurrency, true, () =>
                 {
                     popup.Dismiss();
                     Sell();
                 });
                 string sellAllButton = Localization.Translate("IDS_BUTTON_SELL_ALL");
-                userProfileManager.Inventory.GetSellPrice(m_data as UPBaseItem, amount, out sellPrice, out sellPriceCurrency);
+                userProfileManager.Inventory.GetSellPrice(m_data, amount, out sellPrice, out sellPriceCurrency);
                 popup.AddButton(sellAllButton, "+" + sellPrice, sellPriceCurrency, true, () =>
                 {
                     popup.Dismiss();

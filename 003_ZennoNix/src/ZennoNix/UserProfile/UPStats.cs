@@ -302,19 +302,19 @@ namespace ZennoNix.UserProfile
 
 			FishSpecies = new UPIdentifiedCollection<UPStatsFishSpecies, JMStatsFishSpecies, string>(new List<UPStatsFishSpecies> (StatsRaw.species.ConvertAll<UPStatsFishSpecies>((x) => {
 				return new UPStatsFishSpecies(x);
-			})), StatsRaw.species, (x) => x.StatsFishSpeciesRaw, (x) => (x as UPStatsFishSpecies).StatsFishSpeciesRaw.species);
+			})), StatsRaw.species, (x) => x.StatsFishSpeciesRaw, (x) => x.StatsFishSpeciesRaw.species);
 
 			FishingLocations = new UPIdentifiedCollection<UPStatsFishingLocation, JMStatsFishingPlace, string>(new List<UPStatsFishingLocation> (StatsRaw.locations.ConvertAll<UPStatsFishingLocation>((x) => {
 				return new UPStatsFishingLocation(x);
-			})), StatsRaw.locations, (x) => x.FishingPlaceRaw, (x) => (x as UPStatsFishingLocation).FishingPlaceRaw.id);
+			})), StatsRaw.locations, (x) => x.FishingPlaceRaw, (x) => x.FishingPlaceRaw.id);
 
 			Lakes = new UPIdentifiedCollection<UPStatsLake, JMStatsFishingPlace, string>(new List<UPStatsLake> (StatsRaw.lakes.ConvertAll<UPStatsLake>((x) => {
 				return new UPStatsLake(x);
-			})), StatsRaw.lakes, (x) => x.FishingPlaceRaw, (x) => (x as UPStatsLake).FishingPlaceRaw.id);
+			})), StatsRaw.lakes, (x) => x.FishingPlaceRaw, (x) => x.FishingPlaceRaw.id);
 
 			Tournaments = new UPIdentifiedCollection<UPStatsTournament, JMStatsTournament, string>(new List<UPStatsTournament> (StatsRaw.tournaments.ConvertAll<UPStatsTournament>((x) => {
 				return new UPStatsTournament(x);
-			})), StatsRaw.tournaments, (x) => x.StatsTournamentRaw, (x) => (x as UPStatsTournament).StatsTournamentRaw.id);
+			})), StatsRaw.tournaments, (x) => x.StatsTournamentRaw, (x) => x.StatsTournamentRaw.id);
 
 			// Adds an empty record for every catalog tournament the player has no stats for yet,
 			// so Tournaments covers the whole catalog. The query is deferred, so it runs during

@@ -82,7 +82,7 @@ namespace ZennoNix.UserProfile
 			// collection.
 			this.Bots = new UPIdentifiedCollection<UPTournamentBot, JMTournamentBot, string>(new List<UPTournamentBot>(TournamentRaw.bots.ConvertAll<UPTournamentBot>((x) => {
 				return new UPTournamentBot(x);
-			})), TournamentRaw.bots, (x) => x.TournamentBotRaw, (x) => (x as UPTournamentBot).TournamentBotRaw.user_id);
+			})), TournamentRaw.bots, (x) => x.TournamentBotRaw, (x) => x.TournamentBotRaw.user_id);
 			
 			m_cachedStartTime = new UPCachedDateTime(() => TournamentRaw.start_time, (x) => TournamentRaw.start_time = x, "TournamentRaw.start_time", DateTime.MinValue);
 		}
