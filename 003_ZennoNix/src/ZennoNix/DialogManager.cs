@@ -77,8 +77,7 @@ namespace ZennoNix
 			{
 				// Everything that is neither active nor disabled is hidden. Except also removes
 				// duplicates.
-				var result = m_popups.Concat(m_windows).Except(new [] {ActiveDialog}).Except(DisabledDialogs).ToArray();
-				return result;
+				return m_popups.Concat(m_windows).Except(new [] {ActiveDialog}).Except(DisabledDialogs).ToArray();
 			}
 		}
 

@@ -43,9 +43,7 @@ namespace ZennoNix
 		/// </summary>
 		public static string Translate(string id, params object[] args)
 		{
-            string format = Translate(id);
-            string s = String.Format(format, args);
-            return s;
+            return String.Format(Translate(id), args);
 		}
 		
 		private static void Init()

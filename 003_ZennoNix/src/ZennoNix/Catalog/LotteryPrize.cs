@@ -28,9 +28,8 @@ namespace ZennoNix.Catalog
 
 		public override string ToString()
 		{
-			string serealizedModel = XmlModel.DaysInRow + 
+			return XmlModel.DaysInRow + 
 				"\n\tReward: " + Reward;
-			return serealizedModel;
 		}
 	}
 }

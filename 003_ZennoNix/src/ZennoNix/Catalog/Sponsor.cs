@@ -28,10 +28,9 @@ namespace ZennoNix.Catalog
 
         public override string ToString()
         {
-            string result = XmlModel.id
+            return XmlModel.id
                             + "\n\tName: " + XmlModel.Name
                             + "\n\tReputationNeeded: " + XmlModel.ReputationNeeded;
-            return result;
         }
 
         /// <summary>
@@ -40,10 +39,9 @@ namespace ZennoNix.Catalog
         /// </summary>
         public string ToShortString()
         {
-            string result = XmlModel.id
+            return XmlModel.id
                             + "\n\tName: " + XmlModel.Name
                             + "\n\tReputationNeeded: " + XmlModel.ReputationNeeded;
-            return result;
         }
     }
 }

@@ -19,9 +19,8 @@ namespace ZennoNix.Catalog
         public override string ToString()
         {
             // Debug text only: id and title, then the unlock variants on the next line.
-            string serealizedModel = (XmlModel.id + "/" + Title +
-                                     "\nConditionsVariants: " + UnlockConditionVariants);
-			return serealizedModel;
+            return XmlModel.id + "/" + Title +
+                                     "\nConditionsVariants: " + UnlockConditionVariants;
         }
     }
 }

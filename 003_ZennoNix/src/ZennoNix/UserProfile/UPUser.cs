@@ -448,8 +448,7 @@ namespace ZennoNix.UserProfile
 			// Entries here are printed directly, without a lookup by identifier.
 			foreach (UPLargeStockOfFishes f in Profile.LargeStockOfFishes.Objects)
 			{
-				UPLargeStockOfFishes f1 = f;
-				Console.WriteLine("\t\tFishSpecies: " + f1.Species.XmlModel.id + "/" + f1.Count);
+				Console.WriteLine("\t\tFishSpecies: " + f.Species.XmlModel.id + "/" + f.Count);
 			}
 
 			Console.WriteLine("LastTournaments: ");

@@ -144,8 +144,7 @@ namespace ZennoNix.UserProfile
             var freeSlots = allPosibleSlots.Except(occupiedSlots);
             // Returns true as soon as one suitable slot is free; with no maps or no suitable slots
             // the result is false.
-            var result = freeSlots.FirstOrDefault() != null;
-            return result;
+            return freeSlots.FirstOrDefault() != null;
         }
 
         public void GetBuildingBuyPrice(Building building, out int price, out Currency currency)
@@ -201,9 +200,8 @@ namespace ZennoNix.UserProfile
         /// </returns>
         public UPLake GetLakeOfBuilding(UPBuilding building)
         {
-            UPLake res = Profile.Lakes.Objects.
+            return Profile.Lakes.Objects.
                 FirstOrDefault(lake => lake.Buildings.Objects.Contains(building));
-            return res;
         }
 
         /// <summary>

@@ -190,8 +190,7 @@ namespace ZennoNix.UserProfile
 		public UPFish GetFishFromInventory(FishSpecies specie)
 		{
 			// This reads the profile from the global singleton, not from the Profile property.
-			UPFish result = GameObjectGameSingleton<UserProfileManager>.GetInstance().GetProfile().Profile.Fishes.Objects.FirstOrDefault (x => x.Species == specie);
-			return result;
+			return GameObjectGameSingleton<UserProfileManager>.GetInstance().GetProfile().Profile.Fishes.Objects.FirstOrDefault (x => x.Species == specie);
 		}
 		
 		public LootsCollection GetCollectionOfLoot(Loot loot)

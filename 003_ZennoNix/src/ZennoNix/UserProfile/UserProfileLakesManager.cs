@@ -163,8 +163,7 @@ namespace ZennoNix.UserProfile
         /// </summary>
         public UPLake GetLakeState(Lake lakeInfo)
         {
-            UPLake lakeState = Profile.Lakes.Objects.FirstOrDefault(x => x.LakeDescription == lakeInfo);
-            return lakeState;
+            return Profile.Lakes.Objects.FirstOrDefault(x => x.LakeDescription == lakeInfo);
         }
 
 		public void GetLakeBuyPrice(Lake lakeInfo, out int price, out Currency currency)
@@ -174,8 +173,7 @@ namespace ZennoNix.UserProfile
 
 		public UPFishPopulation GetLakeFishPopulation(UPLake lake, FishSpecies specie)
 		{
-			UPFishPopulation population = lake.FishPopulation.GetObjectByIdentifier(specie.XmlModel.id);
-			return population;
+			return lake.FishPopulation.GetObjectByIdentifier(specie.XmlModel.id);
 		}
 
 		/// <summary>

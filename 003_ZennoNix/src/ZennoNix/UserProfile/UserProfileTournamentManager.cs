@@ -100,9 +100,7 @@ namespace ZennoNix.UserProfile
             var maxDelayTime = TimeSpan.FromMinutes(tournament.XmlModel.TimePeriod);
             var timeToMaxDilayEnd = (ts.LastTime + maxDelayTime) - MainTimer.Now;
 
-            var result = UserProfileResourcesHelper.GetMoneyToFinishTimedAction(timeToMaxDilayEnd, ProfileManagerConstants.MoneyToSpeedUpTournamentTimeToStartBase);
-
-            return result;
+            return UserProfileResourcesHelper.GetMoneyToFinishTimedAction(timeToMaxDilayEnd, ProfileManagerConstants.MoneyToSpeedUpTournamentTimeToStartBase);
         }
 
         public bool CanSpeedupTournament(Tournament tournament)
