@@ -853,6 +853,14 @@ public class UserProfileManager : GameObjectGameSingleton<UserProfileManager>
 			GetProfile().Profile.VisitedDaysInRow++;
 			ZennoNix.GameEventsManager.SharedInstance.OnNewGameDayBecame();
 		};
+
+		// A missed game day starts the row of days again.
+		Action ReactOnMissedDay = () => {
+			changed = true;
+			GetProfile().Profile.LastVisited = curr;
+			GetProfile().Profile.VisitedDaysInRow = 1;
+			ZennoNix.GameEventsManager.SharedInstance.OnNewGameDayBecame();
+		};
 		
 		// Same calendar day: a new game day starts only when the day-start time falls between the
 		// last visit and now.
@@ -867,28 +875,19 @@ public class UserProfileManager : GameObjectGameSingleton<UserProfileManager>
 		{
 			// Both times on the same side of the day start mean one game day passed; last visit
 			// before and now after the day start means a game day was skipped.
-			if(lastVisited.TimeOfDay > m_dayStartSpan && curr.TimeOfDay > m_dayStartSpan)
-			{
-				ReactOnNewDay();
-			}
-			else if(lastVisited.TimeOfDay < m_dayStartSpan && curr.TimeOfDay < m_dayStartSpan)
+			if((lastVisited.TimeOfDay > m_dayStartSpan && curr.TimeOfDay > m_dayStartSpan)
+			   || (lastVisited.TimeOfDay < m_dayStartSpan && curr.TimeOfDay < m_dayStartSpan))
 			{
 				ReactOnNewDay();
 			}
 			else if(lastVisited.TimeOfDay < m_dayStartSpan && curr.TimeOfDay > m_dayStartSpan)
 			{
-				changed = true;
-				GetProfile().Profile.LastVisited = curr;
-				GetProfile().Profile.VisitedDaysInRow = 1;
-				ZennoNix.GameEventsManager.SharedInstance.OnNewGameDayBecame();
+				ReactOnMissedDay();
 			}
 		}
 		else //last visit date to long. just change dates
 		{
-			changed = true;
-			GetProfile().Profile.LastVisited = curr;
-			GetProfile().Profile.VisitedDaysInRow = 1;
-			ZennoNix.GameEventsManager.SharedInstance.OnNewGameDayBecame();
+			ReactOnMissedDay();
 		}
 
 		if(changed)

@@ -70,7 +70,7 @@ public class iGUISmartPrefab_ReelKnobObject : SmartObjectBase
 
 		// A jump between 180 and 360 degrees in either direction is treated as a wrap-around
 		// artifact and dropped, so listeners never see a sudden near-full turn.
-		if ((knobValueDelta > 180 && knobValueDelta < 360) || (knobValueDelta < -180 && knobValueDelta > -360)) {
+		if (Mathf.Abs(knobValueDelta) > 180 && Mathf.Abs(knobValueDelta) < 360) {
 			knobValueDelta = 0;
 		}
 

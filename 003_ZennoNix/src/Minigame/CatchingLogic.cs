@@ -130,14 +130,7 @@ namespace Minigame
                 lineDelta = -(CatchingConstants.LineRetrive) *m_reelDegreeDelta / 360;
                 //Reel speed limit
                 float maxLineDelta = CatchingConstants.MaxReelingSpeed * Time.deltaTime;
-                if (lineDelta > maxLineDelta)
-                {
-                    lineDelta = maxLineDelta;
-                }
-                else if (lineDelta < -maxLineDelta)
-                {
-                    lineDelta = -maxLineDelta;
-                }
+                lineDelta = Mathf.Clamp(lineDelta, -maxLineDelta, maxLineDelta);
                 m_reelDegreeDelta = 0;
             }
             // Line length never goes below zero.
@@ -206,14 +199,7 @@ namespace Minigame
                 lineDelta = -m_inventory.ReelAndLine.Retrive * CatchingConstants.ReelingTurnSpeedCoefficient * m_reelDegreeDelta/360;
                 //Reel speed limit
                 float maxLineDelta = CatchingConstants.MaxReelingSpeed * Time.deltaTime;
-                if (lineDelta > maxLineDelta)
-                {
-                    lineDelta = maxLineDelta;
-                }
-                else if (lineDelta < -maxLineDelta)
-                {
-                    lineDelta = -maxLineDelta;
-                }
+                lineDelta = Mathf.Clamp(lineDelta, -maxLineDelta, maxLineDelta);
                 m_reelDegreeDelta = 0;
             }
 
