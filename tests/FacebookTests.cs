@@ -92,6 +92,7 @@ public class FacebookTests : IDisposable
         catch (Exception e) when (e is IOException || e is JsonException) { return new JArray(); }
     }
 
+    /// <summary>Null also while the server is rewriting its state file, so waits read it with ?.</summary>
     JObject Account(string login)
     {
         return Accounts().Cast<JObject>().FirstOrDefault(a => a["logins"].Any(l => (string)l == login));
@@ -130,7 +131,7 @@ public class FacebookTests : IDisposable
         // The bonus's own save comes while the upgrade is still finishing and is skipped; the
         // session's next save carries it.
         UserProfileManager.GetInstance().UpdateProfile();
-        Frames.RunUntil(() => (int?)Account("fbk:standin-token-100001")["profile"]["money"] == 331);
+        Frames.RunUntil(() => (int?)Account("fbk:standin-token-100001")?["profile"]["money"] == 331);
         var saved = (JObject)Account("fbk:standin-token-100001")["profile"];
         Assert.Equal("Sam", (string)saved["name"]);
         Assert.Equal(45, (int)saved["coins"]);
@@ -279,7 +280,7 @@ public class FacebookTests : IDisposable
         profile.Level++;
         ZennoNix.GameEventsManager.SharedInstance.OnLevelWasUp();
         Frames.RunUntil(() => iGUIHost.Click("levelupShareButton"));
-        Frames.RunUntil(() => (int?)Account("fbk:standin-token-100001")["profile"]["money"] == money + 1);
+        Frames.RunUntil(() => (int?)Account("fbk:standin-token-100001")?["profile"]["money"] == money + 1);
     }
 
     /// <summary>A guest's device opened from a friend's app request: the game insists on Facebook and upgrades the guest.</summary>
@@ -300,6 +301,34 @@ public class FacebookTests : IDisposable
     }
 
     /// <summary>
+    /// Started from an app request on a new device, where the Facebook account already has its
+    /// own profile: when the sign-in that follows the guest's logout is cancelled, the login screen
+    /// is shown and its guest button logs in.
+    /// </summary>
+    [Fact]
+    public void StartedFromAnAppRequestACancelledSignInLeavesTheLoginScreenWorking()
+    {
+        // Sam has played on another device, so his account holds a profile.
+        StartGame("b", StandIn("100001", "Sam Angler"));
+        InitSession(LoginFacebook());
+        UserProfileManager.GetInstance().UpdateProfile();
+        Frames.RunUntil(() => Account("fbk:standin-token-100001")?["profile"].HasValues == true);
+        StartGame("a", StandIn("100001", "Sam Angler"));
+        typeof(MainTimer).GetField("m_isInitialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+        AndroidJavaObject.StartupUrl = "http://example.com/?notif_t=app_request&app_request_type=user_to_user";
+        Host.SceneBuilder += Player.BuildScene;
+        Application.LoadLevel("startup");
+        // The upgrade's sign-in succeeds and finds the account's profile; the next one is cancelled.
+        Frames.RunUntil(() => FBAndroidBinding.Shared().isSessionValid(), 20);
+        FBAndroidBinding.StandInSettingsText = StandIn("100001", "Sam Angler", "fail\nlogin_error=Login cancelled");
+        Frames.RunUntil(() => m_server.Count("POST api/account/update") >= 1);
+        GameStart.Wait(2);
+        Assert.True(iGUIHost.Click("loginGuestButton"));
+        Frames.RunUntil(() => Application.loadedLevelName != "login", 20);
+        Assert.Equal(ServicesInteractionManager.SocialAuthorizationState.Guest, UserSessionManager.GetInstance().SocialAuthState);
+    }
+
+    /// <summary>
     /// On the farm, a Facebook player's empty friend slot sends an app request: the stand-in's
     /// user picks every offered friend, and the game sends each one the friend request.
     /// </summary>
@@ -312,6 +341,6 @@ public class FacebookTests : IDisposable
         GameStart.PlayerScenes();
         GameStart.OnTheFarm("loginFacebookButton");
         Assert.True(iGUIHost.Click("addFriendButton"));
-        Frames.RunUntil(() => Account("fbk:standin-token-100002")["events"].Any(e => (int)e["type"] == (int)UPEvent.EventType.FriendRequestEvent && (string)e["params"]["user_id"] == "fb_100001"));
+        Frames.RunUntil(() => Account("fbk:standin-token-100002")?["events"].Any(e => (int)e["type"] == (int)UPEvent.EventType.FriendRequestEvent && (string)e["params"]["user_id"] == "fb_100001") == true);
     }
 }

@@ -404,8 +404,8 @@ public class AuthorizationLogicDirector : MonoBehaviour
                 if (fbError.Code != FBLoginError.ErrorCode.UserCanceled)
                 {
                     AuthorizationGUIDirector.MessagesContainer.ShowFBLoginFailedAlert();
-                    AuthorizationGUIDirector.ShowLoginScreen(OnFacebook, OnGuest);
                 }
+                AuthorizationGUIDirector.ShowLoginScreen(OnFacebook, OnGuest);
             });
         };
 
