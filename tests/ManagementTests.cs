@@ -107,6 +107,25 @@ public class ManagementTests : IDisposable
         Frames.RunUntil(() => Saves > saves);
     }
 
+    /// <summary>A building or a lake the player can't afford is refused and not added to the profile.</summary>
+    [Fact]
+    public void BuyingWithTooFewCoinsAddsNothing()
+    {
+        var profile = StartSession(p => { p.Level = 3; p.Coins = 0; });
+        var slot = Catalog.PlayerSiteManager.FieldMap.GetBuildingSlot(1);
+        var lake = Catalog.PlayerSiteManager.GetLake("lake.tropicalLake");
+        // Only the first failed assert of a run throws; an earlier one may have spent it.
+        var errorReporting = typeof(IxleNor.Debug).GetField("_isErrorReporting", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+
+        errorReporting.SetValue(null, false);
+        Assert.ThrowsAny<Exception>(() => Manager.Buildings.BuyBuilding(Catalog.BuildingManager.GetBuilding("building.cafe"), slot));
+        Assert.DoesNotContain(profile.Field.Buildings.Objects, b => b.Slot == slot);
+
+        errorReporting.SetValue(null, false);
+        Assert.ThrowsAny<Exception>(() => Manager.Lakes.BuyLake(lake));
+        Assert.Null(Manager.Lakes.GetLakeState(lake));
+    }
+
     /// <summary>A tap on the built cafe collects its income once the catalog's period is over, and nothing before.</summary>
     [Fact]
     public void CoinsBuildingPaysWhenItsPeriodIsOverAndNotBefore()

@@ -250,12 +250,12 @@ namespace ZennoNix.UserProfile
                          "buildingSlot: {0} old building: {1} new building: {2}", buildingSlotInfo, oldBuildingState,
                          buildingInfo);
 
+            UserProfileResourcesHelper.AssertHaveEnoughMoneyOrCoins(Profile, buildingInfo.XmlModel.Cost, 1);
             // The building gets its slot and a start time from MainTimer, and is placed on the map
-            // before the cost is checked and taken.
+            // once the cost is known to be affordable.
             UPBuilding newBuildingState = new UPBuilding(buildingInfo, buildingSlotInfo, MainTimer.Now);
             baseMap.Buildings.AddObject(newBuildingState);
 
-            UserProfileResourcesHelper.AssertHaveEnoughMoneyOrCoins(Profile, buildingInfo.XmlModel.Cost, 1);
             UserProfileResourcesHelper.DeductCost(Profile, buildingInfo.XmlModel.Cost, 1);
             // The built event fires before the profile is saved.
             GameEventsManager.SharedInstance.OnBuildingWasBuilt(buildingInfo);

@@ -435,18 +435,18 @@ namespace ZennoNix.UserProfile
         }
 
         /// <summary>
-        /// The lake is added to the profile before the funds check. If the assert does not stop
-        /// execution, the lake is kept even when the player cannot pay.
+        /// The funds are checked before the lake is added to the profile.
         /// </summary>
         public UPLake BuyLake(Lake lakeInfo)
         {
             Debug.Assert(GetLakeState(lakeInfo) == null, "Lake already owned", "lake: {0}", lakeInfo);
 
+			UserProfileResourcesHelper.AssertHaveEnoughMoneyOrCoins(Profile, lakeInfo.XmlModel.BuyingCost.Cost, 1);
+
             UPLake newLake = new UPLake(lakeInfo, MainTimer.Now);
 
             Profile.Lakes.AddObject(newLake);
 
-			UserProfileResourcesHelper.AssertHaveEnoughMoneyOrCoins(Profile, lakeInfo.XmlModel.BuyingCost.Cost, 1);
 			// The count of 1 multiplies the cost fields once.
 			UserProfileResourcesHelper.DeductCost(Profile, lakeInfo.XmlModel.BuyingCost.Cost, 1);
 			
