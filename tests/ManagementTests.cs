@@ -126,6 +126,20 @@ public class ManagementTests : IDisposable
         Assert.Null(Manager.Lakes.GetLakeState(lake));
     }
 
+    /// <summary>A zoom around a point, as a pinch or the mouse wheel makes it, sets the camera to the new zoom's size.</summary>
+    [Fact]
+    public void ZoomingAroundAPointSetsTheCameraToTheNewZoom()
+    {
+        var camera = new GameObject("Main Camera").AddComponent<Camera>();
+        camera.gameObject.AddComponent<CameraPan>().panBoundaries = new Rect(-50, -50, 100, 100);
+        var zoom = camera.gameObject.AddComponent<CameraZoom>();
+        Host.Frame(0.05f);
+
+        zoom.ZoomAroundPoint(0.5f, camera.pixelRect.center);
+        Host.Frame(0.05f);
+        Assert.Equal(Mathf.Lerp(zoom.minOrthoSize, zoom.maxOrthoSize, 0.5f), camera.orthographicSize, 3);
+    }
+
     /// <summary>A tap on the built cafe collects its income once the catalog's period is over, and nothing before.</summary>
     [Fact]
     public void CoinsBuildingPaysWhenItsPeriodIsOverAndNotBefore()

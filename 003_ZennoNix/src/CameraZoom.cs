@@ -75,10 +75,9 @@ public class CameraZoom : BaseController
         {
             m_cameraPan.TranslateInScreenCoordinates(screenPivot, screenCenter - screenPivot, false);
         }
-        // Uses the old m_zoomValue, set before the Zoom assignment below.
-        selectedCamera.orthographicSize = Mathf.Lerp(minOrthoSize, maxOrthoSize, m_zoomValue);
         Zoom = zoomValue;
-        // The size is left as applied above, and Update does not apply the new zoom.
+        selectedCamera.orthographicSize = Mathf.Lerp(minOrthoSize, maxOrthoSize, m_zoomValue);
+        // The new size is applied here, so Update need not apply it again.
         m_changed = false;
        
         if (m_cameraPan)
