@@ -38,12 +38,12 @@ namespace ZennoNix.UserProfile
         }
 
         /// <summary>
-        /// Leaves EquippedItemsRaw null, so any slot setter or UpdateJSONModel throws until a raw
-        /// model exists.
+        /// Starts from a new raw model with every slot empty.
         /// </summary>
         public UPEquippedItems(UPProfile profile)
         {
             Profile = profile;
+            EquippedItemsRaw = new JMEquippedItems();
         }
 
         public JMEquippedItems EquippedItemsRaw { get; private set; }
