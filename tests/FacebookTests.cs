@@ -88,11 +88,15 @@ public class FacebookTests : IDisposable
     /// <summary>The server stand-in's accounts as its state file holds them after the last request.</summary>
     JArray Accounts()
     {
-        try { return (JArray)JObject.Parse(File.ReadAllText(m_stateFile))["accounts"]; }
-        catch (Exception e) when (e is IOException || e is JsonException) { return new JArray(); }
+        while (true)
+        {
+            try { return (JArray)JObject.Parse(File.ReadAllText(m_stateFile))["accounts"]; }
+            catch (IOException) { return new JArray(); }
+            // Read while the server rewrites it, the file is cut short; it is whole again at once.
+            catch (JsonException) { }
+        }
     }
 
-    /// <summary>Null also while the server is rewriting its state file, so waits read it with ?.</summary>
     JObject Account(string login)
     {
         return Accounts().Cast<JObject>().FirstOrDefault(a => a["logins"].Any(l => (string)l == login));
@@ -131,7 +135,7 @@ public class FacebookTests : IDisposable
         // The bonus's own save comes while the upgrade is still finishing and is skipped; the
         // session's next save carries it.
         UserProfileManager.GetInstance().UpdateProfile();
-        Frames.RunUntil(() => (int?)Account("fbk:standin-token-100001")?["profile"]["money"] == 331);
+        Frames.RunUntil(() => (int?)Account("fbk:standin-token-100001")["profile"]["money"] == 331);
         var saved = (JObject)Account("fbk:standin-token-100001")["profile"];
         Assert.Equal("Sam", (string)saved["name"]);
         Assert.Equal(45, (int)saved["coins"]);
@@ -280,7 +284,19 @@ public class FacebookTests : IDisposable
         profile.Level++;
         ZennoNix.GameEventsManager.SharedInstance.OnLevelWasUp();
         Frames.RunUntil(() => iGUIHost.Click("levelupShareButton"));
-        Frames.RunUntil(() => (int?)Account("fbk:standin-token-100001")?["profile"]["money"] == money + 1);
+        Frames.RunUntil(() => (int?)Account("fbk:standin-token-100001")["profile"]["money"] == money + 1);
+    }
+
+    /// <summary>
+    /// A new run of the program, opened by a friend's app request: its clock is not set, so the
+    /// login scene reads the start URL.
+    /// </summary>
+    static void StartFromAnAppRequest()
+    {
+        typeof(MainTimer).GetField("m_isInitialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+        AndroidJavaObject.StartupUrl = "http://example.com/?notif_t=app_request&app_request_type=user_to_user";
+        Host.SceneBuilder += Player.BuildScene;
+        Application.LoadLevel("startup");
     }
 
     /// <summary>A guest's device opened from a friend's app request: the game insists on Facebook and upgrades the guest.</summary>
@@ -288,11 +304,7 @@ public class FacebookTests : IDisposable
     public void StartedFromAFriendsAppRequestTheGuestIsUpgradedToFacebook()
     {
         StartGame("a", StandIn("100001", "Sam Angler"));
-        // A new run of the program: its clock is not set, so the login scene reads the start URL.
-        typeof(MainTimer).GetField("m_isInitialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
-        AndroidJavaObject.StartupUrl = "http://example.com/?notif_t=app_request&app_request_type=user_to_user";
-        Host.SceneBuilder += Player.BuildScene;
-        Application.LoadLevel("startup");
+        StartFromAnAppRequest();
         Frames.RunUntil(() => Application.loadedLevelName == "login");
         Frames.RunUntil(() => Application.loadedLevelName != "login", 20);
         Assert.Equal(ServicesInteractionManager.SocialAuthorizationState.FBAuthorized, UserSessionManager.GetInstance().SocialAuthState);
@@ -312,12 +324,9 @@ public class FacebookTests : IDisposable
         StartGame("b", StandIn("100001", "Sam Angler"));
         InitSession(LoginFacebook());
         UserProfileManager.GetInstance().UpdateProfile();
-        Frames.RunUntil(() => Account("fbk:standin-token-100001")?["profile"].HasValues == true);
+        Frames.RunUntil(() => Account("fbk:standin-token-100001")["profile"].HasValues);
         StartGame("a", StandIn("100001", "Sam Angler"));
-        typeof(MainTimer).GetField("m_isInitialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
-        AndroidJavaObject.StartupUrl = "http://example.com/?notif_t=app_request&app_request_type=user_to_user";
-        Host.SceneBuilder += Player.BuildScene;
-        Application.LoadLevel("startup");
+        StartFromAnAppRequest();
         // The upgrade's sign-in succeeds and finds the account's profile; the next one is cancelled.
         Frames.RunUntil(() => FBAndroidBinding.Shared().isSessionValid(), 20);
         FBAndroidBinding.StandInSettingsText = StandIn("100001", "Sam Angler", "fail\nlogin_error=Login cancelled");
@@ -341,6 +350,6 @@ public class FacebookTests : IDisposable
         GameStart.PlayerScenes();
         GameStart.OnTheFarm("loginFacebookButton");
         Assert.True(iGUIHost.Click("addFriendButton"));
-        Frames.RunUntil(() => Account("fbk:standin-token-100002")?["events"].Any(e => (int)e["type"] == (int)UPEvent.EventType.FriendRequestEvent && (string)e["params"]["user_id"] == "fb_100001") == true);
+        Frames.RunUntil(() => Account("fbk:standin-token-100002")["events"].Any(e => (int)e["type"] == (int)UPEvent.EventType.FriendRequestEvent && (string)e["params"]["user_id"] == "fb_100001"));
     }
 }
